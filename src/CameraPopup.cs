@@ -1,0 +1,91 @@
+using UnityEngine;
+
+public class CameraPopup : UIPopup
+{
+    [SerializeField] private UILabel _scoreLabel;
+    [SerializeField] private UISprite _pointSprite;
+	[SerializeField] private UILabel _specialLabel;
+    [SerializeField] private UISprite _sprite;
+
+
+    void OnEnable()
+    {
+        // In ROUND_THE_CLOCK no camera callbacks are hooked up, and OnDisable matches this.
+        if(Game.Instance.gameType == Game.GameType.ROUND_THE_CLOCK)
+        return;
+
+        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
+        if(cameraPos == null)
+            return;
+        
+        // Subscribed on enable and removed in OnDisable so a hidden popup never gets updates.
+        cameraPos.alphaCon += new CameraMove.AlphaControl(setAlpha);
+        cameraPos.setScore += new CameraMove.SetScore(setScore);
+    }
+
+    public override void backKey()
+    {
+        OnClick();
+    }
+    
+    void OnDisable()
+    {
+        base.OnDisable();
+
+        if(Game.Instance.gameType == Game.GameType.ROUND_THE_CLOCK)
+        return;
+
+        _pointSprite.enabled = false;
+        _scoreLabel.enabled = false;
+        _specialLabel.enabled = false;
+
+        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
+        if(cameraPos == null)
+            return;
+
+        cameraPos.alphaCon -= new CameraMove.AlphaControl(setAlpha);
+        cameraPos.setScore -= new CameraMove.SetScore(setScore);
+    }
+    
+    void OnClick()
+    {
+        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
+        // Ignored while the camera is still approaching.
+        if(cameraPos.approach)
+            return;
+
+        cameraPos.growAway = true;
+    }
+
+    public void setAlpha(float alpha)
+    {
+        _sprite.alpha = alpha;
+        
+        _scoreLabel.alpha = alpha;
+		_specialLabel.alpha = alpha;
+    }
+    
+    public void setScore(int score)
+    {
+		// Here -1 shows "B" and 0 shows "M", unlike EffectCenter's codes.
+		if (score == -1) {
+			_pointSprite.enabled = false;
+			_scoreLabel.enabled = false;
+			_specialLabel.enabled = true;
+
+			_specialLabel.text = "B";
+		} else if (score == 0) {
+			_pointSprite.enabled = false;
+			_scoreLabel.enabled = false;
+			_specialLabel.enabled = true;
+
+			_specialLabel.text = "M";
+		} else {
+			_specialLabel.enabled = false;
+			_scoreLabel.enabled = true;
+			_pointSprite.enabled = true;
+
+			_scoreLabel.text = score.ToString ();
+		}
+    }
+}

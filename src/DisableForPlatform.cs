@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DisableForPlatform : MonoBehaviour
+{
+    [SerializeField] private bool _tizen;
+   
+    void OnEnable()
+    {
+    }
+}

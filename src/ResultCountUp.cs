@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class ResultCountUp : ResultPanel {
+	
+	[SerializeField]
+	private UILabel[] _myRound;
+	[SerializeField]
+	private UILabel[] _enemyRound;
+
+	[SerializeField]
+	private UILabel _myTotalScore;
+	[SerializeField]
+	private UILabel _enemyTotalScore;
+
+	private void OnEnable()
+	{
+		// The base class sets up the result and player markers first.
+		base.OnEnable();
+
+		// reset
+		for(int idx = 0; idx < _enemyRound.Length; idx++)
+		{
+			_enemyRound[idx].enabled = false;
+		}
+
+		int myScore = Game.Instance.getPlayerScore(0);
+		int enemyScore = Game.Instance.getPlayerScore(1);
+
+		// アチーブメント開放チェック
+		if(Game.Instance.isWin == 1)
+		{
+			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myScore);
+		}
+
+		_myTotalScore.text = myScore.ToString();
+
+		// GameLevel.NONE means there is no opponent, so the opponent total stays hidden.
+		if(Game.Instance.gameLevel != Game.GameLevel.NONE)
+		{
+			_enemyTotalScore.enabled = true;
+			_enemyTotalScore.text = enemyScore.ToString();
+		}else
+		{
+			_enemyTotalScore.enabled = false;
+		}
+
+		// Fixed at 8 rounds; both round label arrays need at least 8 entries. Opponent labels are
+		// shown again by setLabel even when there is no opponent.
+		int roundCount = 8;
+		for(int r = 0; r < roundCount; r++)
+		{
+			int score = 0;
+
+			score = Game.Instance.getRoundScore(0, r);
+			setLabel(_myRound[r], score);
+
+			score = Game.Instance.getRoundScore(1, r);
+			setLabel(_enemyRound[r], score);
+
+
+		}
+
+	}
+
+	private void setLabel(UILabel label, int score)
+	{
+		if(!label.enabled)
+			label.enabled = true;
+
+		label.text = score.ToString();
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class ResultCriket : ResultPanel {
+		
+	[SerializeField]
+	private UISprite[] _mySprite;
+	[SerializeField]
+	private UISprite[] _enemySprite;
+	
+	[SerializeField]
+	private UILabel _myTotalScore;
+	[SerializeField]
+	private UILabel _enemyTotalScore;
+	
+	private void OnEnable()
+	{
+		base.OnEnable();
+
+		// reset
+		for(int idx = 0; idx < _enemySprite.Length; idx++)
+		{
+			_enemySprite[idx].enabled = false;
+		}
+
+		int myScore = Game.Instance.getPlayerScore(0);
+		int enemyScore = Game.Instance.getPlayerScore(1);
+
+		// アチーブメント開放チェック
+		if(Game.Instance.isWin == 1)
+		{
+			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myScore);
+		}
+
+		_myTotalScore.text = myScore.ToString();
+
+		if(Game.Instance.gameLevel != Game.GameLevel.NONE)
+		{
+			_enemyTotalScore.enabled = true;
+			_enemyTotalScore.text = enemyScore.ToString();
+		}else
+		{
+			_enemyTotalScore.enabled = false;
+		}
+
+		// Fixed at 7 rows; both sprite arrays need at least 7 entries.
+		int roundCount = 7;
+		for(int r = 0; r < roundCount; r++)
+		{
+			int score = 0;
+			
+			score = Game.Instance.getRoundScore(0, r);
+			setSprite(_mySprite[r], score);
+			
+			score = Game.Instance.getRoundScore(1, r);
+			setSprite(_enemySprite[r], score);
+		}
+		
+	}
+
+	/// <summary>
+	/// Values 1 to 3 each get their own sprite; anything else hides the slot.
+	/// </summary>
+	private void setSprite(UISprite sprite, int blockCount)
+	{
+		if(blockCount == 1)
+		{
+			sprite.enabled = true;
+			sprite.spriteName = "halfItCheck1";
+		}
+		else if(blockCount == 2)
+		{
+			sprite.enabled = true;
+			sprite.spriteName = "halfItCheck2";
+		}
+		else if(blockCount == 3)
+		{
+			sprite.enabled = true;
+			sprite.spriteName = "halfItCheck3";
+		}
+		else
+		{
+			sprite.enabled = false;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// NONE comes first so that the default value plays nothing.
+/// </summary>
+public enum SoundID
+{
+    NONE,
+    NO,
+    DART,
+    WIN,
+    LOSE,
+    WARNING,
+}
