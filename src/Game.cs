@@ -79,7 +79,7 @@ public class Game : MonoBehaviour
 			_dartThrowCount = value;
 		}
 	}
-	private int _dartThrowCount = 30;				// (싱글)경기에서 최대 다트 던지는 횟수 제한
+	private int _dartThrowCount = 3;				// darts a player throws in one turn
 	private int[] _throwCount = new int[2];
 	public int getThrowCount()
 	{

@@ -150,7 +150,7 @@ public class GameStartPopup : UIPopup
         }
 
         bool isClassicMode =
-            Game.Instance.gameMode == Game.GameMode.CLASSIC ||
+            Game.Instance.gameMode == Game.GameMode.SINGLE ||
             Game.Instance.gameMode == Game.GameMode.DUAL;
 
         if (PlayerInfo.Instance.isShowClassicTutorial == false && isClassicMode)

@@ -60,7 +60,7 @@ public class IngameUI : UIScreen {
 		// Cleared so a stage board from a previous game is not reused when the mode changes.
 		_currentBoard = new ScoreBoardController[2];
 		// Level one has a single player, so the second player panel is hidden.
-		if (Game.Instance.gameLevel == Game.GameLevel.ONE)
+		if (Game.Instance.gameLevel == Game.GameLevel.PRACTICE)
 		{
 			if (_panelController[1].gameObject.activeSelf)
 				_panelController[1].gameObject.SetActive (false);
@@ -291,7 +291,7 @@ public class IngameUI : UIScreen {
 
 	private void changeGamemode (Game.GameMode mode, Game.GameLevel level)
 	{
-		if (level == Game.GameLevel.ONE) {
+		if (level == Game.GameLevel.PRACTICE) {
 			if (_panelController [1].gameObject.activeSelf)
 				_panelController [1].gameObject.SetActive (false);
 			if (_currentBoard [1] != null)

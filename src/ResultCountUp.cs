@@ -35,7 +35,7 @@ public class ResultCountUp : ResultPanel {
 		_myTotalScore.text = myScore.ToString();
 
 		// GameLevel.NONE means there is no opponent, so the opponent total stays hidden.
-		if(Game.Instance.gameLevel != Game.GameLevel.NONE)
+		if(Game.Instance.gameLevel != Game.GameLevel.PRACTICE)
 		{
 			_enemyTotalScore.enabled = true;
 			_enemyTotalScore.text = enemyScore.ToString();

@@ -33,7 +33,7 @@ public class ResultCriket : ResultPanel {
 
 		_myTotalScore.text = myScore.ToString();
 
-		if(Game.Instance.gameLevel != Game.GameLevel.NONE)
+		if(Game.Instance.gameLevel != Game.GameLevel.PRACTICE)
 		{
 			_enemyTotalScore.enabled = true;
 			_enemyTotalScore.text = enemyScore.ToString();

@@ -86,7 +86,7 @@ public class ResultPanel : MonoBehaviour {
 			break;
 		
 		case Game.GameMode.SINGLE:
-			if(Game.Instance.gameLevel == Game.GameLevel.NONE)
+			if(Game.Instance.gameLevel == Game.GameLevel.PRACTICE)
 			{
 				_player1.enabled = true;
 				_player2.enabled = false;

@@ -33,7 +33,7 @@ public class ResultRTC : ResultPanel {
 		_myPoint.text = myScore.ToString();
 
 		// GameLevel.NONE means there is no opponent, so its round and point labels stay hidden.
-		if(Game.Instance.gameLevel != Game.GameLevel.NONE)
+		if(Game.Instance.gameLevel != Game.GameLevel.PRACTICE)
 		{
 			_enemyRound.enabled = true;
 			_enemyRound.text = enemyThrow.ToString();

@@ -36,7 +36,7 @@ public class ResultZeroOne : ResultPanel {
 		_myTotalScore.text = score.ToString();
 
 		// With no game level set, the opponent's labels are hidden.
-		if( Game.Instance.gameLevel != Game.GameLevel.NONE ) {
+		if( Game.Instance.gameLevel != Game.GameLevel.PRACTICE ) {
 			_enemyRound.enabled = true;
 			_enemyRound.text = enemyThrowTurn.ToString();
 			_enemyTotalScore.enabled = true;

@@ -33,7 +33,7 @@ public class ScoreBoardController : MonoBehaviour {
 	{
 		// Only the second player's board switches its name tag between COM and 2P by game mode.
 		if( _player == 1 ) {
-			if( Game.Instance.gameMode == Game.GameMode.PVE ) {
+			if( Game.Instance.gameMode == Game.GameMode.SINGLE ) {
 				_com.enabled = true;
 				_2p.enabled = false;
 			} else {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UISimpleAnimation;
 
 /// <summary>
 /// One confirmation popup whose text and button actions are chosen by the serialized popup type, so

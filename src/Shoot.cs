@@ -282,7 +282,7 @@ public class Shoot : MonoBehaviour
                     Game.Instance.burstScore = 0;
                     
                     CameraMove cm = Camera.main.GetComponent<CameraMove>();
-                    cm.setApproach(approach: true, force: true, auto: false, turnSwap: true);
+                    cm.setApproach(autoApproach: true, removeDart: true, isSkip: false, isReset: true);
                     if (Game.Instance.gameMode != Game.GameMode.STAGE)
                     {
                         Game.Instance.setThrowCount(playerIndex, 0);

@@ -1,0 +1,287 @@
+using UnityEngine;
+using static Build;
+
+/// <summary>
+/// The screens and popups that UIScreenController loads from Resources, each holding the buttons a
+/// person uses on it. Roots are saved inactive: the controller shows them.
+/// </summary>
+public static class Prefabs
+{
+    public const string SCREEN = "Prefab/Screen/";
+    public const string POPUP = "Prefab/Popup/";
+
+    private static GameObject Root(string name)
+    {
+        GameObject root = Node(name);
+        root.SetActive(false);
+        return root;
+    }
+
+    /// <summary>A prefab whose root holds T, with every other reference made fresh.</summary>
+    private static void View<T>(string path, System.Action<GameObject, T> fill = null) where T : Component
+    {
+        Prefab(path, () =>
+        {
+            GameObject root = Root(path.Substring(path.LastIndexOf('/') + 1));
+            T view = Add<T>(root);
+            fill?.Invoke(root, view);
+            Wire(root);
+            return root;
+        });
+    }
+
+    public static void Register()
+    {
+        View<MainUI>(SCREEN + UIScreens.MAIN_UI, (root, c) =>
+        {
+            Wire(root);
+            GameObject center = GetObject(c, "_center_android_ios");
+            Button<MainButton>(center, "Classic", "CLASSIC");
+            Button<MainButton>(center, "Dual", "DUAL");
+            Button<MainButton>(center, "Stage", "STAGE");
+            GameObject bottom = GetObject(c, "_bottomAndroid");
+            Button<MainButton>(bottom, "Settings", "SETTING");
+            Button<MainButton>(bottom, "SignIn", "SIGNIN");
+            Named(MakeButton<MainButton>(GetObject(c, "_youtube_android"), "YOUTUBE"), "YouTube");
+            Named(MakeButton<MainButton>(GetObject(c, "_facebook_android"), "FACEBOOK"), "Facebook");
+            Named(MakeButton<MainButton>(GetObject(c, "_gameQuitBtn"), "QUIT"), "Quit");
+            ((UISprite)Get(c, "_titleAndroid")).spriteName = "Title";
+        });
+        View<ModeSelectUI>(SCREEN + UIScreens.MODE_SELECT_UI, (root, c) =>
+        {
+            string[] names = { "301", "501", null, "CountUp", "Cricket", "RoundTheClock", "HalfIt" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (names[i] != null) Button<ModeSelectButton>(root, names[i], ((Game.GameType)i).ToString());
+            }
+        });
+        View<LevelSelectUI>(SCREEN + UIScreens.LEVEL_SELECT_UI, (root, c) =>
+        {
+            foreach (string level in new[] { "Practice", "Easy", "Normal", "Hard" })
+            {
+                Button<LevelSelectButton>(root, level, level.ToUpperInvariant());
+            }
+        });
+        View<IngameUI>(SCREEN + UIScreens.INGAME_UI, Ingame);
+        View<StageSelectUI>(SCREEN + UIScreens.STAGE_SELECT_UI, StageSelect);
+        View<MoreSceneUI>(SCREEN + UIScreens.MORE_SCENE_UI, (root, c) => Many<MoreButton>(c, "_moreBtns", 12, "Icon"));
+
+        View<CameraPopup>(POPUP + UIScreens.POPUP_CAMERA, (root, c) => Box(root, 720, 1280));
+        View<GameStartPopup>(POPUP + UIScreens.POPUP_GAMESTART, (root, c) =>
+        {
+            Wire(root);
+            ((UISprite)Get(c, "_start")).spriteName = "Start";
+            ((UISprite)Get(c, "_rule")).spriteName = "Rule";
+            ((UISprite)Get(c, "_stage_RTC")).spriteName = "RuleRoundTheClock";
+            ((UISprite)Get(c, "_stage_01")).spriteName = "RuleZeroOne";
+        });
+        View<ContinuePopup>(POPUP + UIScreens.POPUP_CONTINUE);
+        View<ResultPopup>(POPUP + UIScreens.POPUP_RESULT, Result);
+        View<PausePopup>(POPUP + UIScreens.POPUP_PAUSE, (root, c) =>
+        {
+            Button<PauseButton>(root, "Back", "BACK");
+            Set(c, "_soundButton", Add<UISprite>(Button<PauseButton>(root, "Sound", "SOUND", root).gameObject));
+            Button<PauseButton>(root, "Menu", "MENU");
+            Button<PauseButton>(root, "NewGame", "NEWGAME");
+            Button<PauseButton>(root, "Continue", "CONTINUE");
+        });
+        View<GPlusPopup>(POPUP + UIScreens.POPUP_GPLUS, (root, c) =>
+        {
+            GameObject slide = Node("Slide", root);
+            Set(c, "_slide", slide.transform);
+            Set(c, "_signinButton", Sprite(slide, "SignInOut", "SingIn"));
+            Button<UIButtonMessage>(slide, "Close", null, root).functionName = "setSlideOut";
+        });
+        View<SettingPopup>(POPUP + UIScreens.POPUP_SETTING, Setting);
+        View<GameshotPopup>(POPUP + UIScreens.POPUP_GAMESHOT, (root, c) =>
+        {
+            Wire(root);
+            ((UISprite)Get(c, "_shot")).spriteName = "GameShot";
+        });
+        View<MoveCamPopup>(POPUP + UIScreens.POPUP_MOVECAM);
+        View<WaitPopup>(POPUP + UIScreens.POPUP_WAIT, (root, c) => Set(c, "_button", Button<WaitButton>(root, "Cancel", null).gameObject));
+        View<TutorialPopup>(POPUP + UIScreens.POPUP_TUTORIAL, (root, c) =>
+        {
+            Set(c, "_duration", 1f);
+            Set(c, "_waypoint", new[] { new Vector3(0, -300, 0), new Vector3(0, 100, 0) });
+        });
+        View<CrossPopup>(POPUP + UIScreens.POPUP_CROSS);
+
+        Select(UIScreens.POPUP_SELECT_GOMAIN, "GOTO_MAIN", "YES", "NO");
+        Select(UIScreens.POPUP_SELECT_RESTART, "RESTART", "YES", "NO");
+        Select(UIScreens.POPUP_SELECT_QUIT_APP, "QUIT_APP", "YES", "NO");
+        Select(UIScreens.POPUP_SELECT_REVIEW, "REVIEW", "YES", "NO", "MORE");
+        Select(UIScreens.POPUP_SELECT_INVITE, "INVITE", "YES", "NO");
+        Select(UIScreens.POPUP_SIGN_IN_REQUIRE, "SIGNIN_REQUIRE", "OK");
+        View<RewardPopup>(POPUP + UIScreens.POPUP_REWARD, (root, c) => Button<SelectButton>(root, "Close", "NO", root));
+    }
+
+    private static UISprite Sprite(GameObject parent, string name, string spriteName)
+    {
+        UISprite sprite = Child<UISprite>(parent, name);
+        sprite.spriteName = spriteName;
+        return sprite;
+    }
+
+    private static void Named(Component c, string name)
+    {
+        c.gameObject.name = name;
+    }
+
+    private static void Select(string name, string type, params string[] buttons)
+    {
+        View<SelectPopup>(POPUP + name, (root, c) =>
+        {
+            Set(c, "_popupType", type);
+            foreach (string b in buttons)
+            {
+                Button<SelectButton>(root, b.Substring(0, 1) + b.Substring(1).ToLowerInvariant(), b, root);
+            }
+        });
+    }
+
+    private static T[] Pair<T>(Component owner, string field, GameObject parent, string name, int labels) where T : ScoreBoardController
+    {
+        T[] boards = new T[2];
+        for (int p = 0; p < 2; p++)
+        {
+            boards[p] = Child<T>(parent, name + (p + 1) + "P", "_player", p);
+            Many<UILabel>(boards[p], "_scoreLabel", labels, "Score");
+        }
+        Set(owner, field, boards);
+        return boards;
+    }
+
+    private static void Ingame(GameObject root, IngameUI c)
+    {
+        GameObject normal = Node("NormalPanel", root);
+        Set(c, "_normalPanel", normal);
+        PlayerPanelController[] panels = new PlayerPanelController[2];
+        for (int p = 0; p < 2; p++) panels[p] = Child<PlayerPanelController>(normal, "PlayerPanel" + (p + 1), "_player", p);
+        Set(c, "_panelController", panels);
+        GameObject multi = Node("MultiPanel", root);
+        Set(c, "_multiPanel_my", Node("MyPanel", multi));
+        Set(c, "_multiPanel_enemy", Node("EnemyPanel", multi));
+        PlayerPanelController[] multiPanels = new PlayerPanelController[2];
+        GameObject[] gauges = new GameObject[2];
+        for (int p = 0; p < 2; p++)
+        {
+            multiPanels[p] = Child<PlayerPanelController>(multi, "MultiPlayerPanel" + (p + 1), "_player", p);
+            gauges[p] = Child<MulltiTImegage>(multi, "TimeGauge" + (p + 1), "_player", p).gameObject;
+        }
+        Set(c, "_multiPanelController", multiPanels);
+        Set(c, "_multiTimegage", gauges);
+
+        GameObject boards = Node("Boards", root);
+        Pair<ScoreBoardController>(c, "_zerooneBoard", boards, "ZeroOneBoard", 1);
+        Pair<CountUpBoardController>(c, "_countupBoard", boards, "CountUpBoard", GameInfo.COUNT_UP_ROUND_LIMIT);
+        foreach (CriketBoardController b in Pair<CriketBoardController>(c, "_criketBoard", boards, "CricketBoard", 0))
+            Many<UISprite>(b, "_scoreSprite", GameInfo.CRIKET_ROUND_LIMIT, "Marks");
+        foreach (HarfitBoardController b in Pair<HarfitBoardController>(c, "_harfitBoard", boards, "HalfItBoard", 0))
+            Many<UISprite>(b, "_scoreSprite", GameInfo.HARF_IT_ROUND_LIMIT, "Round");
+
+        GameObject stage = Node("StageBoard", root);
+        Set(c, "_stageBoard", stage);
+        ScoreBoardController stage01 = Child<ScoreBoardController>(stage, "StageZeroOneBoard");
+        Many<UILabel>(stage01, "_scoreLabel", 1, "Score");
+        Set(c, "_stageBoard_zeroOne", stage01);
+        StageRTCBoardController rtc = Child<StageRTCBoardController>(stage, "StageRTCBoard");
+        Many<UILabel>(rtc, "_scoreLabel", 9, "Target");
+        Many<UISprite>(rtc, "_hitCircle", 9, "Hit");
+        Many<UISprite>(rtc, "_panel", 9, "Panel");
+        GameObject[] body = new GameObject[8];
+        for (int i = 0; i < body.Length; i++) body[i] = Node("Body" + i, rtc.gameObject);
+        Set(rtc, "_body", body);
+        Set(c, "_stageBoard_RTC", rtc);
+        Set(c, "_stagePanel", Child<StageUI>(root, "StagePanel").gameObject);
+
+        GameObject cameraBoard = Node("CameraBoard", root);
+        Set(c, "_cameraBoard", cameraBoard);
+        Button<IngameButton>(cameraBoard, "Camera", "CAMERA");
+        Set(c, "_pause", Button<IngameButton>(root, "Pause", "PAUSE").gameObject);
+        Set(c, "_normalBoard", new GameObject[0]);
+    }
+
+    private static void StageSelect(GameObject root, StageSelectUI c)
+    {
+        const int rows = 5, perRow = 6;
+        const float rowHeight = 150f;
+        GameObject slide = Node("Slide", root);
+        StageBtnDataController[] rowSet = new StageBtnDataController[rows];
+        for (int r = 0; r < rows; r++)
+        {
+            rowSet[r] = Child<StageBtnDataController>(slide, "Row" + r);
+            rowSet[r].transform.localPosition = new Vector3(0, -r * rowHeight, 0);
+            StageButton[] buttons = new StageButton[perRow];
+            for (int i = 0; i < perRow; i++) buttons[i] = Button<StageButton>(rowSet[r].gameObject, "StageSlot" + (r * perRow + i + 1), "STAGE_BTN");
+            Set(rowSet[r], "_btn", buttons);
+        }
+        Set(c, "_slide", slide.transform);
+        Set(c, "_buttonSet", rowSet);
+        Set(c, "_buttonSetHeight", rowHeight);
+        Set(c, "_maxIndex", GameInfo.MAX_STAGE / perRow - rows);
+        Set(c, "_bottomBGCollider", Box(Node("BottomBG", root), 1, 1));
+        Button<StageButton>(root, "Back", "BACK");
+    }
+
+    private static void Result(GameObject root, ResultPopup c)
+    {
+        GameObject normal = Node("NormalSet", root);
+        Button<ResultButton>(normal, "Retry", "RETRY");
+        Button<ResultButton>(normal, "Menu", "MENU");
+        Set(c, "_normalSet", normal);
+        GameObject win = Node("StageWinSet", root);
+        Button<ResultButton>(win, "Next", "NEXT");
+        Button<ResultButton>(win, "Retry", "RETRY");
+        Button<ResultButton>(win, "StageList", "STAGE");
+        Set(c, "_stageSet_win", win);
+        GameObject lose = Node("StageLoseSet", root);
+        Button<ResultButton>(lose, "Retry", "RETRY");
+        Button<ResultButton>(lose, "StageList", "STAGE");
+        Set(c, "_stageSet_lose", lose);
+
+        c._zeroOne = Panel<ResultZeroOne>(root, "ZeroOneResult");
+        c._countUp = Panel<ResultCountUp>(root, "CountUpResult");
+        Many<UILabel>(c._countUp.GetComponent<ResultCountUp>(), "_myRound", GameInfo.COUNT_UP_ROUND_LIMIT, "MyRound");
+        Many<UILabel>(c._countUp.GetComponent<ResultCountUp>(), "_enemyRound", GameInfo.COUNT_UP_ROUND_LIMIT, "EnemyRound");
+        c._criket = Panel<ResultCriket>(root, "CricketResult");
+        Many<UISprite>(c._criket.GetComponent<ResultCriket>(), "_mySprite", GameInfo.CRIKET_ROUND_LIMIT, "MyMarks");
+        Many<UISprite>(c._criket.GetComponent<ResultCriket>(), "_enemySprite", GameInfo.CRIKET_ROUND_LIMIT, "EnemyMarks");
+        c._harfIt = Panel<ResultHarfit>(root, "HalfItResult");
+        Many<UISprite>(c._harfIt.GetComponent<ResultHarfit>(), "_mySprite", GameInfo.HARF_IT_ROUND_LIMIT, "MyRound");
+        Many<UISprite>(c._harfIt.GetComponent<ResultHarfit>(), "_enemySprite", GameInfo.HARF_IT_ROUND_LIMIT, "EnemyRound");
+        c._RTC = Panel<ResultRTC>(root, "RoundTheClockResult");
+        c._stage = Node("StageResult", root);
+        ResultStage stage = Add<ResultStage>(c._stage);
+        Set(stage, "_shareBtn", Button<ResultButton>(c._stage, "Share", "SHARE_SCREENSHOT").gameObject);
+        Set(stage, "_clear", Sprite(c._stage, "Clear", "StageClear").gameObject);
+        Set(stage, "_fail", Sprite(c._stage, "Fail", "StageFail").gameObject);
+        c._stage.SetActive(false);
+        c._rewardProgress = Child<RewardProgressController>(root, "RewardProgress").gameObject;
+    }
+
+    private static GameObject Panel<T>(GameObject root, string name) where T : ResultPanel
+    {
+        T panel = Child<T>(root, name);
+        Set(panel, "_shareButton", Button<ResultButton>(panel.gameObject, "Share", "SHARE_SCREENSHOT").gameObject);
+        Set(panel, "_win", Sprite(panel.gameObject, "Win", "Win"));
+        Set(panel, "_lose", Sprite(panel.gameObject, "Lose", "Lose"));
+        Set(panel, "_draw", Sprite(panel.gameObject, "Draw", "Draw"));
+        panel.gameObject.SetActive(false);
+        return panel.gameObject;
+    }
+
+    private static void Setting(GameObject root, SettingPopup c)
+    {
+        Button<SettingButton>(root, "Close", "CLOSE");
+        c._soundSprite = Add<UISprite>(Button<SettingButton>(root, "Sound", "SOUND", root).gameObject);
+        Button<SettingButton>(root, "Facebook", "FACEBOOK");
+        Button<SettingButton>(root, "Info", "INFO");
+        GameObject marker = Sprite(root, "SelectedDart", "Selected").gameObject;
+        Button<SettingButton>(root, "DartNormal", "DART_NORMAL", marker);
+        Button<SettingButton>(root, "Dart3Wins", "DART_30", marker);
+        Button<SettingButton>(root, "Dart100Wins", "DART_100", marker);
+        Button<SettingButton>(root, "Dart200Wins", "DART_200", marker);
+        Set(c, "_gdprBtn", Button<SettingButton>(root, "Gdpr", "GDPR").gameObject);
+    }
+}

@@ -1,0 +1,91 @@
+// Stand-in for NGUI: NGUITools (child creation, colliders, camera lookup, UI sound).
+using UnityEngine;
+
+public static class NGUITools
+{
+	static float mSoundVolume = 1f;
+	static AudioSource mSource;
+
+	// The last clip PlaySound would have made heard (only recorded while soundVolume > 0).
+	public static AudioClip lastPlayedSound;
+
+	public static float soundVolume
+	{
+		get { return mSoundVolume; }
+		set { mSoundVolume = value; }
+	}
+
+	public static AudioSource PlaySound(AudioClip clip)
+	{
+		if (clip == null || mSoundVolume <= 0f) return null;
+		lastPlayedSound = clip;
+		if (mSource == null)
+		{
+			GameObject go = new GameObject("NGUI Sound");
+			Object.DontDestroyOnLoad(go);
+			mSource = go.AddComponent<AudioSource>();
+		}
+		mSource.clip = clip;
+		mSource.Play();
+		return mSource;
+	}
+
+	public static GameObject AddChild(GameObject parent)
+	{
+		return Attach(parent, new GameObject("GameObject"));
+	}
+
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		GameObject go = (GameObject)Object.Instantiate(prefab);
+		return Attach(parent, go);
+	}
+
+	static GameObject Attach(GameObject parent, GameObject go)
+	{
+		if (go != null && parent != null)
+		{
+			Transform t = go.transform;
+			t.parent = parent.transform;
+			t.localPosition = Vector3.zero;
+			t.localRotation = Quaternion.identity;
+			t.localScale = Vector3.one;
+			go.layer = parent.layer;
+		}
+		return go;
+	}
+
+	public static BoxCollider AddWidgetCollider(GameObject go)
+	{
+		if (go == null) return null;
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		if (box == null) box = go.AddComponent<BoxCollider>();
+		return box;
+	}
+
+	public static Camera FindCameraForLayer(int layer)
+	{
+		Camera cam = UICamera.FindCameraForLayer(layer);
+		if (cam != null) return cam;
+		cam = Camera.main;
+		if (cam != null) return cam;
+		return Object.FindObjectOfType<Camera>();
+	}
+
+	public static GameObject GetRoot(GameObject go)
+	{
+		if (go == null) return null;
+		Transform t = go.transform;
+		while (t.parent != null) t = t.parent;
+		return t.gameObject;
+	}
+
+	// Active here and in every parent.
+	public static bool IsActive(GameObject go)
+	{
+		if (go == null) return false;
+		for (Transform t = go.transform; t != null; t = t.parent)
+			if (!t.gameObject.activeSelf) return false;
+		return true;
+	}
+}

@@ -1,0 +1,68 @@
+// Stand-in for NGUI: widgets (UIWidget, UISprite, UILabel, UITexture).
+using UnityEngine;
+
+public abstract class UIWidget : MonoBehaviour
+{
+	Color mColor = new Color(1f, 1f, 1f, 1f);
+
+	public int depth;
+	public int width = 100;
+	public int height = 100;
+
+	public Color color
+	{
+		get { return mColor; }
+		set { mColor = value; }
+	}
+
+	public float alpha
+	{
+		get { return mColor.a; }
+		set { Color c = mColor; c.a = value; mColor = c; }
+	}
+
+	// NGUI 2.x: a widget's pixel size is its local scale, so the size is written to both.
+	public virtual void MakePixelPerfect() { }
+
+	protected void SetPixelSize(int w, int h)
+	{
+		width = w;
+		height = h;
+		transform.localScale = new Vector3(w, h, 1f);
+	}
+}
+
+public class UISprite : UIWidget
+{
+	float mFillAmount = 1f;
+
+	public string spriteName { get; set; }
+
+	public float fillAmount
+	{
+		get { return mFillAmount; }
+		set { mFillAmount = Mathf.Clamp01(value); }
+	}
+}
+
+public class UILabel : UIWidget
+{
+	string mText = "";
+
+	public string text
+	{
+		get { return mText; }
+		set { mText = value ?? ""; }
+	}
+}
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture { get; set; }
+
+	public override void MakePixelPerfect()
+	{
+		Texture tex = mainTexture;
+		if (tex != null) SetPixelSize(tex.width, tex.height);
+	}
+}
