@@ -148,7 +148,7 @@ public static class Host
         }
         foreach (KeyValuePair<GameObject, List<string>> view in views)
         {
-            sb.AppendLine("[" + view.Key.name + "] " + string.Join("  ", view.Value));
+            sb.AppendLine("[" + view.Key.name.Replace("(Clone)", "") + "] " + string.Join("  ", view.Value));
         }
         Game game = Game.Instance;
         if (game != null && game.gameState != Game.GameState.NONE)
@@ -165,6 +165,13 @@ public static class Host
 
     private static void Describe(GameObject go, Dictionary<GameObject, List<string>> views)
     {
+        Transform view = go.transform;
+        while (view.parent != null && view.GetComponent<UIScreen>() == null && view.GetComponent<UIPopup>() == null)
+        {
+            view = view.parent;
+        }
+        Transform parent = go.transform.parent;
+        string name = (parent != null && parent != view ? parent.name + "/" : "") + go.name;
         string item = null;
         UILabel label = go.GetComponent<UILabel>();
         UISprite sprite = go.GetComponent<UISprite>();
@@ -175,18 +182,13 @@ public static class Host
         }
         else if (label != null && label.enabled && !string.IsNullOrWhiteSpace(label.text))
         {
-            item = go.name + " \"" + label.text + "\"";
+            item = name + " \"" + label.text + "\"";
         }
         else if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
         {
-            item = go.name + " <" + sprite.spriteName + ">";
+            item = name + " <" + sprite.spriteName + ">";
         }
         if (item == null) return;
-        Transform view = go.transform;
-        while (view.parent != null && view.GetComponent<UIScreen>() == null && view.GetComponent<UIPopup>() == null)
-        {
-            view = view.parent;
-        }
         if (!views.TryGetValue(view.gameObject, out List<string> items)) views[view.gameObject] = items = new List<string>();
         items.Add(item);
     }

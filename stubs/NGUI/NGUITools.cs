@@ -79,13 +79,4 @@ public static class NGUITools
 		while (t.parent != null) t = t.parent;
 		return t.gameObject;
 	}
-
-	// Active here and in every parent.
-	public static bool IsActive(GameObject go)
-	{
-		if (go == null) return false;
-		for (Transform t = go.transform; t != null; t = t.parent)
-			if (!t.gameObject.activeSelf) return false;
-		return true;
-	}
 }

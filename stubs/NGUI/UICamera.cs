@@ -23,7 +23,7 @@ public class UICamera : MonoBehaviour
 	{
 		foreach (UICamera uc in mList)
 		{
-			if (uc == null || !uc.enabled || !NGUITools.IsActive(uc.gameObject)) continue;
+			if (uc == null || !uc.enabled || !uc.gameObject.activeInHierarchy) continue;
 			if (uc.gameObject.layer != layer) continue;
 			Camera cam = uc.GetComponent<Camera>();
 			if (cam != null) return cam;
@@ -34,7 +34,7 @@ public class UICamera : MonoBehaviour
 	// NGUI only reaches active objects with an enabled collider (a disabled UIButton disables its collider).
 	static bool Reachable(GameObject go)
 	{
-		if (!NGUITools.IsActive(go)) return false;
+		if (go == null || !go.activeInHierarchy) return false;
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled) return false;
 		BoxCollider col = go.GetComponent<BoxCollider>();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
-	Color mColor = new Color(1f, 1f, 1f, 1f);
+	[SerializeField] Color mColor = new Color(1f, 1f, 1f, 1f);
 
 	public int depth;
 	public int width = 100;
@@ -34,9 +34,14 @@ public abstract class UIWidget : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-	float mFillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
+	[SerializeField] string mSpriteName;
 
-	public string spriteName { get; set; }
+	public string spriteName
+	{
+		get { return mSpriteName; }
+		set { mSpriteName = value; }
+	}
 
 	public float fillAmount
 	{
@@ -47,7 +52,7 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text
 	{
@@ -58,7 +63,13 @@ public class UILabel : UIWidget
 
 public class UITexture : UIWidget
 {
-	public Texture mainTexture { get; set; }
+	[SerializeField] Texture mTexture;
+
+	public Texture mainTexture
+	{
+		get { return mTexture; }
+		set { mTexture = value; }
+	}
 
 	public override void MakePixelPerfect()
 	{
