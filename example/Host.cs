@@ -16,7 +16,7 @@ public static class Host
     public const float FRAME = 1f / 30f;
     private const int SWIPE_STEPS = 6;
 
-    public const string HELP = "commands: tap X Y | swipe X0 Y0 X1 Y1 | click NAME | press NAME | release NAME | back | pause | resume | wait SECONDS | show | quit";
+    public const string HELP = "commands: tap X Y | swipe X0 Y0 X1 Y1 | click NAME | press NAME | release NAME | back | pause | resume | wait SECONDS | show | quit | peer ...";
 
     /// <summary>Registers the scenes and prefabs, loads the boot scene and runs its first frame.</summary>
     public static void Boot()
@@ -71,7 +71,7 @@ public static class Host
         {
             foreach (Transform t in root.GetComponentsInChildren<Transform>())
             {
-                if (t.gameObject.name == name) found = t.gameObject;
+                if (t.gameObject.name == name || t.gameObject.name.Replace("(Clone)", "") == name) found = t.gameObject;
             }
         }
         return found;
@@ -114,6 +114,7 @@ public static class Host
                 case "resume": UnityPlayer.SendApplicationPause(false); Step(1); break;
                 case "wait": Wait(F(1)); break;
                 case "show": Console.Write(Show()); break;
+                case "peer": Peer.Run(w); break;
                 case "quit": return false;
                 default: Console.WriteLine(HELP); break;
             }
@@ -136,7 +137,8 @@ public static class Host
         if (ui != null)
         {
             sb.AppendLine("screen: " + ui.getCurrentScreenName() + "   popup: " + (ui.getCurrentPopupName() ?? "-")
-                + "   ads: " + (AdmobManager.Instance.isBannerShown ? "banner " : "") + (AdmobManager.Instance.isMiddleShown ? "middle" : ""));
+                + "   ads: " + (AdmobManager.Instance.isBannerShown ? "banner " : "") + (AdmobManager.Instance.isMiddleShown ? "middle" : "")
+                + "   music: " + (((AudioSource)Build.Get(SoundManager.Instance, "_audio")).isPlaying ? "on" : "off") + (Time.timeScale == 0f ? "   time stopped" : ""));
         }
         Dictionary<GameObject, List<string>> views = new Dictionary<GameObject, List<string>>();
         foreach (GameObject root in UnityPlayer.Roots())
@@ -158,7 +160,8 @@ public static class Host
                 game.getThrowCount() + 1, game.gameRound + 1, game.getPlayerScore(0), game.getPlayerScore(1));
             string lit = string.Join(" ", UnityEngine.Object.FindObjectsOfType<TargetEffect>()
                 .Where(e => ((MeshRenderer[])Build.Get(e, "_effect")).Any(r => r != null && r.enabled)).Select(e => e.num));
-            sb.AppendLine(lit.Length > 0 ? ", target lit: " + lit : "");
+            sb.Append(lit.Length > 0 ? ", target lit: " + lit : "");
+            sb.AppendLine(game.getCameraOffset() != Vector3.zero ? ", camera offset " + game.getCameraOffset() : "");
         }
         return sb.ToString();
     }
@@ -178,15 +181,15 @@ public static class Host
         BoxCollider box = go.GetComponent<BoxCollider>();
         if (box != null && box.enabled && go.GetComponents<MonoBehaviour>().Any(Clickable))
         {
-            item = "(" + go.name + ")";
+            item = "(" + go.name.Replace("(Clone)", "") + (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ? " <" + sprite.spriteName + ">" : "") + ")";
         }
         else if (label != null && label.enabled && !string.IsNullOrWhiteSpace(label.text))
         {
-            item = name + " \"" + label.text + "\"";
+            item = name + " \"" + label.text + "\"" + (label.alpha < 1f ? " alpha " + label.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "");
         }
-        else if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+        else if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) && go.transform.localScale != Vector3.zero)
         {
-            item = name + " <" + sprite.spriteName + ">";
+            item = name + " <" + sprite.spriteName + ">" + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "");
         }
         if (item == null) return;
         if (!views.TryGetValue(view.gameObject, out List<string> items)) views[view.gameObject] = items = new List<string>();
@@ -195,6 +198,7 @@ public static class Host
 
     private static bool Clickable(MonoBehaviour c)
     {
-        return c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+        return c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null
+            || c.GetType().GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
     }
 }

@@ -38,6 +38,7 @@ public static class Prefabs
             GameObject center = GetObject(c, "_center_android_ios");
             Button<MainButton>(center, "Classic", "CLASSIC");
             Button<MainButton>(center, "Dual", "DUAL");
+            Button<MainButton>(center, "Multiplayer", "MULTI");
             Button<MainButton>(center, "Stage", "STAGE");
             GameObject bottom = GetObject(c, "_bottomAndroid");
             Button<MainButton>(bottom, "Settings", "SETTING");
@@ -64,7 +65,11 @@ public static class Prefabs
         });
         View<IngameUI>(SCREEN + UIScreens.INGAME_UI, Ingame);
         View<StageSelectUI>(SCREEN + UIScreens.STAGE_SELECT_UI, StageSelect);
-        View<MoreSceneUI>(SCREEN + UIScreens.MORE_SCENE_UI, (root, c) => Many<MoreButton>(c, "_moreBtns", 12, "Icon"));
+        View<MoreSceneUI>(SCREEN + UIScreens.MORE_SCENE_UI, (root, c) =>
+        {
+            foreach (MoreButton b in Many<MoreButton>(c, "_moreBtns", 12, "Icon")) Set(b, "_btnType", "ICON");
+            foreach (string b in new[] { "Close", "More", "Start" }) Set(c, "_" + b.ToLowerInvariant(), Button<MoreButton>(root, b, b.ToUpperInvariant()));
+        });
 
         View<CameraPopup>(POPUP + UIScreens.POPUP_CAMERA, (root, c) => Box(root, 720, 1280));
         View<GameStartPopup>(POPUP + UIScreens.POPUP_GAMESTART, (root, c) =>
@@ -75,7 +80,11 @@ public static class Prefabs
             ((UISprite)Get(c, "_stage_RTC")).spriteName = "RuleRoundTheClock";
             ((UISprite)Get(c, "_stage_01")).spriteName = "RuleZeroOne";
         });
-        View<ContinuePopup>(POPUP + UIScreens.POPUP_CONTINUE);
+        View<ContinuePopup>(POPUP + UIScreens.POPUP_CONTINUE, (root, c) =>
+        {
+            Set(c, "_progress", Sprite(root, "Countdown", "Countdown"));
+            Button<ContinueButton>(root, "Buy", "BUY", root);
+        });
         View<ResultPopup>(POPUP + UIScreens.POPUP_RESULT, Result);
         View<PausePopup>(POPUP + UIScreens.POPUP_PAUSE, (root, c) =>
         {
@@ -89,7 +98,9 @@ public static class Prefabs
         {
             GameObject slide = Node("Slide", root);
             Set(c, "_slide", slide.transform);
-            Set(c, "_signinButton", Sprite(slide, "SignInOut", "SingIn"));
+            Set(c, "_signinButton", Sprite(Button<GPlusButton>(slide, "SignInOut", "SIGNIN").gameObject, "Icon", "SingIn"));
+            Button<GPlusButton>(slide, "Achievements", "ACHIEVEMENT");
+            Button<GPlusButton>(slide, "Leaderboards", "LEADERBOARD");
             Button<UIButtonMessage>(slide, "Close", null, root).functionName = "setSlideOut";
         });
         View<SettingPopup>(POPUP + UIScreens.POPUP_SETTING, Setting);
@@ -98,14 +109,27 @@ public static class Prefabs
             Wire(root);
             ((UISprite)Get(c, "_shot")).spriteName = "GameShot";
         });
-        View<MoveCamPopup>(POPUP + UIScreens.POPUP_MOVECAM);
+        View<MoveCamPopup>(POPUP + UIScreens.POPUP_MOVECAM, (root, c) =>
+        {
+            foreach (string b in new[] { "Up", "Right", "Down", "Left", "Drag" }) Button<MoveCamButton>(root, b, b.ToUpperInvariant(), root);
+        });
         View<WaitPopup>(POPUP + UIScreens.POPUP_WAIT, (root, c) => Set(c, "_button", Button<WaitButton>(root, "Cancel", null).gameObject));
         View<TutorialPopup>(POPUP + UIScreens.POPUP_TUTORIAL, (root, c) =>
         {
             Set(c, "_duration", 1f);
             Set(c, "_waypoint", new[] { new Vector3(0, -300, 0), new Vector3(0, 100, 0) });
         });
-        View<CrossPopup>(POPUP + UIScreens.POPUP_CROSS);
+        View<CrossPopup>(POPUP + UIScreens.POPUP_CROSS, (root, c) =>
+        {
+            UIButtonMessage image = Button<UIButtonMessage>(root, "CrossImage", null, root), close = Button<UIButtonMessage>(root, "Close", null, root);
+            image.functionName = "clickPopup";
+            close.functionName = "backKey";
+            c._crossBtn = image.gameObject;
+            c._sprite = Add<UITexture>(image.gameObject);
+            c._closeBtn = close.gameObject;
+            c._close = Add<UITexture>(close.gameObject);
+        });
+        View<GdprPopup>(POPUP + UIScreens.POPUP_GDPR, (root, c) => Gdpr(root));
 
         Select(UIScreens.POPUP_SELECT_GOMAIN, "GOTO_MAIN", "YES", "NO");
         Select(UIScreens.POPUP_SELECT_RESTART, "RESTART", "YES", "NO");
@@ -114,6 +138,14 @@ public static class Prefabs
         Select(UIScreens.POPUP_SELECT_INVITE, "INVITE", "YES", "NO");
         Select(UIScreens.POPUP_SIGN_IN_REQUIRE, "SIGNIN_REQUIRE", "OK");
         View<RewardPopup>(POPUP + UIScreens.POPUP_REWARD, (root, c) => Button<SelectButton>(root, "Close", "NO", root));
+    }
+
+    /// <summary>The GDPR module's consent view, on the object holding its GdprPopup.</summary>
+    public static void Gdpr(GameObject root)
+    {
+        Child<UILabel>(root, "Consent").text = "May we and our partners use your data to show personalised ads?";
+        Button<UIButtonMessage>(root, "Accept", null, root).functionName = "agree";
+        Button<UIButtonMessage>(root, "Decline", null, root).functionName = "disagree";
     }
 
     private static UISprite Sprite(GameObject parent, string name, string spriteName)
@@ -193,7 +225,9 @@ public static class Prefabs
         for (int i = 0; i < body.Length; i++) body[i] = Node("Body" + i, rtc.gameObject);
         Set(rtc, "_body", body);
         Set(c, "_stageBoard_RTC", rtc);
-        Set(c, "_stagePanel", Child<StageUI>(root, "StagePanel").gameObject);
+        StageUI stagePanel = Child<StageUI>(root, "StagePanel");
+        Set(stagePanel, "_progress", Sprite(stagePanel.gameObject, "DartBar", "DartBar"));
+        Set(c, "_stagePanel", stagePanel.gameObject);
 
         GameObject cameraBoard = Node("CameraBoard", root);
         Set(c, "_cameraBoard", cameraBoard);
@@ -254,8 +288,11 @@ public static class Prefabs
         c._stage = Node("StageResult", root);
         ResultStage stage = Add<ResultStage>(c._stage);
         Set(stage, "_shareBtn", Button<ResultButton>(c._stage, "Share", "SHARE_SCREENSHOT").gameObject);
-        Set(stage, "_clear", Sprite(c._stage, "Clear", "StageClear").gameObject);
+        GameObject clear = Sprite(c._stage, "Clear", "StageClear").gameObject;
+        Set(stage, "_clear", clear);
         Set(stage, "_fail", Sprite(c._stage, "Fail", "StageFail").gameObject);
+        Set(stage, "_star", new[] { Sprite(clear, "StarLeft", "Star"), Sprite(clear, "StarRight", "Star"), Sprite(clear, "StarCenter", "Star") });
+        foreach (string label in new[] { "_stageNum", "_nowScore", "_bestScore" }) Set(stage, label, Child<UILabel>(clear, label.Substring(1)));
         c._stage.SetActive(false);
         c._rewardProgress = Child<RewardProgressController>(root, "RewardProgress").gameObject;
     }
@@ -279,9 +316,9 @@ public static class Prefabs
         Button<SettingButton>(root, "Info", "INFO");
         GameObject marker = Sprite(root, "SelectedDart", "Selected").gameObject;
         Button<SettingButton>(root, "DartNormal", "DART_NORMAL", marker);
-        Button<SettingButton>(root, "Dart3Wins", "DART_30", marker);
-        Button<SettingButton>(root, "Dart100Wins", "DART_100", marker);
-        Button<SettingButton>(root, "Dart200Wins", "DART_200", marker);
+        c._reward_1 = Sprite(Button<SettingButton>(root, "Dart3Wins", "DART_30", marker).gameObject, "Lock", "Lock");
+        c._reward_2 = Sprite(Button<SettingButton>(root, "Dart100Wins", "DART_100", marker).gameObject, "Lock", "Lock");
+        c._reward_3 = Sprite(Button<SettingButton>(root, "Dart200Wins", "DART_200", marker).gameObject, "Lock", "Lock");
         Set(c, "_gdprBtn", Button<SettingButton>(root, "Gdpr", "GDPR").gameObject);
     }
 }

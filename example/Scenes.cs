@@ -15,14 +15,15 @@ public static class Scenes
     {
         SceneManager.Register(BOOT, () => Add<Initialize>(Node("Initialize")));
         SceneManager.Register(UIScreens.SCENE_AGREE, BuildAgree);
+        SceneManager.Register(UIScreens.SCENE_GDPR, BuildGdpr);
         SceneManager.Register(UIScreens.SCENE_GAME, BuildGame);
         Prefabs.Register();
     }
 
-    /// <summary>A UI root with its camera and safe-area fitting; the scene's UI hangs under it.</summary>
+    /// <summary>A UI root with its camera and safe-area fitting, away from the board so no dart meets its colliders.</summary>
     public static GameObject UIRoot(GameObject parent)
     {
-        GameObject root = Node("UI Root", parent);
+        GameObject root = Node("UI Root", parent, 0, -1000f);
         root.layer = LayerMask.NameToLayer("UI");
         UIRoot uiRoot = Add<UIRoot>(root);
         GameObject cam = Node("UICamera", root);
@@ -39,6 +40,17 @@ public static class Scenes
         GameObject ui = UIRoot(scene);
         Child<UILabel>(ui, "Terms").text = "Terms of service and privacy policy";
         MakeButton<AgreeButton>(Node("Agree", ui), null);
+        scene.SetActive(true);
+    }
+
+    /// <summary>The GDPR module's scene: its consent view, which goes on to GameScene once answered.</summary>
+    private static void BuildGdpr()
+    {
+        GameObject scene = Node(UIScreens.SCENE_GDPR);
+        scene.SetActive(false);
+        GameObject popup = Node(UIScreens.POPUP_GDPR, UIRoot(scene));
+        Add<GdprPopup>(popup, "_nextScene", UIScreens.SCENE_GAME);
+        Prefabs.Gdpr(popup);
         scene.SetActive(true);
     }
 
@@ -121,16 +133,17 @@ public static class Scenes
             "_boardController", boardController, "_introCam", intro);
 
         scene.SetActive(true);
+        // In the editor the UI root is a root of the scene, as NGUITools.GetRoot expects.
+        ui.transform.SetParent(null);
     }
 
-    /// <summary>One dart: the thrower script, its shadow, and a collider along its shaft.</summary>
+    /// <summary>One dart: the thrower script, its shadow, and a collider along its shaft on the same object, so OnTriggerEnter reaches Shoot.</summary>
     private static GameObject Dart(string name)
     {
         GameObject dart = Node(name);
         GameObject shadow = Node("Shadow", dart);
         shadow.SetActive(false);
-        GameObject shaft = Node("Shaft", dart, 0, 0, -0.2f);
-        Box(shaft, 0.04f, 0.04f, 0.4f, "Dart");
+        Box(dart, 0.04f, 0.04f, 0.4f, "Dart").center = new Vector3(0, 0, -0.2f);
         Add<Shoot>(dart, "_shadow", shadow.transform);
         return dart;
     }
@@ -194,6 +207,7 @@ public static class Scenes
             {
                 effects[i] = Child<TargetEffect>(selecters[b].gameObject, "Target" + numbers[b][i], "_num", numbers[b][i]);
                 Wire(effects[i].gameObject);
+                foreach (MeshRenderer ring in (MeshRenderer[])Get(effects[i], "_effect")) ring.enabled = false;
             }
             Set(selecters[b], "_effect", effects);
         }

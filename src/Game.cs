@@ -316,6 +316,8 @@ public class Game : MonoBehaviour
 	}
 	public int getRoundScore(int player, int round)
 	{
+		// A stage counts a round for every dart after the third, past MAX_ROUND; those rounds are not kept.
+		if (round >= GameInfo.MAX_ROUND) return 0;
 		return _roundScore[player][round];
 	}
 	public void setRoundScore(int score)

@@ -11,6 +11,7 @@ public class MainButton : MonoBehaviour
 		NONE,
 		CLASSIC,
 		DUAL,
+		MULTI,
 		STAGE,
 		SETTING,
 		SIGNIN,
@@ -35,6 +36,20 @@ public class MainButton : MonoBehaviour
 				Game.Instance.gameMode = Game.GameMode.DUAL;
 				Game.Instance.gameLevel = Game.GameLevel.EASY;
 				UIScreenController.Instance.pushScreen("ModeSelectUI");
+				break;
+			case mainBtn.MULTI:
+				// Online play is 301 against the peer of a quick match; the wait popup stays up until
+				// the room connects, and signed-out players are asked to sign in first.
+				if (!PlayerInfo.Instance.isSignin)
+				{
+					UIScreenController.Instance.pushPopup("SelectPopup_SignInReq");
+					break;
+				}
+				Game.Instance.gameMode = Game.GameMode.MULTI;
+				Game.Instance.gameType = Game.GameType.ZERO_ONE_3;
+				Game.Instance.gameLevel = Game.GameLevel.EASY;
+				UIScreenController.Instance.pushPopup("WaitPopup");
+				SocialManager.Instance.StartQuickGame();
 				break;
 			case mainBtn.STAGE:
 				Game.Instance.gameMode = Game.GameMode.STAGE;

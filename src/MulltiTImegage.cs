@@ -84,6 +84,9 @@ public class MulltiTImegage : MonoBehaviour {
 				// and start again.
 				if(_player == 0){
 					_timeGage.fillAmount = 0;
+					// Restarts the count so the loss fires once, even if a later frame leaves FINISH
+					// (the main menu sets NONE) while this gauge is still active.
+					_time = 0f;
 
 					// 時間切れ
 					Game.Instance.isWin = -1;

@@ -867,7 +867,7 @@ public class Shoot : MonoBehaviour
                             
                             // Each multiplier step adds one mark; marks beyond the third score the
                             // face value only while the opponent has fewer than three, e.g. triple
-                            // 20 with two marks gives one mark and 20 points.
+                            // 20 with two marks gives one mark and 40 points.
                             for (int j = 0; j < multiple; j++)
                             {
                                 if (nCount < 3)
@@ -902,10 +902,10 @@ public class Shoot : MonoBehaviour
                     {
                         // Win
                         _isSkip = true;
-                        int player1Score = Game.Instance.getPlayerScore(0);
-                        int player2Score = Game.Instance.getPlayerScore(1);
-                        // A cricket win compares totals: 1 when player 0 leads, 0 on a tie, -1
-                        // otherwise.
+                        int player1Score = Game.Instance.getPlayerScore(0) + (playerIndex == 0 ? tempScore : 0);
+                        int player2Score = Game.Instance.getPlayerScore(1) + (playerIndex == 1 ? tempScore : 0);
+                        // A cricket win compares totals, this throw's points included: 1 when
+                        // player 0 leads, 0 on a tie, -1 otherwise.
                         Game.Instance.isWin = player1Score > player2Score ? 1 : (
                             (player1Score == player2Score) ? 0 : -1);
                         Game.Instance.gameState = Game.GameState.FINISH;
@@ -1088,7 +1088,7 @@ public class Shoot : MonoBehaviour
             int tempScore = Game.Instance.burstScore;
             Game.Instance.addPlayerScore(tempScore);
             int playerScore = Game.Instance.getPlayerScore();
-            Game.Instance.setRoundScore(playerScore);
+            Game.Instance.setRoundScore(0, playerScore);
             Game.Instance.burstScore = 0;
 
             Game.Instance.turnScore = -1;

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
         UnityEngine.Random.InitState(7);
         Time.timeScale = 1f;
+        NGUITools.soundVolume = 1f;
     }
 
     /// <summary>Boots through the boot scene to the first screen of GameScene.</summary>

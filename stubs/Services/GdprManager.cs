@@ -1,5 +1,7 @@
-// Stand-in for the GDPR region module: the region comes from the setting GDPR_REGION (unset: not a GDPR region), never from a server.
+// Stand-in for the GDPR region module: the region comes from the setting GDPR_REGION (unset: not a GDPR region), never from a server; the player's answer is kept in persistentDataPath/gdpr.
 using System;
+using System.IO;
+using UnityEngine;
 
 public class GdprManager : Service<GdprManager>
 {
@@ -8,13 +10,23 @@ public class GdprManager : Service<GdprManager>
 	public bool isGDPROptionBtnOn;
 
 	/// <summary>
-	/// GDPR_REGION=yes: a GDPR region whose player has not answered yet; checking: the lookup is still running.
+	/// GDPR_REGION=yes: a GDPR region; checking: the lookup is still running. Either asks until the player has answered.
 	/// </summary>
 	public void checkGdprOn()
 	{
 		string region = Environment.GetEnvironmentVariable("GDPR_REGION");
-		isGdprIpChecking = region == "checking";
-		isGdprPopOn = region == "yes";
-		isGDPROptionBtnOn = isGdprPopOn;
+		bool answered = File.Exists(answerPath);
+		isGdprIpChecking = region == "checking" && !answered;
+		isGdprPopOn = region == "yes" && !answered;
+		isGDPROptionBtnOn = region == "yes";
 	}
+
+	public void setConsent(bool consent)
+	{
+		File.WriteAllText(answerPath, consent ? "agreed" : "refused");
+		isGdprIpChecking = isGdprPopOn = false;
+		Debug.Log("[gdpr] " + (consent ? "agreed" : "refused"));
+	}
+
+	private static string answerPath { get { return Path.Combine(Application.persistentDataPath, "gdpr"); } }
 }

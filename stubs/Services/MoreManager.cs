@@ -1,4 +1,9 @@
-// Stand-in for the more-games CDN client: off while nothing has been downloaded.
+// Stand-in for the more-games CDN client: reads the list and pictures it would have left in persistentDataPath (more.json, more_*.png); off until all are there.
+using System;
+using System.IO;
+using LitJson;
+using UnityEngine;
+
 public class MoreManager : Service<MoreManager>
 {
 	public enum MOBI_EXIST { _none, _exist }
@@ -25,6 +30,31 @@ public class MoreManager : Service<MoreManager>
 
 	private IconInfo[] _icons = new IconInfo[0];
 	private MoreEtcImgInfo _etc = new MoreEtcImgInfo();
+
+	// more.json: [{"package": "com.example.app", "image": "icon.png", "installed": false}, ...], the icons
+	// beside it with the screen's pictures more_background, more_btnback, more_gotit, more_xbtn,
+	// more_morebtn and more_startbtn (.png).
+	void Awake()
+	{
+		string dir = Application.persistentDataPath;
+		Func<string, string> picture = name => Path.Combine(dir, "more_" + name + ".png");
+		_etc = new MoreEtcImgInfo
+		{
+			strBackgroundfile = picture("background"), strBtnbackfile = picture("btnback"), strGotitfile = picture("gotit"),
+			strXbtnfile = picture("xbtn"), strMorebtnfile = picture("morebtn"), strStartbtnfile = picture("startbtn"),
+		};
+		string list = Path.Combine(dir, "more.json");
+		string[] files = { list, _etc.strBackgroundfile, _etc.strBtnbackfile, _etc.strGotitfile, _etc.strXbtnfile, _etc.strMorebtnfile, _etc.strStartbtnfile };
+		if (!Array.TrueForAll(files, File.Exists)) return;
+		JsonData icons = JsonMapper.ToObject(File.ReadAllText(list));
+		_icons = new IconInfo[icons.Count];
+		for (int i = 0; i < icons.Count; i++)
+		{
+			_icons[i].strPackage = (string)icons[i]["package"];
+			_icons[i].strImgfile = Path.Combine(dir, (string)icons[i]["image"]);
+			_icons[i].nExist = icons[i].ContainsKey("installed") && (bool)icons[i]["installed"] ? MOBI_EXIST._exist : MOBI_EXIST._none;
+		}
+	}
 
 	public bool isMoreViewOk() { return _icons.Length > 0; }
 

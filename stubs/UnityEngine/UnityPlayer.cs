@@ -254,8 +254,9 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb) Disable(mb);
+            // Also a child that an OnDisable above just deactivated: its scripts still hold their enabled state.
             foreach (Transform child in go.transform.children.ToArray())
-                if (child.gameObject.activeSelf) Deactivate(child.gameObject);
+                Deactivate(child.gameObject);
         }
 
         static void Disable(MonoBehaviour mb)
