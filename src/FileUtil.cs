@@ -43,21 +43,10 @@ public static class FileUtil
     }
 
     /// <summary>
-    /// Null when the file is missing or cannot be read.
+    /// Null when there is no file.
     /// </summary>
     public static byte[] Load(string path)
     {
-        try
-        {
-            return File.ReadAllBytes(path);
-        }
-        catch (IOException)
-        {
-            return null;
-        }
-        catch (UnauthorizedAccessException)
-        {
-            return null;
-        }
+        return File.Exists(path) ? File.ReadAllBytes(path) : null;
     }
 }

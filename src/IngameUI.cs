@@ -109,10 +109,10 @@ public class IngameUI : UIScreen {
 
 		// Only single mode plays against the computer.
 		if (Game.Instance.gameMode == Game.GameMode.SINGLE) {
-			Game.Instance.restartGame ();
+			Game.Instance.startGame ();
 			Game.Instance.setComputer (true);
 		} else {
-			Game.Instance.restartGame ();
+			Game.Instance.startGame ();
 			Game.Instance.setComputer (false);
 		}
 

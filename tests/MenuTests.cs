@@ -52,7 +52,7 @@ public class MenuTests : GameTest
         Assert.Equal(Game.GameType.ZERO_ONE_3, Game.Instance.gameType);
         Assert.Equal(Game.GameLevel.NORMAL, Game.Instance.gameLevel);
 
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Assert.Equal(Game.GameState.READY_FIRE, Game.Instance.gameState);
         Assert.Equal(301, Game.Instance.getPlayerScore(0));
         Assert.Equal(301, Game.Instance.getPlayerScore(1));

@@ -83,7 +83,7 @@ public class MultiplayerTests : GameTest
         Assert.Equal(61, Game.Instance.getPlayerScore(1));
         Throw(0.5f, 0.67f);                                       // double 20 goes out
         Assert.Equal(1, Game.Instance.isWin);
-        Host.Wait(6f);
+        Host.Wait(8.5f);
 
         Assert.Equal("ResultPopup", Popup);
         Assert.Equal(3, PlayerInfo.Instance.winCount);
@@ -95,7 +95,7 @@ public class MultiplayerTests : GameTest
         Assert.Equal(SocialManager.Msg.REMATCH, Sent.Last());
         Assert.Equal("ResultPopup", Popup);
         Host.Run("peer rematch");
-        Host.Step(2);
+        Host.Wait(4.5f);
         Assert.Equal("GameStartPopup", Popup);
         Assert.Equal(301, Game.Instance.getPlayerScore(0));
         Assert.Equal(301, Game.Instance.getPlayerScore(1));

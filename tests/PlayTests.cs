@@ -73,7 +73,7 @@ public class PlayTests : GameTest
         Boot();
         SocialManager.Instance.SignIn();
         Darts.Start("301", "Easy");
-        Host.Wait(0.5f);
+        Host.Wait(4.5f);
         Assert.Equal("GameStartPopup", Darts.Popup);
         Assert.DoesNotContain("target lit", Host.Show());
         Host.Wait(5f);
@@ -107,7 +107,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("CountUp", "Practice");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Assert.Equal("TutorialGuidePopup", Darts.Popup);
         Host.Swipe(0.5f, 0.5f, 0.5f, 0.3f);
         Host.Step(1);
@@ -129,7 +129,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("501", "Hard");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Assert.DoesNotContain("target lit", Host.Show());
         Darts.Throw(0);
         Assert.Equal("M", Darts.Text("ScoreEffect"));
@@ -147,7 +147,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("CountUp", "Dual");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Darts.PlayOut(() => G.currentPlayer == 0 ? 120 : 320);
         Assert.Equal(8 * 60, G.getPlayerScore(0));
         Assert.Equal(8 * 180, G.getPlayerScore(1));
@@ -163,7 +163,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("Cricket", "Normal");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Darts.PlayOut(() => G.pickNumber() == 25 ? 225 : 300 + G.pickNumber());
         int me = G.getPlayerScore(0), com = G.getPlayerScore(1);
         Assert.Contains(new[] { 0, 1 }, p => Enumerable.Range(0, 7).All(i => G.getRoundScore(p, i) >= 3));
@@ -177,7 +177,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("RoundTheClock", "Practice");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Darts.Throw(101);
         Assert.Equal("H", Darts.Text("ScoreEffect"));
         Assert.Equal(2, G.getTargetNumber());
@@ -195,7 +195,7 @@ public class PlayTests : GameTest
     {
         Boot();
         Darts.Start("HalfIt", "Easy");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Darts.PlayOut(() => G.pickNumber());
         Assert.Equal(3 * (20 + 16 + 14 + 14 + 30 + 50), G.getPlayerScore(0));
         Assert.Equal(1, G.isWin);

@@ -11,7 +11,7 @@ public class RulesTests : GameTest
     {
         Boot();
         Darts.Start(type, level);
-        Host.Wait(6f);
+        Host.Wait(8.5f);
     }
 
     [Fact]

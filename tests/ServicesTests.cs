@@ -237,7 +237,7 @@ public class ServicesTests : GameTest
         Click("Classic");
         Click("HalfIt");
         Click("Practice");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         for (int i = 0; i < 30 && Popup() != "ResultPopup"; i++)
         {
             Host.Swipe(0.5f, 0.2f, 0.5f, 0.5f);

@@ -21,7 +21,7 @@ public class SettingsTests : GameTest
         Click("Classic");
         Click("301");
         Click("Practice");
-        Host.Wait(3f);
+        Host.Wait(7f);
         Assert.Equal(Game.GameState.READY_FIRE, Game.Instance.gameState);
     }
 
@@ -84,7 +84,7 @@ public class SettingsTests : GameTest
         Click("Classic");
         Click("301");
         Click("Easy");
-        Host.Wait(3f);
+        Host.Wait(7f);
         for (int i = 0; i < 3; i++)
         {
             Host.Swipe(0.5f, 0.2f, 0.5f, 0.5f);
@@ -176,7 +176,16 @@ public class SettingsTests : GameTest
     [Fact]
     public void BackKeyGoesToTheIntroThenTheReviewThenTheTopPopupThenTheScreen()
     {
-        StartPractice();
+        Boot();
+        Click("Classic");
+        Click("301");
+        Click("Practice");
+        Host.Wait(1f);
+        Assert.Equal(Game.GameState.INIT_GAME, Game.Instance.gameState);
+        Host.Run("back");
+        Host.Step(1);
+        Assert.Equal("GameStartPopup", Popup());
+        Host.Wait(3f);
         Assert.Equal("TutorialGuidePopup", Popup());
         Host.Run("back");
         Assert.Equal("PausePopup", Popup());
@@ -185,15 +194,22 @@ public class SettingsTests : GameTest
         Assert.Equal("TutorialGuidePopup", Popup());
         Assert.Equal(1f, Time.timeScale);
 
-        Game.Instance.startGame();
+        Click("Pause");
+        Click("NewGame");
+        Click("Yes");
         Host.Step(2);
-        Host.Run("back");
-        Host.Step(1);
         Assert.Equal("GameStartPopup", Popup());
         Host.Wait(3f);
-        Game.Instance.startGame();
+        Click("Pause");
+        Click("Menu");
+        Click("Yes");
         Host.Step(2);
+        Click("Classic");
+        Click("301");
+        Click("Practice");
+        Host.Wait(1f);
         Host.Tap(0.5f, 0.5f);
+        Host.Step(1);
         Assert.Equal("GameStartPopup", Popup());
         Host.Wait(3f);
 

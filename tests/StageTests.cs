@@ -29,7 +29,7 @@ public class StageTests : GameTest
         Click("Stage");
         Assert.False(Host.Find("StageSlot2").GetComponent<BoxCollider>().enabled);
         Click("StageSlot1");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         // Stage 1: 18 darts, 3 stars with 12 left, 2 stars with 6 left; targets 20, 25, 3.
         Assert.Equal(6f / 18f * 338f, View<UISprite>("star2_line").transform.localPosition.x, 3);
         Assert.Equal(12f / 18f * 338f, View<UISprite>("star3_line").transform.localPosition.x, 3);
@@ -48,7 +48,7 @@ public class StageTests : GameTest
             Assert.NotEqual(Vector3.zero, Host.Find(star).transform.localScale);
 
         Click("Next");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Assert.Equal("2", View<UILabel>("stage").text);
         Assert.Equal(21, Game.Instance.maxDart);
 
@@ -68,7 +68,7 @@ public class StageTests : GameTest
         Boot();
         Click("Stage");
         Click("StageSlot1");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         for (int i = 0; i < 18; i++) Throw(MISS);
         Assert.Equal("ContinuePopup", Popup());
 
@@ -87,7 +87,7 @@ public class StageTests : GameTest
         // The purchase restarted the 30 s count.
         Host.Wait(25f);
         Assert.Equal("ContinuePopup", Popup());
-        Host.Wait(6f);
+        Host.Wait(8.5f);
 
         Assert.Equal("ResultPopup", Popup());
         Assert.True(Host.Find("Fail").activeSelf);
@@ -98,7 +98,7 @@ public class StageTests : GameTest
 
         // A retry that clears shows the clear layout in the same result popup.
         Click("Retry");
-        Host.Wait(6f);
+        Host.Wait(8.5f);
         Assert.Equal("18", View<UILabel>("leftDart").text);
         Throw(0.6f);
         Throw(0.445f);

@@ -143,6 +143,9 @@ namespace UnityEngine
         {
             CultureInfo culture = CultureInfo.CurrentCulture;
             if (string.IsNullOrEmpty(culture.Name)) return "en";
+            // The game's plugin names Chinese by its script: zht traditional, zhc simplified.
+            if (culture.TwoLetterISOLanguageName == "zh")
+                return culture.Name.Contains("Hant") || culture.Name.EndsWith("TW") || culture.Name.EndsWith("HK") || culture.Name.EndsWith("MO") ? "zht" : "zhc";
             return culture.TwoLetterISOLanguageName;
         }
 
