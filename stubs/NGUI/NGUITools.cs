@@ -6,9 +6,6 @@ public static class NGUITools
 	static float mSoundVolume = 1f;
 	static AudioSource mSource;
 
-	// The last clip PlaySound would have made heard (only recorded while soundVolume > 0).
-	public static AudioClip lastPlayedSound;
-
 	public static float soundVolume
 	{
 		get { return mSoundVolume; }
@@ -18,7 +15,6 @@ public static class NGUITools
 	public static AudioSource PlaySound(AudioClip clip)
 	{
 		if (clip == null || mSoundVolume <= 0f) return null;
-		lastPlayedSound = clip;
 		if (mSource == null)
 		{
 			GameObject go = new GameObject("NGUI Sound");
@@ -28,11 +24,6 @@ public static class NGUITools
 		mSource.clip = clip;
 		mSource.Play();
 		return mSource;
-	}
-
-	public static GameObject AddChild(GameObject parent)
-	{
-		return Attach(parent, new GameObject("GameObject"));
 	}
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UICamera (event delivery; the host's Click/Press/Drag stand for touches).
+// Stand-in for NGUI: UICamera (event delivery; the host's Click/Press stand for touches).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class UICamera : MonoBehaviour
 	static readonly List<UICamera> mList = new List<UICamera>();
 
 	public static GameObject hoveredObject;
-	public static Camera currentCamera;
 
 	void OnEnable()
 	{
@@ -44,7 +43,6 @@ public class UICamera : MonoBehaviour
 	public static void Click(GameObject go)
 	{
 		if (!Reachable(go)) return;
-		currentCamera = NGUITools.FindCameraForLayer(go.layer);
 		hoveredObject = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
@@ -55,16 +53,8 @@ public class UICamera : MonoBehaviour
 	public static void Press(GameObject go, bool pressed)
 	{
 		if (!Reachable(go)) return;
-		currentCamera = NGUITools.FindCameraForLayer(go.layer);
 		if (pressed) hoveredObject = go;
 		go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
 		if (!pressed && hoveredObject == go) hoveredObject = null;
-	}
-
-	public static void Drag(GameObject go, Vector2 delta)
-	{
-		if (!Reachable(go)) return;
-		currentCamera = NGUITools.FindCameraForLayer(go.layer);
-		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 	}
 }

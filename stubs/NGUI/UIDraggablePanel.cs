@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIDraggablePanel (a panel scrolled vertically by drags).
+// Stand-in for NGUI: UIDraggablePanel, the base whose Start, OnEnable and LateUpdate CustomDragPanel calls.
 using UnityEngine;
 
 public class UIDraggablePanel : MonoBehaviour
@@ -8,16 +8,4 @@ public class UIDraggablePanel : MonoBehaviour
 	protected virtual void OnEnable() { }
 
 	protected void LateUpdate() { }
-
-	public void Drag(Vector2 delta)
-	{
-		Vector3 pos = transform.localPosition;
-		pos.y += delta.y;
-		transform.localPosition = pos;
-	}
-
-	protected void OnDrag(Vector2 delta)
-	{
-		Drag(delta);
-	}
 }

@@ -4,8 +4,6 @@ using UnityEngine;
 public class UIRoot : MonoBehaviour
 {
 	public int manualHeight = 1280;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 
 	public int activeHeight { get { return manualHeight; } }
 

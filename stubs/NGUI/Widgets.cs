@@ -5,29 +5,17 @@ public abstract class UIWidget : MonoBehaviour
 {
 	[SerializeField] Color mColor = new Color(1f, 1f, 1f, 1f);
 
-	public int depth;
-	public int width = 100;
-	public int height = 100;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
-
 	public float alpha
 	{
 		get { return mColor.a; }
 		set { Color c = mColor; c.a = value; mColor = c; }
 	}
 
-	// NGUI 2.x: a widget's pixel size is its local scale, so the size is written to both.
+	// NGUI 2.x: a widget's pixel size is its local scale.
 	public virtual void MakePixelPerfect() { }
 
 	protected void SetPixelSize(int w, int h)
 	{
-		width = w;
-		height = h;
 		transform.localScale = new Vector3(w, h, 1f);
 	}
 }

@@ -50,8 +50,6 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) => Result<T>(Invoke(methodName, args, false));
 
-        public void CallStatic(string methodName, params object[] args) => Invoke(methodName, args, true);
-
         public T CallStatic<T>(string methodName, params object[] args) => Result<T>(Invoke(methodName, args, true));
 
         public T GetStatic<T>(string fieldName)
@@ -108,16 +106,11 @@ namespace UnityEngine
                     return Self();
                 case IntentClass + ".getAction/0":
                     return state.GetValueOrDefault("action");
-                case IntentClass + ".getType/0":
-                    return state.GetValueOrDefault("type");
-                case IntentClass + ".getStringExtra/1":
                 case IntentClass + ".getParcelableExtra/1":
                     return state.GetValueOrDefault("extra:" + Text(args[0]));
 
                 case "static " + UriClass + ".parse/1":
                     return new AndroidJavaObject(UriClass, false, new Dictionary<string, object> { ["uri"] = Text(args[0]) });
-                case UriClass + ".toString/0":
-                    return state["uri"];
 
                 case ActivityClass + ".startActivity/1":
                     var intent = args[0] as AndroidJavaObject;

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FarClipPlane = 1000f;
-        [SerializeField] float m_Depth;
         [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 
         public static Camera main
@@ -29,30 +27,6 @@ namespace UnityEngine
         {
             get => m_FieldOfView;
             set => m_FieldOfView = value;
-        }
-
-        public float nearClipPlane
-        {
-            get => m_NearClipPlane;
-            set => m_NearClipPlane = value;
-        }
-
-        public float farClipPlane
-        {
-            get => m_FarClipPlane;
-            set => m_FarClipPlane = value;
-        }
-
-        public float depth
-        {
-            get => m_Depth;
-            set => m_Depth = value;
-        }
-
-        public Rect rect
-        {
-            get => m_Rect;
-            set => m_Rect = value;
         }
 
         public Rect pixelRect => new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
@@ -89,22 +63,5 @@ namespace UnityEngine
             Vector3 onNear = transform.rotation * ViewportToCamera(new Vector3(position.x, position.y, m_NearClipPlane));
             return new Ray(transform.position + onNear, onNear);
         }
-
-        Vector3 ScreenToViewport(Vector3 p)
-        {
-            Rect r = pixelRect;
-            return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            Rect r = pixelRect;
-            return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewport(position));
-
-        public Ray ScreenPointToRay(Vector3 pos) => ViewportPointToRay(ScreenToViewport(pos));
     }
 }

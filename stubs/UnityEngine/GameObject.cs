@@ -34,8 +34,6 @@ namespace UnityEngine
             set => m_Tag = value ?? "Untagged";
         }
 
-        public bool CompareTag(string tag) => m_Tag == tag;
-
         public bool activeSelf => m_Active;
 
         public bool activeInHierarchy => m_Active && (m_Transform.parent is null || m_Transform.parent.gameObject.activeInHierarchy);
@@ -98,26 +96,11 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (Component c in components)
                 if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) list.Add(c);
             return list.ToArray();
         }
 
@@ -143,8 +126,6 @@ namespace UnityEngine
                 Collect(child.gameObject, list, includeInactive);
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -168,20 +149,6 @@ namespace UnityEngine
                 Debug.LogError(error);
             }
         }
-
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Trim('/').Split('/');
-            foreach (GameObject go in Engine.objects)
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                Transform t = go.m_Transform;
-                int i = path.Length - 1;
-                for (; i >= 0 && t is not null && t.name == path[i]; i--) t = t.parent;
-                if (i < 0 && (!name.StartsWith("/", StringComparison.Ordinal) || t is null)) return go;
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -199,19 +166,7 @@ namespace UnityEngine
             set => m_GameObject.tag = value;
         }
 
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
-            m_GameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

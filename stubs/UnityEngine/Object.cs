@@ -51,13 +51,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.RequestDestroy(obj);
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj is null || obj.destroyed) return;
-            Engine.DestroyNow(obj);
-            Engine.AfterCall();
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -98,8 +91,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Clone(original, null, true, position, rotation);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, default, default);
 
         static Object Clone(Object original, Transform parent, bool posed, Vector3 position, Quaternion rotation)
         {

@@ -7,18 +7,11 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] bool m_IsTrigger;
 
         public bool enabled
         {
             get => m_Enabled;
             set => m_Enabled = value;
-        }
-
-        public bool isTrigger
-        {
-            get => m_IsTrigger;
-            set => m_IsTrigger = value;
         }
     }
 
@@ -43,10 +36,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -92,7 +83,6 @@ namespace UnityEngine
                 Vector3 min = box.center - half, max = box.center + half;
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 int axis = -1;
-                float side = 0f;
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
                 {
@@ -101,28 +91,23 @@ namespace UnityEngine
                         miss = o[k] < min[k] || o[k] > max[k];
                         continue;
                     }
-                    float t1 = (min[k] - o[k]) / d[k], t2 = (max[k] - o[k]) / d[k], s = -1f;
+                    float t1 = (min[k] - o[k]) / d[k], t2 = (max[k] - o[k]) / d[k];
                     if (t1 > t2)
                     {
                         (t1, t2) = (t2, t1);
-                        s = 1f;
                     }
                     if (t1 > near)
                     {
                         near = t1;
                         axis = k;
-                        side = s;
                     }
                     far = Math.Min(far, t2);
                     miss = near > far;
                 }
                 if (miss || axis < 0 || near < 0f || near > maxDistance) continue;
-                Vector3 scale = t.lossyScale, n = Vector3.zero;
-                n[axis] = side / (scale[axis] == 0f ? 1f : scale[axis]);
                 hits.Add(new RaycastHit
                 {
                     point = ray.origin + dir * near,
-                    normal = (t.rotation * n).normalized,
                     distance = near,
                     collider = box,
                 });

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources, TextAsset, and SceneManager/Scene (UnityEngine.SceneManagement).
+// Stand-in for the Unity engine: Resources, TextAsset, and SceneManager (UnityEngine.SceneManagement).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,10 +13,6 @@ namespace UnityEngine
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml" };
 
         public static void Register(string path, Object asset) => registered[path] = asset;
-
-        public static Object Load(string path) => Load(path, typeof(Object));
-
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -44,40 +40,22 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string m_Text;
-        readonly byte[] m_Bytes;
-
-        public TextAsset(string text)
-        {
-            m_Text = text ?? "";
-            m_Bytes = Encoding.UTF8.GetBytes(m_Text);
-        }
 
         internal TextAsset(byte[] bytes)
         {
-            m_Bytes = bytes;
             using var reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true);
             m_Text = reader.ReadToEnd();
         }
 
         public string text => m_Text;
-        public byte[] bytes => m_Bytes;
-
-        public override string ToString() => m_Text;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-
-        public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
 
         public static void Register(string name, Action builder) => Engine.sceneBuilders[name] = builder;
     }

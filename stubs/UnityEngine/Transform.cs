@@ -58,8 +58,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent
         {
@@ -70,26 +68,6 @@ namespace UnityEngine
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in t.children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next is null) return null;
-                t = next;
-            }
-            return t;
-        }
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -138,23 +116,12 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(m_LocalRotation) * (point - m_LocalPosition), m_LocalScale);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-        public void LookAt(Transform target)
-        {
-            if (target is not null) LookAt(target.position);
-        }
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude < 1e-12f) return;
             rotation = Quaternion.LookRotation(direction, Vector3.up);
         }
-
-        public void Translate(Vector3 translation) => position += TransformDirection(translation);
-
-        public void Rotate(Vector3 eulers) => localRotation = m_LocalRotation * Quaternion.Euler(eulers);
 
         static Vector3 Divide(Vector3 v, Vector3 by) =>
             new Vector3(by.x == 0f ? 0f : v.x / by.x, by.y == 0f ? 0f : v.y / by.y, by.z == 0f ? 0f : v.z / by.z);

@@ -43,7 +43,6 @@ namespace UnityEngine
             Engine.coroutines.Clear();
             Engine.pendingDestroy.Clear();
             Engine.pendingScene = null;
-            Engine.activeScene = "";
             Engine.sceneBuilders.Clear();
             Engine.assetDepth = 0;
             Engine.depth = 0;
@@ -99,7 +98,6 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         internal static string pendingScene;
-        internal static string activeScene = "";
         internal static int assetDepth, depth;
         internal static bool inFrame, flushing;
         static long yieldSeq;
@@ -417,7 +415,6 @@ namespace UnityEngine
         {
             foreach (GameObject root in UnityPlayer.Roots())
                 if (!root.dontDestroy) DestroyNow(root);
-            activeScene = sceneName;
             depth++;
             try
             {
@@ -534,8 +531,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)timeExact;
-        public static float unscaledTime => (float)unscaledTimeExact;
         public static float realtimeSinceStartup => (float)unscaledTimeExact;
         public static int frameCount { get; internal set; }
 
@@ -564,7 +559,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -589,7 +583,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button >= 0 && button < 3 && heldNow[button];
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
 
         public static void ResetInputAxes()
         {
@@ -599,13 +592,7 @@ namespace UnityEngine
         }
 
         public static void SetTouch(TouchPhase phase, Vector2 position) =>
-            pendingTouch = new Touch { fingerId = 0, phase = phase, position = position };
-
-        public static void SetMouseButton(int button, bool held, Vector3 position)
-        {
-            Input.held[button] = held;
-            pendingMouse = position;
-        }
+            pendingTouch = new Touch { phase = phase, position = position };
 
         public static void PressKey(KeyCode key) => pendingKeys.Add(key);
 
@@ -646,8 +633,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 720;
         public static int height { get; private set; } = 1280;
-        public static float dpi => 320f;
-        public static Rect safeArea => new Rect(0f, 0f, width, height);
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
