@@ -3,12 +3,11 @@ using UnityEngine;
 
 public class AdmobManager : Service<AdmobManager>
 {
-	public bool isCreated { get; private set; }
 	public bool isBannerShown { get; private set; }
 	public bool isMiddleShown { get; private set; }
 	public int interCount { get; private set; }
 
-	public void createAd() { isCreated = true; }
+	public void createAd() { }
 	public void showBanner() { setBanner(true); }
 	public void hideBanner() { setBanner(false); }
 	public void showMiddle() { setMiddle(true); }

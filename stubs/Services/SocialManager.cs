@@ -10,11 +10,11 @@ public class SocialManager : Service<SocialManager>
 	public bool isRecvReady;
 
 	public bool isSignedIn { get; private set; }
-	public string screenName { get; private set; }
 	public readonly HashSet<string> achievements = new HashSet<string>();
 	public readonly Dictionary<string, int> leaderboards = new Dictionary<string, int>();
 
-	public void sendScreenName(string name) { screenName = name; }
+	// Analytics screen names go nowhere here.
+	public void sendScreenName(string name) { }
 
 	public void getInappPrices() { }
 
