@@ -192,8 +192,11 @@ public static class Prefabs
         for (int p = 0; p < 2; p++) panels[p] = Child<PlayerPanelController>(normal, "PlayerPanel" + (p + 1), "_player", p);
         Set(c, "_panelController", panels);
         GameObject multi = Node("MultiPanel", root);
-        Set(c, "_multiPanel_my", Node("MyPanel", multi));
-        Set(c, "_multiPanel_enemy", Node("EnemyPanel", multi));
+        GameObject my = Node("MyPanel", multi), enemy = Node("EnemyPanel", multi);
+        Add<SetFlag>(my, "player", 0);
+        Add<SetFlag>(enemy, "player", 1);
+        Set(c, "_multiPanel_my", my);
+        Set(c, "_multiPanel_enemy", enemy);
         PlayerPanelController[] multiPanels = new PlayerPanelController[2];
         GameObject[] gauges = new GameObject[2];
         for (int p = 0; p < 2; p++)

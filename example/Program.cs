@@ -1,6 +1,7 @@
 using System;
+using UnityEngine;
 
-/// <summary>Boots the game to its first screen, then reads commands, one a line.</summary>
+/// <summary>Boots the game to its first screen, reads commands, one a line, and pauses it as it closes.</summary>
 public static class Program
 {
     public static void Main()
@@ -14,5 +15,7 @@ public static class Program
         {
             if (!Host.Run(line)) break;
         }
+        // A phone pauses the app before it closes.
+        UnityPlayer.SendApplicationPause(true);
     }
 }

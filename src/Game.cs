@@ -466,6 +466,7 @@ public class Game : MonoBehaviour
 		_computer.reset();
 		removeDart();
 		resetTempScore();
+		turnScore = 0;
 		gameRound = 0;
 		setDefaultScore();
 		resetTargetNum();

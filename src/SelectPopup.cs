@@ -168,6 +168,8 @@ public class SelectPopup : UIPopup
 		if (MoreManager.Instance.isMoreViewOk ()) {
 			UIScreenController.Instance.pushScreen ("MoreSceneUI");
 			UIScreenController.Instance.closePopup (popupName);
+			if (_popupType == POPUP_TYPE.REVIEW)
+				gameObject.SetActive (false);
 		} else {
 			Plugins.DevPage ();
 		}

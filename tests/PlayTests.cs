@@ -103,6 +103,28 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void TheTurnCameraShowsOnlyThisGamesTurnAfterAGameLeftMidTurn()
+    {
+        Boot();
+        Darts.Start("301", "Practice");
+        Host.Wait(8.5f);
+        Darts.Throw(320);
+        Darts.Throw(225);
+        Click("Pause");
+        Click("Menu");
+        Click("Yes");
+        Host.Wait(1f);
+        Darts.Start("301", "Practice");
+        Host.Wait(8.5f);
+        Darts.Throw(320);
+        Darts.Throw(320);
+        Darts.Throw(120);
+        Host.Wait(1f);
+        Assert.Equal("CameraPopup", Darts.Popup);
+        Assert.Equal("-140", Darts.Text("scoreLabel"));
+    }
+
+    [Fact]
     public void ASwipeThatIsNoThrowShowsTheTutorialAndADartPastEverythingIsGivenBack()
     {
         Boot();
