@@ -143,6 +143,29 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
+    public void ThePeerLeavingDuringTheStartBannerEndsTheMatchOnceAsAWin()
+    {
+        Boot();
+        SocialManager.Instance.SignIn();
+        Click("Multiplayer");
+        Host.Run("peer join");
+        Host.Wait(6f);
+        Assert.Equal("GameStartPopup", Popup);
+        Host.Run("peer left");
+        Host.Wait(36f);
+        Assert.Equal("ResultPopup", Popup);
+        Assert.Equal(1, Game.Instance.isWin);
+        Assert.Equal(1, PlayerInfo.Instance.winCount);
+        Assert.Equal(0, PlayerInfo.Instance.loseCount);
+
+        Click("Menu");
+        Host.Step(2);
+        Assert.Equal("MainUI", UIScreenController.Instance.getCurrentScreenName());
+        Assert.Null(Popup);
+        Assert.Null(Host.Find("GameStartPopup"));
+    }
+
+    [Fact]
     public void EveryKindOfMessageReadsBackAsWritten()
     {
         foreach (SocialManager.Msg kind in System.Enum.GetValues(typeof(SocialManager.Msg)))

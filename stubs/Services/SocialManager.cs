@@ -113,6 +113,7 @@ public class SocialManager : Service<SocialManager>
 	private bool _isConnecting;
 	private bool _isSendRematch;
 	private bool _isRecvRematch;
+	private int _peerResult;
 
 	public void StartQuickGame() { _isConnecting = true; }
 
@@ -123,6 +124,7 @@ public class SocialManager : Service<SocialManager>
 		isInRoom = true;
 		_isFirst = !peerFirst;
 		_isSendRematch = _isRecvRematch = false;
+		_peerResult = 0;
 		UIScreenController.Instance.closePopup("WaitPopup");
 		UIScreenController.Instance.pushScreen("IngameUI");
 	}
@@ -164,12 +166,24 @@ public class SocialManager : Service<SocialManager>
 	}
 
 	// The peer's word ends a match still running here: it lost (out of time, or left) or won.
+	// It is held until the game can take it, in a turn with no dart in the air; the intro and the
+	// start banner go on meanwhile, the banner without waiting for the READY of a peer who is done.
 	private void finish(int isWin)
 	{
-		if (Game.Instance.gameState == Game.GameState.FINISH) return;
-		Game.Instance.isWin = isWin;
+		if (Game.Instance.gameState != Game.GameState.FINISH) _peerResult = isWin;
+	}
+
+	void Update()
+	{
+		if (_peerResult == 0) return;
+		Game.GameState state = Game.Instance.gameState;
+		if (state == Game.GameState.INIT_GAME || state == Game.GameState.INIT_GAME_NOCAM) isRecvReady = true;
+		if (state == Game.GameState.FINISH || Game.Instance.gameMode != Game.GameMode.MULTI) _peerResult = 0;
+		if (state != Game.GameState.READY_FIRE || _peerResult == 0) return;
+		Game.Instance.isWin = _peerResult;
 		Game.Instance.gameState = Game.GameState.FINISH;
 		UIScreenController.Instance.pushPopup("GameshotPopup");
+		_peerResult = 0;
 	}
 
 	private void rematch()
