@@ -30,7 +30,7 @@ public class MultiplayerTests : GameTest
 
     private static SocialManager.Msg[] Sent => SocialManager.Instance.sent.Select(m => (SocialManager.Msg)m[0]).ToArray();
 
-    /// <summary>Signs in, asks for a quick match and lets the peer join and get ready.</summary>
+    /// <summary>Signs in, asks for a quick match and lets the peer (from France) join and get ready.</summary>
     private void StartMatch()
     {
         Boot();
@@ -38,7 +38,7 @@ public class MultiplayerTests : GameTest
         Click("Multiplayer");
         Host.Step(1);
         Assert.Equal("WaitPopup", Popup);
-        Host.Run("peer join");
+        Host.Run("peer join FR");
         Host.Run("peer dart_type 2");
         Host.Run("peer ready");
         WaitForTurn();
@@ -59,7 +59,9 @@ public class MultiplayerTests : GameTest
         Assert.Equal(Game.GameMode.MULTI, Game.Instance.gameMode);
         Assert.Equal(Game.GameType.ZERO_ONE_3, Game.Instance.gameType);
         Assert.Equal(PlayerInfo.DartType.WIN_100, PlayerInfo.Instance.dartTypeEnemy);
-        Assert.Equal(new[] { SocialManager.Msg.DART_TYPE, SocialManager.Msg.READY }, Sent);
+        Assert.Equal(new[] { SocialManager.Msg.NATION, SocialManager.Msg.DART_TYPE, SocialManager.Msg.READY }, Sent);
+        Assert.Equal("NATION " + PlayerInfo.Instance.nationalCode, SocialManager.Describe(SocialManager.Instance.sent[0]));
+        Assert.Equal("FR", ((UISprite)Build.Get(Host.Find("EnemyPanel").GetComponent<SetFlag>(), "_flag")).spriteName);
         Assert.Equal(0, Game.Instance.currentPlayer);
 
         for (int i = 0; i < 3; i++) Throw(0.5f, 0.575f);            // treble 20 three times: 121 left

@@ -1,6 +1,7 @@
 // Stand-in for Play Games (sign-in, achievements, leaderboards, real-time rooms) and the billing plug-in: signed out at start, billing always unpaid.
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using UnityEngine;
 
 public class SocialManager : Service<SocialManager>
@@ -105,8 +106,9 @@ public class SocialManager : Service<SocialManager>
 	}
 
 	// Real-time room with one peer: a quick match waits for the peer to join (the host or a test says
-	// so and who throws first), then both sides exchange messages in one byte format.
-	public enum Msg : byte { DART, DART_TYPE, READY, REMATCH, GAME_CLEAR, GAME_OVER, LEFT }
+	// so, who throws first and the peer's national code), then both sides exchange messages in one
+	// byte format, this side's national code first.
+	public enum Msg : byte { DART, DART_TYPE, READY, REMATCH, GAME_CLEAR, GAME_OVER, LEFT, NATION }
 
 	public bool isInRoom { get; private set; }
 	public readonly List<byte[]> sent = new List<byte[]>();
@@ -117,7 +119,7 @@ public class SocialManager : Service<SocialManager>
 
 	public void StartQuickGame() { _isConnecting = true; }
 
-	public void OnPeerJoined(bool peerFirst)
+	public void OnPeerJoined(bool peerFirst, string peerNationalCode = null)
 	{
 		if (!_isConnecting) return;
 		_isConnecting = false;
@@ -125,6 +127,8 @@ public class SocialManager : Service<SocialManager>
 		_isFirst = !peerFirst;
 		_isSendRematch = _isRecvRematch = false;
 		_peerResult = 0;
+		PlayerInfo.Instance.enemyNationalCode = peerNationalCode;
+		send(Write(Msg.NATION, code: PlayerInfo.Instance.nationalCode));
 		UIScreenController.Instance.closePopup("WaitPopup");
 		UIScreenController.Instance.pushScreen("IngameUI");
 	}
@@ -202,8 +206,8 @@ public class SocialManager : Service<SocialManager>
 	}
 
 	// The kind; for a dart then x, y, z (big-endian floats), the score (255: bust) and the multiple;
-	// for the dart type, the type (carried as score).
-	public static byte[] Write(Msg kind, Vector3 pos = default(Vector3), int score = 0, int multiple = 0)
+	// for the dart type, the type (carried as score); for the nation, the code in ASCII.
+	public static byte[] Write(Msg kind, Vector3 pos = default(Vector3), int score = 0, int multiple = 0, string code = null)
 	{
 		List<byte> data = new List<byte> { (byte)kind };
 		if (kind == Msg.DART)
@@ -214,6 +218,7 @@ public class SocialManager : Service<SocialManager>
 		}
 		if (kind == Msg.DART || kind == Msg.DART_TYPE) data.Add((byte)score);
 		if (kind == Msg.DART) data.Add((byte)multiple);
+		if (kind == Msg.NATION) data.AddRange(Encoding.ASCII.GetBytes(code ?? ""));
 		return data.ToArray();
 	}
 
@@ -238,6 +243,7 @@ public class SocialManager : Service<SocialManager>
 		Vector3 pos;
 		int score, multiple;
 		Msg kind = Read(data, out pos, out score, out multiple);
+		if (kind == Msg.NATION) return "NATION " + Encoding.ASCII.GetString(data, 1, data.Length - 1);
 		if (kind == Msg.DART) return string.Format("DART at ({0:0.00}, {1:0.00}) score {2} x{3}", pos.x, pos.y, score, multiple);
 		return kind == Msg.DART_TYPE ? "DART_TYPE " + (PlayerInfo.DartType)score : kind.ToString();
 	}
