@@ -83,7 +83,7 @@ public static class Scenes
         DartBoardController boardController = Add<DartBoardController>(boardPanel,
             "_board", boards,
             "_blockController", Blocks(scene),
-            "_wayPoint_M", new[] { new Vector3(-1f, 0.4f, 0), new Vector3(-0.5f, -0.4f, 0), Vector3.zero, new Vector3(0.5f, -0.4f, 0), new Vector3(1f, 0.4f, 0) },
+            "_wayPoint_M", new[] { new Vector3(-1f, 0, 0), new Vector3(-0.5f, 0.4f, 0), Vector3.zero, new Vector3(0.5f, 0.4f, 0), new Vector3(1f, 0, 0) },
             "_wayPoint_V", new[] { new Vector3(0, 0.8f, 0), Vector3.zero, new Vector3(0, -0.8f, 0) },
             "_wayPoint_H", new[] { new Vector3(-1f, 0, 0), Vector3.zero, new Vector3(1f, 0, 0) },
             "_wayPoint_D", new[] { new Vector3(0, 0.6f, 0), new Vector3(0.8f, 0, 0), new Vector3(0, -0.6f, 0), new Vector3(-0.8f, 0, 0), new Vector3(0, 0.6f, 0) },

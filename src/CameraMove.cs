@@ -189,9 +189,7 @@ public class CameraMove : MonoBehaviour
 			{
 				if (Time.realtimeSinceStartup < _time)
 				{
-					// Fade length is effectively 1 second of t, so with SCORE_FADE_IN 0.3 alpha
-					// starts near 0.7, not 0.
-					float t = 1f - (_time - Time.realtimeSinceStartup);
+					float t = 1f - (_time - Time.realtimeSinceStartup) / SCORE_FADE_IN;
 					float val = Mathf.Lerp(0f, 1f, t);
 					val = Mathf.Clamp01(val);
 					
@@ -226,7 +224,7 @@ public class CameraMove : MonoBehaviour
 			{
 				if (Time.realtimeSinceStartup < _time)
 				{
-					float t = 1f - (_time - Time.realtimeSinceStartup);
+					float t = 1f - (_time - Time.realtimeSinceStartup) / SCORE_FADE_OUT;
 					float val = Mathf.Lerp(1f, 0f, t);
 					val = Mathf.Clamp01(val);
 					

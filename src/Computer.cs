@@ -373,6 +373,7 @@ public class Computer : MonoBehaviour
                 break;
         }
 
+        if (throwCount > throwCountMax) rate = 1f;
         return rate;
     }
 
@@ -434,6 +435,7 @@ public class Computer : MonoBehaviour
                 break;
         }
 
+        if (throwCount > throwCountMax) rate = 1f;
         return rate;
     }
 
@@ -767,7 +769,6 @@ public class Computer : MonoBehaviour
                     else          range = Random.Range(0.58500004f,0.900f);
                     break;
             }
-            range = Random.Range(0f, 0.9f);
         }
 
         return range;

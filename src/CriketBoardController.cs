@@ -34,11 +34,11 @@ public class CriketBoardController : ScoreBoardController
 				break;
 			}
 			
-			// Hits 2 and 3 only swap the sprite and rely on an earlier 1 having enabled it.
 			case 2:
 			case 3:
 			{
 				string sptName = "UiCricket" + score;
+				_scoreSprite[index].enabled = true;
 				_scoreSprite[index].spriteName = sptName;
 				break;
 			}

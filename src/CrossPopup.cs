@@ -54,15 +54,12 @@ public class CrossPopup : UIPopup {
 			bool imgDownload = false;
 			string path = string.Format ("{0}{1}", Application.persistentDataPath, imageName);
 
+			// An image that is missing or does not decode is skipped alike.
 			if (File.Exists (path)) {
-				imgDownload = true;
+				imgDownload = setTexture (path);
 			}
 
 			if( imgDownload ){
-				if (setTexture (path) == false) {
-					return false;
-				}
-				
 				Vector3 sprite_scale = _sprite.transform.localScale;
 				Vector3 close_scale = _close.transform.localScale;
 
@@ -76,7 +73,7 @@ public class CrossPopup : UIPopup {
 				NGUITools.AddWidgetCollider (_closeBtn);
 			
 			}else {
-				// An entry whose image is not on disk is skipped and the next one tried; recursion
+				// An entry whose image is not shown is skipped and the next one tried; recursion
 				// ends once the index reaches crossCnt and cross is switched off.
 				crossIndex++;
 				CrossManager.Instance.setCrossIndex (crossIndex);

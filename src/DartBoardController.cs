@@ -125,10 +125,14 @@ public class DartBoardController : MonoBehaviour {
 				rail.SetActive(false);
 
 			// All M rails use the angle and length of the first segment, with the sign flipped on
-			// each one, so the waypoints must form equal-length zigzag legs.
-			float angle = Vector3.Angle(_wayPoint_M[0], _wayPoint_M[1]);
+			// each one, so the waypoints must form equal-length zigzag legs. Like the path in
+			// Update, the rails scale x by moveLength / 100.
+			float railRatio = moveLength / 100f;
+			Vector3 leg = _wayPoint_M[1] - _wayPoint_M[0];
+			leg.x *= railRatio;
+			float angle = Mathf.Atan2(leg.y, leg.x) * Mathf.Rad2Deg;
 
-			float distance = Vector3.Distance(_wayPoint_M[0], _wayPoint_M[1]);
+			float distance = leg.magnitude;
 
 			for(int i = 0; i < _rail_M.Length; i++)
 			{
@@ -137,6 +141,7 @@ public class DartBoardController : MonoBehaviour {
 				// Rail i sits at the midpoint of waypoints i and i+1, so _wayPoint_M needs one
 				// more entry than _rail_M (5 for 4).
 				Vector3 pos = Vector3.Lerp(_wayPoint_M[i], _wayPoint_M[i + 1], 0.5f);
+				pos.x *= railRatio;
 
 				_rail_M[i].transform.localPosition = pos;
 				_rail_M[i].transform.localEulerAngles = new Vector3(0, 0, angle);

@@ -691,7 +691,11 @@ public class Game : MonoBehaviour
 		// 1인용일 경우 고정
 		if (_currentPlayer >= 2 || gameLevel == GameLevel.PRACTICE || gameMode == GameMode.STAGE) {
 			_currentPlayer = 0;
-			
+		}
+		
+		// A round ends when the turn comes back to the player who threw first (in multiplayer,
+		// player 1 when the peer starts).
+		if (_currentPlayer == (gameMode == GameMode.MULTI && !SocialManager.Instance._isFirst ? 1 : 0)) {
 			// 라운드 증가
 			gameRound++;
 			

@@ -43,7 +43,7 @@ public class GameStartPopup : UIPopup
 
     #region Public - Framework Function
 
-    private void Start()
+    private void Awake()
     {
         Vector3 scale_default = _background.transform.localScale;
         _bgScale = new Vector3(scale_default.x, 200, 1.0f);
@@ -139,6 +139,12 @@ public class GameStartPopup : UIPopup
         SocialManager.Instance.isSendReady = false;
         SocialManager.Instance.isRecvReady = false;
 
+        // Nothing else to do while the scene is torn down and the game is already gone.
+        if (Game.Instance == null)
+        {
+            return;
+        }
+
         bool showTutorial = false;
 
         // Stage 1 always brings up the tutorial and clears the stage tutorial flag; classic and
@@ -169,8 +175,8 @@ public class GameStartPopup : UIPopup
         // Reset
         float now = Time.realtimeSinceStartup;
 
-        // Multiplayer stops in NONE after SLOW and resumes at FAST_OUT only once both sides are
-        // ready; _time carries on counting meanwhile.
+        // Multiplayer stops in NONE after SLOW and resumes at FAST_OUT, from its start, only once
+        // both sides are ready.
         if (Game.Instance.gameMode == Game.GameMode.MULTI)
         {
             if (_state == State.NONE)
@@ -179,8 +185,7 @@ public class GameStartPopup : UIPopup
                 {
                     SocialManager.Instance.isSendReady = false;
                     SocialManager.Instance.isRecvReady = false;
-                    // _time is not reset here, so any time already counted past FAST_DURATION
-                    // makes FAST_OUT finish on its next frame.
+                    _time = 0;
                     _state = State.FAST_OUT;
                 }
             }

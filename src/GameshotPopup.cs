@@ -35,7 +35,7 @@ public class GameshotPopup : UIPopup
 
     #region Public - Framework Function
 
-    private void Start()
+    private void Awake()
     {
         Vector3 scale_default = _background.transform.localScale;
         // Open height is fixed at 130 and the closed height is 0; the width keeps the scene value.

@@ -907,11 +907,11 @@ public class PlayerInfo : MonoBehaviour
         {
             ConvertStringToArrayConflict( dic[Key.GRADE], ref _grade, true );
         }
-        // Unlike stars and best scores, these three take the cloud value as it is. A missing key
-        // sets them to 0.
-        _clearStage = ( dic.ContainsKey( Key.CLEARLEVEL ) ) ? int.Parse( dic[Key.CLEARLEVEL] ) : 0;
-        _winCount = ( dic.ContainsKey( Key.WIN_COUNT ) ) ? int.Parse( dic[Key.WIN_COUNT] ) : 0;
-        _loseCount = ( dic.ContainsKey( Key.LOSE_COUNT ) ) ? int.Parse( dic[Key.LOSE_COUNT] ) : 0;
+        // Like stars and best scores, these three keep the larger of the local and cloud values. A
+        // missing key counts as 0.
+        _clearStage = Mathf.Max( _clearStage, ( dic.ContainsKey( Key.CLEARLEVEL ) ) ? int.Parse( dic[Key.CLEARLEVEL] ) : 0 );
+        _winCount = Mathf.Max( _winCount, ( dic.ContainsKey( Key.WIN_COUNT ) ) ? int.Parse( dic[Key.WIN_COUNT] ) : 0 );
+        _loseCount = Mathf.Max( _loseCount, ( dic.ContainsKey( Key.LOSE_COUNT ) ) ? int.Parse( dic[Key.LOSE_COUNT] ) : 0 );
 
         reader.Close();
         stream.Close();

@@ -112,6 +112,7 @@ public class PlayerPanelController : MonoBehaviour {
 				_turnSprite.enabled = false;
 				
 				_fadeState = FadeState.NONE;
+				_time = 0f;
 			}
 		}
 	}

@@ -107,6 +107,7 @@ public class ScoreBoardController : MonoBehaviour {
 				_turnSprite.alpha = 0.0f;
 				_turnSprite.enabled = false;
 				_fadeState = FadeState.NONE;
+				_time = 0.0f;
 			}
 		}
 	}

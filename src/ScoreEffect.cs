@@ -53,9 +53,8 @@ public class ScoreEffect : MonoBehaviour
         {
             if(Time.realtimeSinceStartup < _time)
             {
-                // Progress is 1 minus seconds left, not divided by the duration; with 0.2 s left
-                // lerpVal starts at 0.8, so the fade begins near full alpha.
-                float lerpVal = 1 - (_time - Time.realtimeSinceStartup);
+                // Progress is 1 minus the share of FADE_IN_DURATION left, so the fade starts at 0.
+                float lerpVal = 1 - (_time - Time.realtimeSinceStartup) / FADE_IN_DURATION;
 				lerpVal = Mathf.Clamp01(lerpVal);
                 float alphaVal = Mathf.Lerp(0, 1, lerpVal);
                 
@@ -82,9 +81,9 @@ public class ScoreEffect : MonoBehaviour
         {
             if(Time.realtimeSinceStartup < _time)
             {
-                // Same formula for the 0.5 s fade-out: it starts at 0.5 and reaches 1 as time runs
+                // Same formula for the 0.5 s fade-out: it starts at 0 and reaches 1 as time runs
                 // out.
-                float lerpVal = 1 - (_time - Time.realtimeSinceStartup);
+                float lerpVal = 1 - (_time - Time.realtimeSinceStartup) / FADE_OUT_DURATION;
 				lerpVal = Mathf.Clamp01(lerpVal);
                 float alphaVal = Mathf.Lerp(1, 0, lerpVal);
                 

@@ -34,6 +34,7 @@ public class Share : MonoBehaviour
             screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             screenTexture.Apply();
             byte[] imageByte = screenTexture.EncodeToPNG();
+            Destroy(screenTexture);
 
 
             // A timestamp to the second names the file, so two shares in the same second overwrite

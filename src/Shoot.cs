@@ -139,7 +139,10 @@ public class Shoot : MonoBehaviour
             {
                 for (int i = 0; i < hits.Length; i++)
                 {
-                    nearest = hits[i];
+                    if (!hits[i].collider.tag.Equals("Dart") && hits[i].distance < nearest.distance)
+                    {
+                        nearest = hits[i];
+                    }
                 }
             }
             hit = nearest;

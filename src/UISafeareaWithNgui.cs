@@ -142,8 +142,8 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 		string[] scaleSprit = scale.Split('|');
 		if(scaleSprit.Length >= 2)
 		{
-			float val1 = float.Parse(scaleSprit[0]);
-			float val2 = float.Parse(scaleSprit[1]);
+			float val1 = float.Parse(scaleSprit[0], System.Globalization.CultureInfo.InvariantCulture);
+			float val2 = float.Parse(scaleSprit[1], System.Globalization.CultureInfo.InvariantCulture);
 			// A zero part is ignored so the scale never divides by zero elsewhere.
 			if(val1 != 0) ret.x = val1;
 			if(val2 != 0) ret.y = val2;

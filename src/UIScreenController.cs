@@ -280,12 +280,16 @@ public class UIScreenController : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		// The new popup is active before the old one hides; unlike pushPopup, the old one is not
-		// put on the stack.
-		if(!String.IsNullOrEmpty(_currentPopup) && !_currentPopup.Equals(popupName))
-		{
-			_cachedPopup[_currentPopup].SetActive(false);
-		}
+		// put on the stack. The new one is current first, so the old one's closing brings back
+		// no covered popup; a covered popup switched to is no longer covered.
+		string oldPopup = _currentPopup;
 		_currentPopup = popupName;
+		if(_popupStack.Count > 0 && _popupStack.Peek().Equals(popupName))
+			_popupStack.Pop();
+		if(!String.IsNullOrEmpty(oldPopup) && !oldPopup.Equals(popupName))
+		{
+			_cachedPopup[oldPopup].SetActive(false);
+		}
 	}
 	
 	IEnumerator showPopupCoroutine(string popupName)
@@ -323,7 +327,8 @@ public class UIScreenController : MonoBehaviour
 			_currentPopup = null;
 		}
 
-		if(_popupStack.Count <= 0)
+		// A covered popup comes back only when no other popup is showing.
+		if(_popupStack.Count <= 0 || !String.IsNullOrEmpty(_currentPopup))
 		   return;
 		
 		// Skips restoring when the stack top is empty or is the popup that just closed.

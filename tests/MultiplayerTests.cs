@@ -31,14 +31,14 @@ public class MultiplayerTests : GameTest
     private static SocialManager.Msg[] Sent => SocialManager.Instance.sent.Select(m => (SocialManager.Msg)m[0]).ToArray();
 
     /// <summary>Signs in, asks for a quick match and lets the peer (from France) join and get ready.</summary>
-    private void StartMatch()
+    private void StartMatch(bool peerFirst = false)
     {
         Boot();
         SocialManager.Instance.SignIn();
         Click("Multiplayer");
         Host.Step(1);
         Assert.Equal("WaitPopup", Popup);
-        Host.Run("peer join FR");
+        Host.Run(peerFirst ? "peer join first FR" : "peer join FR");
         Host.Run("peer dart_type 2");
         Host.Run("peer ready");
         WaitForTurn();
@@ -130,7 +130,14 @@ public class MultiplayerTests : GameTest
     [Fact]
     public void ThePeerLeavingMidMatchEndsItAsAWin()
     {
-        StartMatch();
+        // The peer throws first, so its turn and then this side's make the first round.
+        StartMatch(peerFirst: true);
+        Assert.Equal(1, Game.Instance.currentPlayer);
+        PeerTurn("0 0.46 20 3");
+        Assert.Equal(0, Game.Instance.gameRound);
+        for (int i = 0; i < 3; i++) Throw(0.5f, 0.575f);
+        Assert.Equal(1, Game.Instance.gameRound);
+        Assert.Equal(1, Game.Instance.currentPlayer);
         System.IO.TextWriter console = System.Console.Out;
         System.IO.StringWriter printed = new System.IO.StringWriter();
         System.Console.SetOut(printed);

@@ -80,12 +80,23 @@ public class PlayTests : GameTest
         Assert.Contains("target lit: 20", Host.Show());
         Assert.Equal(320, G.pickNumber());
 
-        Darts.Throw(320);
+        // The hit's score fades in from nothing over 0.2 s, shows, then fades out from full.
+        Darts.Aim(320);
+        for (int i = 0; i < 30 && Host.Find("ScoreEffect") == null; i++) Host.Step(1);
+        UILabel effect = Host.Find("ScoreEffect").GetComponentInChildren<UILabel>();
+        Host.Step(1);
+        Assert.InRange(effect.alpha, 0.1f, 0.4f);
+        Host.Wait(0.35f);
+        Assert.InRange(effect.alpha, 0.7f, 1f);
         Assert.Equal(241, G.getPlayerScore(0));
         Assert.Equal("60", Darts.Text("ScoreEffect"));
         Assert.Equal("60", Darts.Text("PlayerPanel1"));
         Darts.Throw(320);
         Darts.Throw(320);
+        UILabel turn = (UILabel)Build.Get(Host.Find("CameraPopup").GetComponent<CameraPopup>(), "_scoreLabel");
+        for (int i = 0; i < 60 && turn.text != "-180"; i++) Host.Step(1);
+        Host.Step(1);
+        Assert.InRange(turn.alpha, 0f, 0.4f);
         Host.Wait(1f);
         Assert.Equal("CameraPopup", Darts.Popup);
         Assert.Equal("-180", Darts.Text("scoreLabel"));

@@ -42,6 +42,11 @@ public class RulesTests : GameTest
         Assert.Equal(0, G.getPlayerScore(0));
         Assert.Equal(Game.GameState.FINISH, G.gameState);
         Assert.Equal(1, G.isWin);
+
+        // The game-shot banner's background opens to its full width.
+        for (int i = 0; i < 300 && Darts.Popup != "GameshotPopup"; i++) Host.Step(1);
+        Host.Wait(0.3f);
+        Assert.Equal(1f, ((UISprite)Build.Get(Host.Find("GameshotPopup").GetComponent<GameshotPopup>(), "_background")).transform.localScale.x);
     }
 
     [Fact]
@@ -66,6 +71,8 @@ public class RulesTests : GameTest
         // All closed ends the game; the closing triple's two extra marks count towards the result.
         for (int i = 0; i < 6; i++) G.setRoundScore(0, i, 3);
         G.setRoundScore(0, 6, 2);
+        Assert.Contains("CricketBoard1P/Marks5 <UiCricket3>", Host.Show());
+        Assert.Contains("CricketBoard1P/Marks6 <UiCricket2>", Host.Show());
         G.setPlayerScore(1, 60);
         Darts.Throw(315);
         Assert.Equal(70, G.getPlayerScore(0));
@@ -148,6 +155,14 @@ public class RulesTests : GameTest
                 Assert.Equal(ring * 100 + number, (int)score.Invoke(computer, new object[] { a, r }));
                 Assert.InRange(Mathf.DeltaAngle(angle, a), -9f, 9f);
             }
+        }
+
+        // A throw whose ring roll fails lands anywhere but the ring it aimed at.
+        for (int i = 0; i < 300; i++)
+        {
+            int ring = 1 + i % 3;
+            float r = (float)range.Invoke(computer, new object[] { false, ring, false });
+            Assert.NotEqual(ring * 100 + 20, (int)score.Invoke(computer, new object[] { 90f, r }));
         }
     }
 }

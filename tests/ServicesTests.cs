@@ -117,6 +117,8 @@ public class ServicesTests : GameTest
         player.setBestNum(1, 10);
         player.setGrade(2, 1);
         player.setBestNum(2, 80);
+        player.clearStage = 2;
+        player.winCount = 5;
         ToggleSignIn();
         ToggleSignIn();
 
@@ -131,12 +133,18 @@ public class ServicesTests : GameTest
         player.setBestNum(1, 90);
         player.setGrade(2, 3);
         player.setBestNum(2, 20);
+        player.clearStage = 3;
+        player.winCount = 1;
+        player.loseCount = 4;
         ToggleSignIn();
 
         Assert.Equal(3, player.getGrade(1));
         Assert.Equal(3, player.getGrade(2));
         Assert.Equal(90, player.getBestNum(1));
         Assert.Equal(80, player.getBestNum(2));
+        Assert.Equal(3, player.clearStage);
+        Assert.Equal(5, player.winCount);
+        Assert.Equal(4, player.loseCount);
     }
 
     [Fact]

@@ -113,6 +113,22 @@ public class SettingsTests : GameTest
     [Fact]
     public void TheCoveredPausePopupComesBackAndGoingToTheMenuClosesAll()
     {
+        // The turn camera covers the move-camera popup; pausing switches the camera out for the
+        // pause popup alone, and continuing brings the covered popup back.
+        StartPractice();
+        Click("Camera");
+        for (int i = 0; i < 3; i++) Darts.Throw(320);
+        Assert.Equal("CameraPopup", Popup());
+        Host.Run("pause");
+        Host.Step(1);
+        Assert.Equal("PausePopup", Popup());
+        Assert.Null(Host.Find("MoveCamPopup"));
+        Click("Continue");
+        Host.Step(1);
+        Assert.Equal("MoveCamPopup", Popup());
+        Assert.Null(Host.Find("PausePopup"));
+        UnityPlayer.Reset();
+
         StartPractice();
         Click("Pause");
         Click("Menu");
@@ -185,6 +201,8 @@ public class SettingsTests : GameTest
         Host.Run("back");
         Host.Step(1);
         Assert.Equal("GameStartPopup", Popup());
+        Host.Wait(0.3f);
+        Assert.Equal(1f, ((UISprite)Build.Get(Host.Find("GameStartPopup").GetComponent<GameStartPopup>(), "_background")).transform.localScale.x);
         Host.Wait(3f);
         Assert.Equal("TutorialGuidePopup", Popup());
         Host.Run("back");

@@ -25,6 +25,9 @@ public class StageTests : GameTest
     [Fact]
     public void StageOnePlayedToAClearGivesThreeStarsSavesTheGradeAndGoesOnToStageTwo()
     {
+        // On a phone whose language writes one and a half as 1,5 the screen scale "1.0|1.0" is still one.
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("de-DE");
+        Assert.Equal(Vector2.one, UISafeareaWithNGUI.getScreenScaleVector());
         Boot();
         Click("Stage");
         Assert.False(Host.Find("StageSlot2").GetComponent<BoxCollider>().enabled);
@@ -135,6 +138,24 @@ public class StageTests : GameTest
         Assert.Equal(3, mission.getMissionCount());
         Assert.Equal(10, game.getTargetNumber(0));
         Assert.Equal(25, mission.getLastMission());
+
+        // 61,23,15,7,1,5,46,11,...: the zigzag path at 46 %, whose x the board's moves scale by 0.46;
+        // each rail lies along its leg of that path.
+        PlayerInfo.Instance.currentStage = 61;
+        mission.readStageData();
+        Vector3[] path = (Vector3[])Build.Get(board, "_wayPoint_M");
+        GameObject[] rails = (GameObject[])Build.Get(board, "_rail_M");
+        for (int i = 0; i < rails.Length; i++)
+        {
+            Vector3 a = path[i], b = path[i + 1];
+            a.x *= 0.46f;
+            b.x *= 0.46f;
+            Transform rail = rails[i].transform;
+            Assert.Equal((a.x + b.x) / 2f, rail.localPosition.x, 4);
+            Assert.Equal((a.y + b.y) / 2f, rail.localPosition.y, 4);
+            Assert.Equal(Vector3.Distance(a, b), rail.localScale.x, 4);
+            Assert.Equal(0f, Mathf.DeltaAngle(Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg, rail.localEulerAngles.z), 2);
+        }
 
         // 599,40,14,7,4,2,0,4,2,1,0,120,8,20,8,1,220,301,125
         PlayerInfo.Instance.currentStage = 599;
