@@ -71,8 +71,9 @@ public class RulesTests : GameTest
         // All closed ends the game; the closing triple's two extra marks count towards the result.
         for (int i = 0; i < 6; i++) G.setRoundScore(0, i, 3);
         G.setRoundScore(0, 6, 2);
-        Assert.Contains("CricketBoard1P/Marks5 <UiCricket3>", Host.Show());
-        Assert.Contains("CricketBoard1P/Marks6 <UiCricket2>", Host.Show());
+        string board = Host.Show();
+        Assert.Contains("CricketBoard1P/Marks5 <UiCricket3>", board);
+        Assert.Contains("CricketBoard1P/Marks6 <UiCricket2>", board);
         G.setPlayerScore(1, 60);
         Darts.Throw(315);
         Assert.Equal(70, G.getPlayerScore(0));
