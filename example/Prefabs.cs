@@ -202,7 +202,7 @@ public static class Prefabs
         for (int p = 0; p < 2; p++)
         {
             multiPanels[p] = Child<PlayerPanelController>(multi, "MultiPlayerPanel" + (p + 1), "_player", p);
-            gauges[p] = Child<MulltiTImegage>(multi, "TimeGauge" + (p + 1), "_player", p).gameObject;
+            gauges[p] = Child<MultiTimeGage>(multi, "TimeGauge" + (p + 1), "_player", p).gameObject;
         }
         Set(c, "_multiPanelController", multiPanels);
         Set(c, "_multiTimegage", gauges);

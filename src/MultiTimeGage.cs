@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MulltiTImegage : MonoBehaviour {
+public class MultiTimeGage : MonoBehaviour {
 
 	[SerializeField]
 	private int _player;
