@@ -105,9 +105,9 @@ public class BlockMoveController : MonoBehaviour
                 angle = -angle;
             }            
             
-            Vector3 jj = _target1.transform.localEulerAngles;
-            jj.z = angle;
-            _target1.transform.localEulerAngles = jj;
+            Vector3 euler = _target1.transform.localEulerAngles;
+            euler.z = angle;
+            _target1.transform.localEulerAngles = euler;
         }
 
         else if(_action == ActionType.PATROL_SINGLE)
@@ -117,9 +117,9 @@ public class BlockMoveController : MonoBehaviour
                 if(_time < _duration_move)
                 {
                     float t = _time / _duration_move;
-                    Vector3 jj = Vector3.Lerp(_waypoint1[0], _waypoint1[1], t);
+                    Vector3 pos = Vector3.Lerp(_waypoint1[0], _waypoint1[1], t);
 
-                    _target1.transform.position = jj;
+                    _target1.transform.position = pos;
                 }
                 else
                 {
@@ -149,9 +149,9 @@ public class BlockMoveController : MonoBehaviour
                 if(_time < _duration_move)
                 {            
                     float t = _time / _duration_move;
-                    Vector3 jj = Vector3.Lerp(_waypoint1[1], _waypoint1[0], t);
+                    Vector3 pos = Vector3.Lerp(_waypoint1[1], _waypoint1[0], t);
 
-                    _target1.transform.position = jj;
+                    _target1.transform.position = pos;
                 }
                 else
                 {
@@ -182,13 +182,13 @@ public class BlockMoveController : MonoBehaviour
                 {
                     float t = _time / _duration_move;
                     // Both waypoint arrays need at least two entries, or indexing throws.
-                    Vector3 jj = Vector3.Lerp(_waypoint1[0], _waypoint1[1], t);
+                    Vector3 pos = Vector3.Lerp(_waypoint1[0], _waypoint1[1], t);
 
-                    _target1.transform.position = jj;
+                    _target1.transform.position = pos;
 
-                    jj = Vector3.Lerp(_waypoint2[0], _waypoint2[1], t);
+                    pos = Vector3.Lerp(_waypoint2[0], _waypoint2[1], t);
 
-                    _target2.transform.position = jj;
+                    _target2.transform.position = pos;
                 }
                 else
                 {
@@ -215,13 +215,13 @@ public class BlockMoveController : MonoBehaviour
                 if (_time < _duration_move)
                 {
                     float t = _time / _duration_move;
-                    Vector3 jj = Vector3.Lerp(_waypoint1[1], _waypoint1[0], t);
+                    Vector3 pos = Vector3.Lerp(_waypoint1[1], _waypoint1[0], t);
 
-                    _target1.transform.position = jj;
+                    _target1.transform.position = pos;
 
-                    jj = Vector3.Lerp(_waypoint2[1], _waypoint2[0], t);
+                    pos = Vector3.Lerp(_waypoint2[1], _waypoint2[0], t);
 
-                    _target2.transform.position = jj;
+                    _target2.transform.position = pos;
                 }
                 else
                 {

@@ -41,7 +41,7 @@ public class CameraMove : MonoBehaviour
     private float _time;
 
     [SerializeField] private bool _growAway = false;
-    private bool _isAutoAproach = false;
+    private bool _isAutoApproach = false;
    
     
     private bool _isRemoveDart = false;
@@ -174,11 +174,11 @@ public class CameraMove : MonoBehaviour
 
 	           	Game.Instance.turnScore = 0; 
 	            
-	            if (_isAutoAproach == true)
+	            if (_isAutoApproach == true)
 	            {
 	                // 카메라 멀수 있도록 코일틴 호출 해 줌
 	                StartCoroutine("setGrowAway");
-	                _isAutoAproach = false;
+	                _isAutoApproach = false;
 	            }
 	        }
     	}
@@ -311,7 +311,7 @@ public class CameraMove : MonoBehaviour
         _time = 0f;
         _isReset = isReset;
 
-        _isAutoAproach = autoApproach;
+        _isAutoApproach = autoApproach;
         _isRemoveDart = removeDart;
         
 		// 게임 오버 예외
@@ -392,17 +392,17 @@ public class CameraMove : MonoBehaviour
     /// </summary>
     public Vector3 GetPointAtTime(float t)
     {
-        float arg = 1 - t;
-        float p1t = t * t;
+        float u = 1 - t;
+        float tt = t * t;
 
-        float arg2 = arg * arg;
-        float arg3 = arg2 * arg;
-        float p3t = p1t * t;
+        float uu = u * u;
+        float uuu = uu * u;
+        float ttt = tt * t;
 
-        Vector3 p = arg3 * _startPosition;
-        p += 3 * arg2 * t * _waypoint1;
-        p += 3 * arg * p1t * _waypoint2;
-        p += p3t * _targetPosition;
+        Vector3 p = uuu * _startPosition;
+        p += 3 * uu * t * _waypoint1;
+        p += 3 * u * tt * _waypoint2;
+        p += ttt * _targetPosition;
         return p;
     }
 }

@@ -14,13 +14,13 @@ public class CameraPopup : UIPopup
         if(Game.Instance.gameType == Game.GameType.ROUND_THE_CLOCK)
         return;
 
-        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
-        if(cameraPos == null)
+        CameraMove cameraMove = Camera.main.GetComponent<CameraMove>();
+        if(cameraMove == null)
             return;
         
         // Subscribed on enable and removed in OnDisable so a hidden popup never gets updates.
-        cameraPos.alphaCon += new CameraMove.AlphaControl(setAlpha);
-        cameraPos.setScore += new CameraMove.SetScore(setScore);
+        cameraMove.alphaCon += new CameraMove.AlphaControl(setAlpha);
+        cameraMove.setScore += new CameraMove.SetScore(setScore);
     }
 
     public override void backKey()
@@ -39,22 +39,22 @@ public class CameraPopup : UIPopup
         _scoreLabel.enabled = false;
         _specialLabel.enabled = false;
 
-        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
-        if(cameraPos == null)
+        CameraMove cameraMove = Camera.main.GetComponent<CameraMove>();
+        if(cameraMove == null)
             return;
 
-        cameraPos.alphaCon -= new CameraMove.AlphaControl(setAlpha);
-        cameraPos.setScore -= new CameraMove.SetScore(setScore);
+        cameraMove.alphaCon -= new CameraMove.AlphaControl(setAlpha);
+        cameraMove.setScore -= new CameraMove.SetScore(setScore);
     }
     
     void OnClick()
     {
-        CameraMove cameraPos = Camera.main.GetComponent<CameraMove>();
+        CameraMove cameraMove = Camera.main.GetComponent<CameraMove>();
         // Ignored while the camera is still approaching.
-        if(cameraPos.approach)
+        if(cameraMove.approach)
             return;
 
-        cameraPos.growAway = true;
+        cameraMove.growAway = true;
     }
 
     public void setAlpha(float alpha)

@@ -101,7 +101,7 @@ public class Computer : MonoBehaviour
         // The target uses the same encoding as checkScore: base number plus multiplier × 100, for
         // example 320 for triple 20.
         int targetNum = Game.Instance.pickNumber();   // выбираем секцию
-        int isHit = isSuccesfulHit();                  // успешный ли бросок
+        int isHit = isSuccessfulHit();                  // успешный ли бросок
         // targetNum is passed by ref and comes back as the score the dart actually lands on, which
         // may differ from the aim.
         Vector3 targetPos = getTargetPos(isHit, ref targetNum);
@@ -114,7 +114,7 @@ public class Computer : MonoBehaviour
 
     // ── Расчёт попадания ─────────────────────────────────────────────────────
 
-    private int isSuccesfulHit()
+    private int isSuccessfulHit()
     {
         // Bit 1 means the number sector was hit and bit 2 means the ring was hit. getTargetPos
         // tests each bit separately.
@@ -176,11 +176,11 @@ public class Computer : MonoBehaviour
         int   throwCount   = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int   throwCountMax = 36;
 
-        int   _score0   = Game.Instance.getPlayerScore(0);
-        int   _score1   = Game.Instance.getPlayerScore(1);
+        int   score0   = Game.Instance.getPlayerScore(0);
+        int   score1   = Game.Instance.getPlayerScore(1);
         // In zero-one play the remaining score goes down, so a positive value means the computer
         // (player 1) has more left than player 0. Integer division by 10 turns a gap of 57 into 5.
-        int   scoreDiff = (_score1 - _score0) / 10;
+        int   scoreDiff = (score1 - score0) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         Game.GameType type = Game.Instance.gameType;
@@ -217,11 +217,11 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0 = Game.Instance.getPlayerScore(0);
-        int _score1 = Game.Instance.getPlayerScore(1);
+        int score0 = Game.Instance.getPlayerScore(0);
+        int score1 = Game.Instance.getPlayerScore(1);
         // In these modes a higher score is better, so the difference is player 0 minus player 1.
         // The rate only rises when the computer is behind.
-        int scoreDiff = (_score0 - _score1) / 10;
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -251,9 +251,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0 = Game.Instance.getPlayerScore(0);
-        int _score1 = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0 = Game.Instance.getPlayerScore(0);
+        int score1 = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -283,9 +283,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0 = Game.Instance.getPlayerScore(0);
-        int _score1 = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0 = Game.Instance.getPlayerScore(0);
+        int score1 = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -314,9 +314,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0 = Game.Instance.getPlayerScore(0);
-        int _score1 = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0 = Game.Instance.getPlayerScore(0);
+        int score1 = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -347,9 +347,9 @@ public class Computer : MonoBehaviour
         int   throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int   throwCountMax = 36;
 
-        int _score0   = Game.Instance.getPlayerScore(0);
-        int _score1   = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score1 - _score0) / 10;
+        int score0   = Game.Instance.getPlayerScore(0);
+        int score1   = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score1 - score0) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         Game.GameType type = Game.Instance.gameType;
@@ -383,9 +383,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0   = Game.Instance.getPlayerScore(0);
-        int _score1   = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0   = Game.Instance.getPlayerScore(0);
+        int score1   = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -414,9 +414,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0   = Game.Instance.getPlayerScore(0);
-        int _score1   = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0   = Game.Instance.getPlayerScore(0);
+        int score1   = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -445,9 +445,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0   = Game.Instance.getPlayerScore(0);
-        int _score1   = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0   = Game.Instance.getPlayerScore(0);
+        int score1   = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)
@@ -476,9 +476,9 @@ public class Computer : MonoBehaviour
         int throwCount  = Game.Instance.getThrowTurn() * 3 + Game.Instance.getThrowCount();
         int throwCountMax = 48;
 
-        int _score0   = Game.Instance.getPlayerScore(0);
-        int _score1   = Game.Instance.getPlayerScore(1);
-        int scoreDiff = (_score0 - _score1) / 10;
+        int score0   = Game.Instance.getPlayerScore(0);
+        int score1   = Game.Instance.getPlayerScore(1);
+        int scoreDiff = (score0 - score1) / 10;
         if (scoreDiff < 0) scoreDiff = 0;
 
         switch (Game.Instance.gameLevel)

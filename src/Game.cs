@@ -530,13 +530,13 @@ public class Game : MonoBehaviour
 		for (int player = 0; player < 2; player++) {
 			if (gameType == GameType.HARF_IT) {
 				MissionHandler.Instance.setMissionHarfIt();
-		        int target = MissionHandler.Instance.getFirestMission();
+		        int target = MissionHandler.Instance.getFirstMission();
 				setTargetNumber(player, target);
 			} else if (gameType == GameType.ROUND_THE_CLOCK) {
 				// ROUND_THE_CLOCK은 스테이지에서는 다르게 셋팅
 				if (gameMode != GameMode.STAGE) {
 					MissionHandler.Instance.setMissionRTC();
-					var target = MissionHandler.Instance.getFirestMission();
+					var target = MissionHandler.Instance.getFirstMission();
 					setTargetNumber(player, target);
 				}
 			} else {
@@ -564,7 +564,7 @@ public class Game : MonoBehaviour
 	/// A throw is accepted only in READY_FIRE, when the touch is not over a UI element, and on
 	/// player 1's turn unless in DUAL mode.
 	/// </summary>
-	void onTouch(TouchPhase phase, int id, float x, float y, float dx, float xy)
+	void onTouch(TouchPhase phase, int id, float x, float y, float dx, float dy)
 	{
 		if (_gamestate != GameState.READY_FIRE) {
 			return;
@@ -582,7 +582,7 @@ public class Game : MonoBehaviour
 		}
 	}
 	
-	private void createDart(float xx, float yy)
+	private void createDart(float x, float y)
 	{
 		UIScreenController.Instance.closePopup("TutorialGuidePopup");
 		
@@ -591,7 +591,7 @@ public class Game : MonoBehaviour
 		var zNom = (_dartPanel.transform.position.z) - zCam;
 		var correct = 10f;
 		var zSub = zNom - correct;
-		var pos = Camera.main.ViewportToWorldPoint (new Vector3 (xx, yy, zSub));
+		var pos = Camera.main.ViewportToWorldPoint (new Vector3 (x, y, zSub));
 		
 		int dartIndex = (int)PlayerInfo.Instance.dartType;
 		
@@ -601,11 +601,11 @@ public class Game : MonoBehaviour
 		
 		// The dart tilts with the touch point. The viewport x of 0..1 maps to a yaw of -4..4
 		// degrees, and a higher touch pitches it up to 10 degrees.
-		var xOffset = (xx - 0.5f) * 8f;
+		var xOffset = (x - 0.5f) * 8f;
 		
 		
 		var angles = dart.transform.eulerAngles;
-		angles.x = yy * -10f;
+		angles.x = y * -10f;
 		angles.y = xOffset;
 		
 		dart.transform.eulerAngles = angles;
@@ -832,29 +832,29 @@ public class Game : MonoBehaviour
 		}
 		
 		// Decodes the pick. A plain number below 100 counts as a single.
-		var multi1 = target / 100;			// 횟수
-		var num1 = target % 100;			// 숫자
-		if (multi1 == 0) multi1 = 1;
+		var multiplier = target / 100;			// 횟수
+		var number = target % 100;			// 숫자
+		if (multiplier == 0) multiplier = 1;
 		
-		var tempScore = score - num1 * multi1;
+		var tempScore = score - number * multiplier;
 		// If the pick would leave 1, no double can finish, so the first segment that leaves more
 		// than 1 or exactly 0 is returned as a raw segment value. That result is the score value,
 		// not the multiplier*100 form.
 		if (tempScore == 1) {
 			// 하나 남으면 하나씩 빼기
 			for (int i = 0; i < GameInfo.SCORE_SINGLE.Length; i++) {
-				var triple = score - GameInfo.SCORE_TRIPLE[i];
-				if (triple > 1 || triple == 0) {
+				var tripleLeft = score - GameInfo.SCORE_TRIPLE[i];
+				if (tripleLeft > 1 || tripleLeft == 0) {
 					target = GameInfo.SCORE_TRIPLE[i];
 					break;
 				}
-				var d = score - GameInfo.SCORE_DOUBLE[i];
-				if (d > 1 || d == 0) {
+				var doubleLeft = score - GameInfo.SCORE_DOUBLE[i];
+				if (doubleLeft > 1 || doubleLeft == 0) {
 					target = GameInfo.SCORE_DOUBLE[i];
 					break;
 				}
-				var s = score - GameInfo.SCORE_SINGLE[i];
-				if (s > 1 || s == 0) {
+				var singleLeft = score - GameInfo.SCORE_SINGLE[i];
+				if (singleLeft > 1 || singleLeft == 0) {
 					target = GameInfo.SCORE_SINGLE[i];
 					break;
 				}

@@ -84,10 +84,10 @@ public class IngameUI : UIScreen {
 				MissionHandler.Instance.readStageData ();
 
 			// Point
-				int _currentStage = PlayerInfo.Instance.currentStage;
-				if (_currentStage <= 50) 
+				int currentStage = PlayerInfo.Instance.currentStage;
+				if (currentStage <= 50) 
 					Game.Instance.adPoint += 2;
-				else if (_currentStage <= 100)
+				else if (currentStage <= 100)
 					Game.Instance.adPoint += 2;
 				else
 					Game.Instance.adPoint += 2;

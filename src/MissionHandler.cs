@@ -118,7 +118,7 @@ public class MissionHandler {
 		return _missionList[ index];
 	}
 
-	public int getFirestMission()
+	public int getFirstMission()
 	{
 		return _missionList[ 0 ];
 	}

@@ -844,12 +844,12 @@ public class PlayerInfo : MonoBehaviour
         int length = int.Parse( tokens[0] );
         for ( int i = 0; i < length; i++ )
         {
-            int o = int.Parse( tokens[i + 1] );
+            int saved = int.Parse( tokens[i + 1] );
 
-            bool b = data[i] < o;
-            if ( b == biggerIsBetter )
+            bool isSavedBigger = data[i] < saved;
+            if ( isSavedBigger == biggerIsBetter )
             {
-                data[i] = o;
+                data[i] = saved;
             }
         }
     }

@@ -13,9 +13,9 @@ public class Plugins : MonoBehaviour
     {
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                jj.Call("DevPage");
+                instance.Call("DevPage");
             }
         }
     }
@@ -27,9 +27,9 @@ public class Plugins : MonoBehaviour
     {
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                jj.Call("DevPage");
+                instance.Call("DevPage");
             }
         }
     }
@@ -38,9 +38,9 @@ public class Plugins : MonoBehaviour
     {
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                jj.Call("MoregamesGameGoogle", url);
+                instance.Call("MoregamesGameGoogle", url);
             }
         }
     }
@@ -52,9 +52,9 @@ public class Plugins : MonoBehaviour
         string resultCode = "none";
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                resultCode = jj.Call<string>("GetNationalCode");
+                resultCode = instance.Call<string>("GetNationalCode");
             }
         }
         return resultCode;
@@ -70,9 +70,9 @@ public class Plugins : MonoBehaviour
 
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                resultCode = jj.Call<string>("GetLanguageCode");
+                resultCode = instance.Call<string>("GetLanguageCode");
             }
         }
 
@@ -83,9 +83,9 @@ public class Plugins : MonoBehaviour
     {
         using (AndroidJavaClass plugins = new AndroidJavaClass(className))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>(objectName))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>(objectName))
             {
-                jj.Call("youtubePage");
+                instance.Call("youtubePage");
             }
         }
     }

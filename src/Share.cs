@@ -14,9 +14,9 @@ public class Share : MonoBehaviour
 
         using (AndroidJavaClass plugins = new AndroidJavaClass("com.velrovo.dartplugins.Plugins"))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>("Instance"))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>("Instance"))
             {
-                jj.Call("Share", title, uri);
+                instance.Call("Share", title, uri);
             }
         }
     }

@@ -1313,16 +1313,16 @@ public class Shoot : MonoBehaviour
     /// </summary>
     public Vector3 GetPointAtTime(float t)
     {
-        var a = 1f - t;
-        var b = t * t;
-        var aa = a * a;
-        var aaa = aa * a;
-        var bbb = b * t;
+        var u = 1f - t;
+        var tt = t * t;
+        var uu = u * u;
+        var uuu = uu * u;
+        var ttt = tt * t;
 
-        var p = aaa * _startPosition;
-        p += 3 * aa * t * _waypoint1;
-        p += 3 * a * b * _waypoint2;
-        p += bbb * _targetPosition;
+        var p = uuu * _startPosition;
+        p += 3 * uu * t * _waypoint1;
+        p += 3 * u * tt * _waypoint2;
+        p += ttt * _targetPosition;
 
         return p;
     }

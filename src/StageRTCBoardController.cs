@@ -105,19 +105,19 @@ public class StageRTCBoardController : ScoreBoardController {
 
 			// Mission values encode the ring in the hundreds digit: 300 or more triple, 200
 			// double, 100 single, otherwise none; 215 reads as D15.
-			int missionIndex = MissionHandler.Instance.getMissionInfo( i );
+			int mission = MissionHandler.Instance.getMissionInfo( i );
 			string str = string.Empty;
-			if( missionIndex >= 300 ) {
+			if( mission >= 300 ) {
 				str = "T";
-			} else if( missionIndex >= 200 ) {
+			} else if( mission >= 200 ) {
 				str = "D";
-			} else if( missionIndex >= 100 ) {
+			} else if( mission >= 100 ) {
 				str = "S";
 			} else {
 				str = string.Empty;
 			}
-			missionIndex %= 100;
-			str += missionIndex.ToString();
+			mission %= 100;
+			str += mission.ToString();
 
 			_scoreLabel[i].text = str;
 

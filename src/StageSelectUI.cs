@@ -148,42 +148,42 @@ public class StageSelectUI : UIScreen
     /// </summary>
     private void scrollMove(float dy, bool isSpring = true)
     {
-        Vector3 sldier = _slide.localPosition;
-        sldier.y += dy;
+        Vector3 pos = _slide.localPosition;
+        pos.y += dy;
 
         bool isIndex = false; ;
         bool loop = true;
 
         do
         {
-            if (sldier.y > _bottomPadding)
+            if (pos.y > _bottomPadding)
             {
                 if (_scrollIndex > 0)
                 {
-                    sldier.y -= _buttonSetHeight;
+                    pos.y -= _buttonSetHeight;
                     _scrollIndex--;
                     isIndex = true;
                 }
                 else
                 {
                     // At the top row, the slide is clamped rather than wrapped.
-                    sldier.y = _bottomPadding;
+                    pos.y = _bottomPadding;
                 }
             }
-            else if (sldier.y < _bottomPadding - _buttonSetHeight)
+            else if (pos.y < _bottomPadding - _buttonSetHeight)
             {
                 if (_scrollIndex < _maxIndex)
                 {
-                    sldier.y += _buttonSetHeight;
+                    pos.y += _buttonSetHeight;
                     _scrollIndex++;
                     isIndex = true;
                 }
                 else
                 {
                     // At the last row, the slide cannot go below _maxIndexPadding.
-                    if (sldier.y < _maxIndexPadding)
+                    if (pos.y < _maxIndexPadding)
                     {
-                        sldier.y = _maxIndexPadding;
+                        pos.y = _maxIndexPadding;
                         loop = false;
                     }
                     else
@@ -196,9 +196,9 @@ public class StageSelectUI : UIScreen
             {
                 if (_scrollIndex >= _maxIndex)
                 {
-                    if (sldier.y < _maxIndexPadding)
+                    if (pos.y < _maxIndexPadding)
                     {
-                        sldier.y = _maxIndexPadding;
+                        pos.y = _maxIndexPadding;
                     }
                 }
                 loop = false;
@@ -210,7 +210,7 @@ public class StageSelectUI : UIScreen
             resetIndex();
         }
 
-        _slide.localPosition = sldier;
+        _slide.localPosition = pos;
 
         if (isSpring)
         {

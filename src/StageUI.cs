@@ -45,14 +45,14 @@ public class StageUI : MonoBehaviour
         float starPos2 = (float)star2 / (float)maxDart;
         float starX2 = starPos2 * 338.0f;
 
-        Vector3 start2_pos = new Vector3(starX2, -15, 0);
-        _star2_line.transform.localPosition = start2_pos;
+        Vector3 line2_pos = new Vector3(starX2, -15, 0);
+        _star2_line.transform.localPosition = line2_pos;
 
         float starPos3 = (float)star3 / (float)maxDart;
         float starX3 = starPos3 * 338f;
 
-        Vector3 start3_pos = new Vector3(starX3, -15, 0);
-        _star3_line.transform.localPosition = start3_pos;
+        Vector3 line3_pos = new Vector3(starX3, -15, 0);
+        _star3_line.transform.localPosition = line3_pos;
 
         // Each star icon sits at the midpoint of its segment: 0 to star2, star2 to star3, and
         // star3 to 338.

@@ -51,8 +51,8 @@ public class Strings : MonoBehaviour
         Strings.language = language;
         if (Strings.values == null)
         {
-            int[] array = (int[])Enum.GetValues(typeof(StringID));
-            Strings.values = new string[array.Length];
+            int[] ids = (int[])Enum.GetValues(typeof(StringID));
+            Strings.values = new string[ids.Length];
         }
         else
         {
@@ -76,13 +76,13 @@ public class Strings : MonoBehaviour
             return;
         }
         string text = textAsset.text;
-        int num = 0;
-        while ((num = getNextKeyValue(text, num, out string key, out string value)) >= 0)
+        int index = 0;
+        while ((index = getNextKeyValue(text, index, out string key, out string value)) >= 0)
         {
             // Throws on any key in the file that is not a StringID name.
-            int num2 = (int)Enum.Parse(typeof(StringID), key, true);
-            Strings.values[num2] = value;
-            if (num == text.Length)
+            int id = (int)Enum.Parse(typeof(StringID), key, true);
+            Strings.values[id] = value;
+            if (index == text.Length)
             {
                 break;
             }
@@ -95,20 +95,20 @@ public class Strings : MonoBehaviour
     /// </summary>
     private static int getNextKeyValue(string text, int startIndex, out string key, out string value)
     {
-        int num = NonEscapedIndexOf(text, startIndex, '[');
-        if (num >= 0)
+        int keyStart = NonEscapedIndexOf(text, startIndex, '[');
+        if (keyStart >= 0)
         {
-            int num2 = NonEscapedIndexOf(text, num, ']');
-            if (num2 >= 0)
+            int keyEnd = NonEscapedIndexOf(text, keyStart, ']');
+            if (keyEnd >= 0)
             {
-                key = text.Substring(num + 1, num2 - num - 1).Trim();
-                int num3 = NonEscapedIndexOf(text, num2, '[');
-                if (num3 < 0)
+                key = text.Substring(keyStart + 1, keyEnd - keyStart - 1).Trim();
+                int valueEnd = NonEscapedIndexOf(text, keyEnd, '[');
+                if (valueEnd < 0)
                 {
-                    num3 = text.Length;
+                    valueEnd = text.Length;
                 }
-                value = text.Substring(num2 + 1, num3 - num2 - 1).Trim();
-                return num3;
+                value = text.Substring(keyEnd + 1, valueEnd - keyEnd - 1).Trim();
+                return valueEnd;
             }
         }
         key = null;
@@ -120,16 +120,16 @@ public class Strings : MonoBehaviour
     {
         // An escaped match is not skipped: it logs an error and returns -1, which ends parsing
         // there.
-        int num = text.IndexOf(separator, startIndex);
-        if (num == 0)
+        int index = text.IndexOf(separator, startIndex);
+        if (index == 0)
         {
-            return num;
+            return index;
         }
-        if (num > 0)
+        if (index > 0)
         {
-            if (text[num - 1] != '\\')
+            if (text[index - 1] != '\\')
             {
-                return num;
+                return index;
             }
             Debug.LogError("escaped!");
         }

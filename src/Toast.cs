@@ -12,9 +12,9 @@ public class Toast : MonoBehaviour
 
         using (AndroidJavaClass plugins = new AndroidJavaClass("com.velrovo.dartplugins.Plugins"))
         {
-            using (AndroidJavaObject jj = plugins.CallStatic<AndroidJavaObject>("Instance"))
+            using (AndroidJavaObject instance = plugins.CallStatic<AndroidJavaObject>("Instance"))
             {
-                jj.Call("ToastMessage", message);       
+                instance.Call("ToastMessage", message);       
             }
         }
     }

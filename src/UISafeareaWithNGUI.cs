@@ -26,11 +26,11 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 			{
 				float Xdpi = (float)Screen.width;
 				float Ydpi = (float)Screen.height;
-				float _Xscale = screenScale.x;
-				float _Yscale = screenScale.y;
+				float xScale = screenScale.x;
+				float yScale = screenScale.y;
 
-				float invX = 1.0f/_Xscale;
-				float invY = 1.0f/_Yscale;
+				float invX = 1.0f/xScale;
+				float invY = 1.0f/yScale;
 				float invMax = invX > invY ? invX : invY;
 				
 				Vector2 res = _defaultResolution;
@@ -72,13 +72,13 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 			// (-1,-1) marks "not yet computed".
 			if(_shiftValue.Equals(new Vector2(-1f, -1f)))
 			{
-				float _Xscale = screenScale.x;
-				float _Yscale = screenScale.y;
+				float xScale = screenScale.x;
+				float yScale = screenScale.y;
 				_shiftValue = scaledResolution;
 				// Half the unused width when scale is below 1; 0 at the scale of 1 that
 				// getScreenScale gives.
-				_shiftValue.x = (_shiftValue.x * 0.5f) * (1 - _Xscale);
-				_shiftValue.y = (_shiftValue.y * 0.5f) * (1 - _Yscale);
+				_shiftValue.x = (_shiftValue.x * 0.5f) * (1 - xScale);
+				_shiftValue.y = (_shiftValue.y * 0.5f) * (1 - yScale);
 			}
 			
 			return _shiftValue;
@@ -139,11 +139,11 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 	{
 		Vector2 ret = Vector2.one;
 		string scale = getScreenScale();
-		string[] scaleSprit = scale.Split('|');
-		if(scaleSprit.Length >= 2)
+		string[] scaleSplit = scale.Split('|');
+		if(scaleSplit.Length >= 2)
 		{
-			float val1 = float.Parse(scaleSprit[0], System.Globalization.CultureInfo.InvariantCulture);
-			float val2 = float.Parse(scaleSprit[1], System.Globalization.CultureInfo.InvariantCulture);
+			float val1 = float.Parse(scaleSplit[0], System.Globalization.CultureInfo.InvariantCulture);
+			float val2 = float.Parse(scaleSplit[1], System.Globalization.CultureInfo.InvariantCulture);
 			// A zero part is ignored so the scale never divides by zero elsewhere.
 			if(val1 != 0) ret.x = val1;
 			if(val2 != 0) ret.y = val2;

@@ -3,9 +3,9 @@ using System.Collections;
 
 public class WaitPopup : UIPopup {
 	/// <summary>
-	/// Despite the name this is a rate in degrees per second: 90 gives a full turn every 4 seconds.
+	/// Spin rate in degrees per second: 90 gives a full turn every 4 seconds.
 	/// </summary>
-	private const float SPIN_DURATION = 90.0f;
+	private const float SPIN_SPEED = 90.0f;
 	[SerializeField]
 	private UISprite sprite;
 	[SerializeField]
@@ -21,7 +21,7 @@ public class WaitPopup : UIPopup {
 			_button.SetActive (false);
 
 		StopAllCoroutines ();
-		StartCoroutine (showCancleButton ());
+		StartCoroutine (showCancelButton ());
 
 	}
 
@@ -31,11 +31,11 @@ public class WaitPopup : UIPopup {
 			return;
 
 		Vector3 euler = sprite.transform.localEulerAngles;
-		euler.z += SPIN_DURATION * Time.deltaTime;
+		euler.z += SPIN_SPEED * Time.deltaTime;
 		sprite.transform.localEulerAngles = euler;
 	}
 
-	IEnumerator showCancleButton()
+	IEnumerator showCancelButton()
 	{
 		yield return new WaitForSeconds (5.0f);
 
