@@ -13,7 +13,7 @@ public class BlockController : MonoBehaviour
 
         for (int i = 0; i < _block.Length; ++i)
         {
-            bool isActive = (i == value) ? true : false;
+            bool isActive = i == value;
 
             _block[i].gameObject.SetActive(isActive);
         }

@@ -143,10 +143,10 @@ public class CameraMove : MonoBehaviour
 	        if(_time <= 1f)
 	        {
 		    	// get position
-		        Vector3 pos = GetPointAtTime(_time / 1f);
+		        Vector3 pos = GetPointAtTime(_time);
 		        transform.position = pos;
 		        
-				Vector3 camTarget = Vector3.Lerp(camSightPos, _target.transform.position, (_time / 1f));
+				Vector3 camTarget = Vector3.Lerp(camSightPos, _target.transform.position, _time);
 		        transform.LookAt(camTarget);
 		        
 		        Vector3 euler = transform.eulerAngles;
@@ -291,10 +291,10 @@ public class CameraMove : MonoBehaviour
             }
             
             // get position
-            Vector3 pos = GetPointAtTime(_time / 1f);
+            Vector3 pos = GetPointAtTime(_time);
             transform.position = pos;
 
-			Vector3 camTarget = Vector3.Lerp(camSightPos, _target.transform.position, (_time / 1f));
+			Vector3 camTarget = Vector3.Lerp(camSightPos, _target.transform.position, _time);
             transform.LookAt(camTarget);
             
             Vector3 euler = transform.eulerAngles;

@@ -529,9 +529,9 @@ public class Computer : MonoBehaviour
             angle = getTargetFakeAngle(baseNum);
 
         if ((isHit & 2) != 0)
-            range = getTargetRange(true,  multiplier, baseNum == 25 ? true : false);
+            range = getTargetRange(true,  multiplier, baseNum == 25);
         else
-            range = getTargetRange(false, multiplier, baseNum == 25 ? true : false);
+            range = getTargetRange(false, multiplier, baseNum == 25);
 
         // The score is recomputed from the actual angle and radius, so a missed sector or ring
         // changes what is recorded.
@@ -592,7 +592,7 @@ public class Computer : MonoBehaviour
     /// </summary>
     private float getTargetFakeAngle(int num)
     {
-        bool forward = Random.Range(0, 2) == 0 ? true : false;
+        bool forward = Random.Range(0, 2) == 0;
 
         float angle = 90f;
         Game.GameLevel level = Game.Instance.gameLevel;
@@ -807,7 +807,7 @@ public class Computer : MonoBehaviour
     /// </summary>
     public void createMultiDart(Vector3 pos, int score)
     {
-        _multiDartQueue.Enqueue(new Vector4(pos.x, pos.y, pos.z, (float)score));
+        _multiDartQueue.Enqueue(new Vector4(pos.x, pos.y, pos.z, score));
     }
 
     // ── Проверка счёта по углу и радиусу ─────────────────────────────────────

@@ -473,7 +473,7 @@ public class DartBoardController : MonoBehaviour {
 
 		for(int i = 0; i < _board.Length; i++)
 		{
-			bool active = (type - 1 == i)? true : false;
+			bool active = type - 1 == i;
 			// SetActive is called only on change, so boards already in the right state are not
 			// touched.
 			if(_board[i].activeSelf != active)

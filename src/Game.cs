@@ -587,8 +587,8 @@ public class Game : MonoBehaviour
 		UIScreenController.Instance.closePopup("TutorialGuidePopup");
 		
 		// The dart spawns 10 units in front of the dart panel's depth, measured from the camera.
-		var zCam = (Camera.main.transform.position.z);
-		var zNom = (_dartPanel.transform.position.z) - zCam;
+		var zCam = Camera.main.transform.position.z;
+		var zNom = _dartPanel.transform.position.z - zCam;
 		var correct = 10f;
 		var zSub = zNom - correct;
 		var pos = Camera.main.ViewportToWorldPoint (new Vector3 (x, y, zSub));
@@ -596,8 +596,8 @@ public class Game : MonoBehaviour
 		int dartIndex = (int)PlayerInfo.Instance.dartType;
 		
 		var dart = (currentPlayer == 0) ?
-			(GameObject)Instantiate(_dart[dartIndex], pos, Quaternion.identity) :
-				(GameObject)Instantiate(_dart_b[dartIndex], pos, Quaternion.identity);
+			Instantiate(_dart[dartIndex], pos, Quaternion.identity) :
+				Instantiate(_dart_b[dartIndex], pos, Quaternion.identity);
 		
 		// The dart tilts with the touch point. The viewport x of 0..1 maps to a yaw of -4..4
 		// degrees, and a higher touch pitches it up to 10 degrees.
@@ -962,7 +962,7 @@ public class Game : MonoBehaviour
 		Debug.DrawRay(ray.origin, ray.direction * 100f, Color.red);
 		RaycastHit hit;
 		if (Physics.Raycast(ray, out hit)) {
-			var center = (Vector2)Vector3.zero;
+			var center = Vector2.zero;
 			Vector2 coord = hit.point;
 			
 			float angle = Mathf.Atan2(coord.y - center.y, coord.x - center.x) * (180/Mathf.PI);

@@ -105,7 +105,7 @@ public class GameStartPopup : UIPopup
         }
 
         // Reset (Variable)
-        Camera cam = NGUITools.FindCameraForLayer(base.gameObject.layer);
+        Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
         Rect camRect = cam.pixelRect;
 
         _fast_right.x = camRect.xMax + 280;
@@ -172,9 +172,6 @@ public class GameStartPopup : UIPopup
 
     private void Update()
     {
-        // Reset
-        float now = Time.realtimeSinceStartup;
-
         // Multiplayer stops in NONE after SLOW and resumes at FAST_OUT, from its start, only once
         // both sides are ready.
         if (Game.Instance.gameMode == Game.GameMode.MULTI)

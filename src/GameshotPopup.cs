@@ -47,7 +47,7 @@ public class GameshotPopup : UIPopup
     {
         InputManager.Instance.touchEvent += this.onTouch;
 
-        Camera cam = NGUITools.FindCameraForLayer(base.gameObject.layer);
+        Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
         Rect camRect = cam.pixelRect;
 
         // Off-screen start and end points, 280 units past the camera's right edge, mirrored for
@@ -71,7 +71,6 @@ public class GameshotPopup : UIPopup
 
     private void Update()
     {
-        float now = Time.realtimeSinceStartup;
         // Each phase resets _time to 0 at its end, so every phase measures its own duration from
         // zero.
         _time += Time.deltaTime;

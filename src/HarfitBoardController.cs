@@ -19,7 +19,7 @@ public class HarfitBoardController : ScoreBoardController {
 		if(index >= _scoreSprite.Length)
 			return;
 
-		_scoreSprite[index].enabled = (score > 0 || score == -1)? true : false;
+		_scoreSprite[index].enabled = score > 0 || score == -1;
 
 		if(score == -1)
 		{

@@ -46,7 +46,7 @@ public class MoreSceneUI : UIScreen
         float[] marginX = new float[2] { 0f, 0f };
         float[] marginY = new float[2] { 0f, 0f };
         float[] marginXRate = new float[2] { 0.159f, 0.328f };
-        float[] marginYRate = new float[2] { 0.285f, 0.179f }; ;
+        float[] marginYRate = new float[2] { 0.285f, 0.179f };
 
         int[] nRow = new int[2] { 2, 4 };
         int[] nCol = new int[2] { 6, 3 };

@@ -623,7 +623,7 @@ public class PlayerInfo : MonoBehaviour
     /// The 301, 501 and round-the-clock goals count when the score is at or below the limit. The
     /// other modes count when it is at or above the limit. Other game types are ignored.
     /// </summary>
-    public void checkClassicAchi( global::Game.GameType type, int score )
+    public void checkClassicAchi( Game.GameType type, int score )
     {
         if ( !isSignin )
         {
@@ -632,42 +632,42 @@ public class PlayerInfo : MonoBehaviour
 
         switch ( type )
         {
-            case global::Game.GameType.ZERO_ONE_3:
+            case Game.GameType.ZERO_ONE_3:
                 if ( !_achi_classic_301_six &&
                     score <= 6 )
                 {
                     SocialManager.Instance.UnlockAchievement( "ACHIEVEMENT_301_SIX_ID" );
                 }
                 break;
-            case global::Game.GameType.ZERO_ONE_5:
+            case Game.GameType.ZERO_ONE_5:
                 if ( !_achi_classic_501_ten &&
                     score <= 10 )
                 {
                     SocialManager.Instance.UnlockAchievement( "ACHIEVEMENT_501_TEN_ID" );
                 }
                 break;
-            case global::Game.GameType.COUNT_UP:
+            case Game.GameType.COUNT_UP:
                 if ( !_achi_classic_count_400 &&
                     score >= 400 )
                 {
                     SocialManager.Instance.UnlockAchievement( "ACHIEVEMENT_COUNT_400_ID" );
                 }
                 break;
-            case global::Game.GameType.CRICKET:
+            case Game.GameType.CRICKET:
                 if ( !_achi_classic_criket_200 &&
                     score >= 200 )
                 {
                     SocialManager.Instance.UnlockAchievement( "ACHIEVEMENT_CRIKET_200_ID" );
                 }
                 break;
-            case global::Game.GameType.HARF_IT:
+            case Game.GameType.HARF_IT:
                 if ( !_achi_classic_harf_100 &&
                     score >= 100 )
                 {
                     SocialManager.Instance.UnlockAchievement( "ACHIEVEMENT_HARF_100_ID" );
                 }
                 break;
-            case global::Game.GameType.ROUND_THE_CLOCK:
+            case Game.GameType.ROUND_THE_CLOCK:
                 if ( !_achi_classic_RTC_24 &&
                     score <= 24 )
                 {
@@ -744,8 +744,7 @@ public class PlayerInfo : MonoBehaviour
         string path = null;
         getFilePath( out path );
 
-        byte[] data = null;
-        data = FileUtil.Load( path );
+        byte[] data = FileUtil.Load( path );
         if ( data == null )
         {
             Debug.LogError( "data read error" );
@@ -754,9 +753,7 @@ public class PlayerInfo : MonoBehaviour
         MemoryStream stream = new MemoryStream( data );
         BinaryReader reader = new BinaryReader( stream );
 
-        Dictionary<Key, string> dic = new Dictionary<Key, string>();
-
-        dic = FileUtil.ReadEnumDictionary<Key>( reader );
+        Dictionary<Key, string> dic = FileUtil.ReadEnumDictionary<Key>( reader );
         if ( dic.ContainsKey( Key.BEST_NUM ) )
         {
             ConvertStringToArray( dic[Key.BEST_NUM], out _bestNum );
@@ -809,9 +806,7 @@ public class PlayerInfo : MonoBehaviour
     /// </summary>
     private string ConvertArrayToString( int[] data )
     {
-        string output = null;
-
-        output = string.Join( ",", Array.ConvertAll<int, string>( data, i => i.ToString() ) );
+        string output = string.Join( ",", Array.ConvertAll<int, string>( data, i => i.ToString() ) );
 
         output = string.Format( "{0},{1}", data.Length, output );
 
@@ -896,9 +891,7 @@ public class PlayerInfo : MonoBehaviour
         MemoryStream stream = new MemoryStream( data );
         BinaryReader reader = new BinaryReader( stream );
 
-        Dictionary<Key, string> dic = new Dictionary<Key, string>();
-
-        dic = FileUtil.ReadEnumDictionary<Key>( reader );
+        Dictionary<Key, string> dic = FileUtil.ReadEnumDictionary<Key>( reader );
         if ( dic.ContainsKey( Key.BEST_NUM ) )
         {
             ConvertStringToArrayConflict( dic[Key.BEST_NUM], ref _bestNum, true );

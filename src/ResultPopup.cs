@@ -34,9 +34,6 @@ public class ResultPopup : UIPopup {
 	#region private - member function
 
 	void OnEnable() {
-		int loseCount = Game.Instance.getThrowCount(0);
-		int loseTurn = Game.Instance.getThrowTurn(0);
-		
 		Game.Instance.setBoardAction(1, 0, 0);
 		
 		// Dual mode always plays the win sound; other modes play it unless isWin is -1.

@@ -48,8 +48,7 @@ public class ResultStage : MonoBehaviour {
 		}
 
 		// クリア・失敗表示
-		bool isWin = ( Game.Instance.isWin == 1 ) ?
-			true : false;
+		bool isWin = Game.Instance.isWin == 1;
 
 		// Only toggles when the state differs, so an object already in the right state is not
 		// re-enabled.
@@ -84,12 +83,10 @@ public class ResultStage : MonoBehaviour {
 
 		_stageNum.text = PlayerInfo.Instance.currentStage.ToString();
 		_nowScore.text = PlayerInfo.Instance.currentScore.ToString();
-		int bestScore = PlayerInfo.Instance.getBestNum( stage );
 		_bestScore.text = PlayerInfo.Instance.getBestNum( stage ).ToString();
 
 		// Grades are checked from the top down, so a score at or above star3limit gives 3 even if
 		// it also passes star2limit; anything below star2limit still gets 1.
-		int star1limit = 1;
 		int star2limit = MissionHandler.Instance.star2limit;
 		int star3limit = MissionHandler.Instance.star3limit;
 		int score = PlayerInfo.Instance.currentScore;

@@ -38,7 +38,7 @@ public class RewardPopup : UIPopup
     private void btnNo()
     {
         // Deactivates itself before closing through the screen controller.
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         UIScreenController.Instance.closePopup(popupName);
     }
 

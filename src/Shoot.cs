@@ -83,7 +83,7 @@ public class Shoot : MonoBehaviour
                 _flyingTime = _time;
             }
 
-            destPos = GetPointAtTime(_flyingTime * 1.0f / _time);
+            destPos = GetPointAtTime(_flyingTime / _time);
         }
 
         else //포물선운동

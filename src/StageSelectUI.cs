@@ -151,7 +151,7 @@ public class StageSelectUI : UIScreen
         Vector3 pos = _slide.localPosition;
         pos.y += dy;
 
-        bool isIndex = false; ;
+        bool isIndex = false;
         bool loop = true;
 
         do

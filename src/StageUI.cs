@@ -29,26 +29,23 @@ public class StageUI : MonoBehaviour
     public void init()
     {
         _stage.text = PlayerInfo.Instance.currentStage.ToString();
-        int throwTime = Game.Instance.maxDart;
-        int maxDart = 0;
-        int maxDart2 = throwTime;
-        maxDart = throwTime;
+        int maxDart = Game.Instance.maxDart;
         int star2 = MissionHandler.Instance.star2limit;
         int star3 = MissionHandler.Instance.star3limit;
 
         _progress.fillAmount = 1;
 
         _maxDart.text = maxDart.ToString();
-        _leftDart.text = maxDart2.ToString();
+        _leftDart.text = maxDart.ToString();
 
         // A threshold's x is limit/maxDart × 338. For example, 15 of 20 darts gives 253.5.
-        float starPos2 = (float)star2 / (float)maxDart;
+        float starPos2 = (float)star2 / maxDart;
         float starX2 = starPos2 * 338.0f;
 
         Vector3 line2_pos = new Vector3(starX2, -15, 0);
         _star2_line.transform.localPosition = line2_pos;
 
-        float starPos3 = (float)star3 / (float)maxDart;
+        float starPos3 = (float)star3 / maxDart;
         float starX3 = starPos3 * 338f;
 
         Vector3 line3_pos = new Vector3(starX3, -15, 0);
@@ -101,7 +98,7 @@ public class StageUI : MonoBehaviour
         int leftDart = maxDart - throwCount;
         _leftDart.text = leftDart.ToString();
 
-        float textFillAmount = (float)leftDart / (float)maxDart;
+        float textFillAmount = (float)leftDart / maxDart;
 
         if (textFillAmount < imageFillAmount)
         {

@@ -24,8 +24,6 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 			// Computed once and cached; Vector2.zero marks "not yet computed".
 			if(_scaledResolution.Equals(Vector2.zero))
 			{
-				float Xdpi = (float)Screen.width;
-				float Ydpi = (float)Screen.height;
 				float xScale = screenScale.x;
 				float yScale = screenScale.y;
 
@@ -38,7 +36,7 @@ public class UISafeareaWithNGUI : MonoBehaviour {
 				// (2.17) gives 1280*2.17/1.78, about 1560.
 				float ratio = res.y / res.x;
 				
-				float currentRatio = (float)Screen.height / (float)Screen.width;
+				float currentRatio = (float)Screen.height / Screen.width;
 				float slope = 1f;
 				
 				_scaledResolution = res;
