@@ -254,7 +254,7 @@ public class CameraMove : MonoBehaviour
 			    {
 					// The inner mode check always passes here, so a stage loss always shows
 					// ContinuePopup.
-					if (Game.Instance.gameMode == Game.GameMode.STAGE && Game.Instance.isWin == -1)
+					if (Game.Instance.gameMode == Game.GameMode.STAGE && Game.Instance.isWin == GameInfo.LOSE)
 					{
 					    if (Game.Instance.gameMode == Game.GameMode.STAGE)
 					    {

@@ -138,7 +138,7 @@ public class Game : MonoBehaviour
 	/// 승리 여부
 	/// </summary>
 	/// <value><c>1</c>승리; <c>0</c>무승부; <c>-1</c>패배.</value>
-	private int _isWin = -1;
+	private int _isWin = GameInfo.LOSE;
 	public int isWin
 	{
 		get { return _isWin; }
@@ -460,7 +460,7 @@ public class Game : MonoBehaviour
 		if (changePanelInfo != null) {
 			changePanelInfo(-1, 0, 0);
 		}
-		isWin = -1;
+		isWin = GameInfo.LOSE;
 		MissionHandler.Instance.resetMissionIndex();
 		
 		_computer.reset();
@@ -586,11 +586,11 @@ public class Game : MonoBehaviour
 	{
 		UIScreenController.Instance.closePopup("TutorialGuidePopup");
 		
-		// The dart spawns 10 units in front of the dart panel's depth, measured from the camera.
+		// The dart spawns DART_DISTANCE (10) units in front of the dart panel's depth, measured from
+		// the camera.
 		var zCam = Camera.main.transform.position.z;
 		var zNom = _dartPanel.transform.position.z - zCam;
-		var correct = 10f;
-		var zSub = zNom - correct;
+		var zSub = zNom - GameInfo.DART_DISTANCE;
 		var pos = Camera.main.ViewportToWorldPoint (new Vector3 (x, y, zSub));
 		
 		int dartIndex = (int)PlayerInfo.Instance.dartType;
@@ -701,19 +701,19 @@ public class Game : MonoBehaviour
 			
 			// count up
 			if (gameType == GameType.COUNT_UP) {
-				// COUNT_UP ends after 8 rounds and HARF_IT after 6. isWin is always judged from
-				// player 1's side.
-				if (gameRound >= 8) {
+				// COUNT_UP and HARF_IT end after their round limits, 8 and 6. isWin is always judged
+				// from player 1's side.
+				if (gameRound >= GameInfo.COUNT_UP_ROUND_LIMIT) {
 					var p1Score = getPlayerScore(0);
 					var p2Score = getPlayerScore(1);
-					isWin = p1Score > p2Score ? 1 : p1Score == p2Score ? 0 : -1;
+					isWin = p1Score > p2Score ? GameInfo.WIN : p1Score == p2Score ? GameInfo.DRAW : GameInfo.LOSE;
 					gameState = GameState.FINISH;
 				}
 			} else if (gameType == GameType.HARF_IT) {
-				if (gameRound >= 6) {
+				if (gameRound >= GameInfo.HARF_IT_ROUND_LIMIT) {
 					var p1Score = getPlayerScore(0);
 					var p2Score = getPlayerScore(1);
-					isWin = p1Score > p2Score ? 1 : p1Score == p2Score ? 0 : -1;
+					isWin = p1Score > p2Score ? GameInfo.WIN : p1Score == p2Score ? GameInfo.DRAW : GameInfo.LOSE;
 					gameState = GameState.FINISH;
 				} else {
 					// A new HARF_IT target is set for both players only when a round is finished

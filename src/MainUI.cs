@@ -45,7 +45,7 @@ public class MainUI : UIScreen
 
 		// Shows the review prompt once enough ad points are gathered, until the player has seen
 		// it.
-		if (!PlayerInfo.Instance.isReview && Game.Instance.adPoint >= 10)
+		if (!PlayerInfo.Instance.isReview && Game.Instance.adPoint >= GameInfo.AD_POINT)
 			UIScreenController.Instance.showReview ();
 		
 		Game.Instance.dontShowPause = false;

@@ -64,7 +64,7 @@ public class MissionHandler {
 	/// </summary>
 	public void setMissionRTC()
 	{
-		int count = 20;
+		int count = GameInfo.RTC_ROUND_LIMIT;
 		_missionList = new int[count];
 
 		for( int idx = 0; idx < count; idx++ ) {
@@ -76,11 +76,11 @@ public class MissionHandler {
 
 	public void setMissionHarfIt()
 	{
-		int count = 6;
+		int count = GameInfo.HARF_IT_ROUND_LIMIT;
 		_missionList = new int[count];
 		
 		for( int idx = 0; idx < count; idx++ ) {
-			if ( idx < 6 )
+			if ( idx < GameInfo.HARF_IT_ROUND_LIMIT )
 				_missionList[ idx ] = GameInfo.HARF_IT_TARGET[idx];							
 			else
 				_missionList[ idx ] = 0;
@@ -90,11 +90,11 @@ public class MissionHandler {
 	
 	public void setMissionCriket()
 	{
-		int count = 7;
+		int count = GameInfo.CRIKET_ROUND_LIMIT;
 		_missionList = new int[count];
 		
 		for( int idx = 0; idx < count; idx++ ) {
-			if ( idx < 7 )
+			if ( idx < GameInfo.CRIKET_ROUND_LIMIT )
 				_missionList[ idx ] = GameInfo.CRIKET_TARGET[idx];			
 			else
 				_missionList[ idx ] = 0;

@@ -89,7 +89,7 @@ public class MultiTimeGage : MonoBehaviour {
 					_time = 0f;
 
 					// 時間切れ
-					Game.Instance.isWin = -1;
+					Game.Instance.isWin = GameInfo.LOSE;
 					Game.Instance.gameState = Game.GameState.FINISH;
 
 					UIScreenController.Instance.pushPopup("GameshotPopup");

@@ -64,8 +64,8 @@ public class PlayerInfo : MonoBehaviour
 
     private DartType _dartType = DartType.NORMAL;
 
-    private int[] _grade = new int[600];
-    private int[] _bestNum = new int[600];
+    private int[] _grade = new int[GameInfo.MAX_STAGE];
+    private int[] _bestNum = new int[GameInfo.MAX_STAGE];
 
     /// <summary>
     /// Unity builds this through AddComponent. The constructor only gives the national code its
@@ -270,7 +270,7 @@ public class PlayerInfo : MonoBehaviour
         {
             // Only the upper bound is clamped. A value below 1 makes the stage-indexed lookups
             // throw.
-            if ( value > 600 ) value = 600;
+            if ( value > GameInfo.MAX_STAGE ) value = GameInfo.MAX_STAGE;
             _currentStage = value;
         }
     }
@@ -324,7 +324,7 @@ public class PlayerInfo : MonoBehaviour
         get
         {
             int n = 0;
-            for ( int i=0; i<600; ++i )
+            for ( int i=0; i<GameInfo.MAX_STAGE; ++i )
             {
                 n += _grade[i];
             }
@@ -431,7 +431,7 @@ public class PlayerInfo : MonoBehaviour
         }
         set
         {
-            if ( _rewardCount < 200 )
+            if ( _rewardCount < GameInfo.DART_REWARD_3 )
             {
                 _rewardCount = value;
                 _isDirty = true;

@@ -27,7 +27,7 @@ public class ResultCountUp : ResultPanel {
 		int enemyScore = Game.Instance.getPlayerScore(1);
 
 		// アチーブメント開放チェック
-		if(Game.Instance.isWin == 1)
+		if(Game.Instance.isWin == GameInfo.WIN)
 		{
 			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myScore);
 		}
@@ -44,20 +44,12 @@ public class ResultCountUp : ResultPanel {
 			_enemyTotalScore.enabled = false;
 		}
 
-		// Fixed at 8 rounds; both round label arrays need at least 8 entries. Opponent labels are
-		// shown again by setLabel even when there is no opponent.
-		int roundCount = 8;
-		for(int r = 0; r < roundCount; r++)
+		// One label per round; both round label arrays need COUNT_UP_ROUND_LIMIT (8) entries.
+		// Opponent labels are shown again by setLabel even when there is no opponent.
+		for(int r = 0; r < GameInfo.COUNT_UP_ROUND_LIMIT; r++)
 		{
-			int score = 0;
-
-			score = Game.Instance.getRoundScore(0, r);
-			setLabel(_myRound[r], score);
-
-			score = Game.Instance.getRoundScore(1, r);
-			setLabel(_enemyRound[r], score);
-
-
+			setLabel(_myRound[r], Game.Instance.getRoundScore(0, r));
+			setLabel(_enemyRound[r], Game.Instance.getRoundScore(1, r));
 		}
 
 	}

@@ -26,7 +26,7 @@ public class ResultCriket : ResultPanel {
 		int enemyScore = Game.Instance.getPlayerScore(1);
 
 		// アチーブメント開放チェック
-		if(Game.Instance.isWin == 1)
+		if(Game.Instance.isWin == GameInfo.WIN)
 		{
 			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myScore);
 		}
@@ -42,17 +42,11 @@ public class ResultCriket : ResultPanel {
 			_enemyTotalScore.enabled = false;
 		}
 
-		// Fixed at 7 rows; both sprite arrays need at least 7 entries.
-		int roundCount = 7;
-		for(int r = 0; r < roundCount; r++)
+		// One sprite per target row; both sprite arrays need CRIKET_ROUND_LIMIT (7) entries.
+		for(int r = 0; r < GameInfo.CRIKET_ROUND_LIMIT; r++)
 		{
-			int score = 0;
-			
-			score = Game.Instance.getRoundScore(0, r);
-			setSprite(_mySprite[r], score);
-			
-			score = Game.Instance.getRoundScore(1, r);
-			setSprite(_enemySprite[r], score);
+			setSprite(_mySprite[r], Game.Instance.getRoundScore(0, r));
+			setSprite(_enemySprite[r], Game.Instance.getRoundScore(1, r));
 		}
 		
 	}

@@ -26,7 +26,7 @@ public class ResultHarfit : ResultPanel {
 		int enemyScore = Game.Instance.getPlayerScore(1);
 
 		// アチーブメント開放チェック
-		if(Game.Instance.isWin == 1)
+		if(Game.Instance.isWin == GameInfo.WIN)
 		{
 			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myScore);
 		}
@@ -42,17 +42,11 @@ public class ResultHarfit : ResultPanel {
 			_enemyTotalScore.enabled = false;
 		}
 		
-		// Fixed at 6 rounds; both sprite arrays need at least 6 entries.
-		int roundCount = 6;
-		for(int r = 0; r < roundCount; r++)
+		// One sprite per round; both sprite arrays need HARF_IT_ROUND_LIMIT (6) entries.
+		for(int r = 0; r < GameInfo.HARF_IT_ROUND_LIMIT; r++)
 		{
-			int score = 0;
-			
-			score = Game.Instance.getRoundScore(0, r);
-			setSprite(_mySprite[r], score);
-			
-			score = Game.Instance.getRoundScore(1, r);
-			setSprite(_enemySprite[r], score);
+			setSprite(_mySprite[r], Game.Instance.getRoundScore(0, r));
+			setSprite(_enemySprite[r], Game.Instance.getRoundScore(1, r));
 		}
 	}
 	

@@ -41,7 +41,7 @@ public class ResultPanel : MonoBehaviour {
 		}else if(Game.Instance.gameMode == Game.GameMode.DUAL ) {
 			_shareButton.SetActive(true);
 		}else{
-			if(Game.Instance.isWin == 1)
+			if(Game.Instance.isWin == GameInfo.WIN)
 			{
 				_shareButton.SetActive(true);
 			}else
@@ -52,20 +52,20 @@ public class ResultPanel : MonoBehaviour {
 
 		// 勝敗表示
 		int result = Game.Instance.isWin;
-		_win.enabled = (result == 1)? true : false;
-		_lose.enabled = (result == -1)? true : false;
-		_draw.enabled = (result == 0)? true : false;
+		_win.enabled = result == GameInfo.WIN;
+		_lose.enabled = result == GameInfo.LOSE;
+		_draw.enabled = result == GameInfo.DRAW;
 
 		// In DUAL both sides are local players, so a loss for 1P is shown as a win for 2P.
 		if(Game.Instance.gameMode == Game.GameMode.DUAL)
 		{
-			if(result == -1)
+			if(result == GameInfo.LOSE)
 			{
 				_win.enabled = true;
 				_lose.enabled = false;
 			}
-			_1p.enabled = (result == 1)? true : false;
-			_2p.enabled = (result == -1)? true : false;
+			_1p.enabled = result == GameInfo.WIN;
+			_2p.enabled = result == GameInfo.LOSE;
 		}else{
 			_1p.enabled = false;
 			_2p.enabled = false;

@@ -36,8 +36,8 @@ public class ResultPopup : UIPopup {
 	void OnEnable() {
 		Game.Instance.setBoardAction(1, 0, 0);
 		
-		// Dual mode always plays the win sound; other modes play it unless isWin is -1.
-		if(Game.Instance.isWin != -1 || Game.Instance.gameMode == Game.GameMode.DUAL){
+		// Dual mode always plays the win sound; other modes play it unless isWin is LOSE.
+		if(Game.Instance.isWin != GameInfo.LOSE || Game.Instance.gameMode == Game.GameMode.DUAL){
 			SoundManager.Instance.playSound(SoundID.WIN);
 		}else{
 			SoundManager.Instance.playSound(SoundID.LOSE);
@@ -47,13 +47,13 @@ public class ResultPopup : UIPopup {
 		
 		
 		if (Game.Instance.gameMode == Game.GameMode.MULTI) {
-			if(Game.Instance.isWin == 1){
+			if(Game.Instance.isWin == GameInfo.WIN){
 				SocialManager.Instance.SendGameClear();
 				PlayerInfo.Instance.winCount++;
 				PlayerInfo.Instance.rewardCount++;
 				
-				// Reward badge popups appear only when the count reaches exactly 3, 100 or 200.
-				if(PlayerInfo.Instance.rewardCount == 3 || PlayerInfo.Instance.rewardCount == 100 || PlayerInfo.Instance.rewardCount == 200){
+				// Reward badge popups appear only when the count reaches exactly a DART_REWARD_ count.
+				if(PlayerInfo.Instance.rewardCount == GameInfo.DART_REWARD_1 || PlayerInfo.Instance.rewardCount == GameInfo.DART_REWARD_2 || PlayerInfo.Instance.rewardCount == GameInfo.DART_REWARD_3){
 					UIScreenController.Instance.showReward();
 				}
 				
@@ -71,11 +71,11 @@ public class ResultPopup : UIPopup {
 			_rewardProgress.SetActive(false);
 			
 			
-			if(Game.Instance.isWin == 1 || Game.Instance.gameMode == Game.GameMode.DUAL){
+			if(Game.Instance.isWin == GameInfo.WIN || Game.Instance.gameMode == Game.GameMode.DUAL){
 				
-				// A review prompt appears after a win once adPoint reaches 10, until isReview is
-				// set.
-				if(!PlayerInfo.Instance.isReview && Game.Instance.adPoint >= 10)
+				// A review prompt appears after a win once adPoint reaches AD_POINT, until isReview
+				// is set.
+				if(!PlayerInfo.Instance.isReview && Game.Instance.adPoint >= GameInfo.AD_POINT)
 				{
 					UIScreenController.Instance.showReview();
 				}
@@ -86,12 +86,12 @@ public class ResultPopup : UIPopup {
 		bool isWin = true;
 		if (Game.Instance.gameMode == Game.GameMode.STAGE) {
 			_stage.SetActive(true);
-			if (Game.Instance.isWin != 1) {
+			if (Game.Instance.isWin != GameInfo.WIN) {
 				isWin = false;
 			}
 			
-			// Stage 600 always uses the lose layout, even after a win.
-			if(PlayerInfo.Instance.currentStage == 600){
+			// The last stage always uses the lose layout, even after a win.
+			if(PlayerInfo.Instance.currentStage == GameInfo.MAX_STAGE){
 				isWin = false;
 			}
 		} else {

@@ -19,7 +19,7 @@ public class ResultRTC : ResultPanel {
 		int enemyThrow = Game.Instance.getThrowTurn(1);
 
 		// アチーブメント開放チェック
-		if(Game.Instance.isWin == 1)
+		if(Game.Instance.isWin == GameInfo.WIN)
 		{
 			// Achievements in this mode are checked against the throw count, not the score.
 			PlayerInfo.Instance.checkClassicAchi(Game.Instance.gameType, myThrow);

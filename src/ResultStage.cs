@@ -27,7 +27,7 @@ public class ResultStage : MonoBehaviour {
 
 	private void OnEnable()
 	{
-		if( Game.Instance.isWin == 1 ) {
+		if( Game.Instance.isWin == GameInfo.WIN ) {
 			_shareBtn.SetActive(true);
 		} else {
 			_shareBtn.SetActive(false);
@@ -48,7 +48,7 @@ public class ResultStage : MonoBehaviour {
 		}
 
 		// クリア・失敗表示
-		bool isWin = Game.Instance.isWin == 1;
+		bool isWin = Game.Instance.isWin == GameInfo.WIN;
 
 		// Only toggles when the state differs, so an object already in the right state is not
 		// re-enabled.

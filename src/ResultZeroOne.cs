@@ -27,7 +27,7 @@ public class ResultZeroOne : ResultPanel {
 		int enemyThrowTurn = Game.Instance.getThrowTurn( 1 );
 
 		// プレイ履歴の保存
-		if( Game.Instance.isWin == 1 ) {
+		if( Game.Instance.isWin == GameInfo.WIN ) {
 			PlayerInfo.Instance.checkClassicAchi( Game.Instance.gameType, throwTurn );
 		}
 

@@ -17,15 +17,15 @@ public class RewardPopup : UIPopup
     private void OnEnable()
     {
         int winCount = PlayerInfo.Instance.winCount;
-        if (winCount == 3)
+        if (winCount == GameInfo.DART_REWARD_1)
         {
             _sprite.spriteName = "Pin1";
         }
-        else if (winCount == 100)
+        else if (winCount == GameInfo.DART_REWARD_2)
         {
             _sprite.spriteName = "Pin2";
         }
-        else if (winCount == 200)
+        else if (winCount == GameInfo.DART_REWARD_3)
         {
             _sprite.spriteName = "Pin3";
         }

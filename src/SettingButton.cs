@@ -182,7 +182,7 @@
             {
             	// Unlock thresholds are rewardCount 3, 100 and 200; below them a toast shows once
             	// per enable so repeated taps don't stack messages.
-            	if (PlayerInfo.Instance.rewardCount >= 3)
+            	if (PlayerInfo.Instance.rewardCount >= GameInfo.DART_REWARD_1)
             	{
             		PlayerInfo.Instance.dartType = PlayerInfo.DartType.WIN_30;
             		if (_target != null)
@@ -203,7 +203,7 @@
             
             case ButtonType.DART_100:
             {
-            	if (PlayerInfo.Instance.rewardCount >= 100)
+            	if (PlayerInfo.Instance.rewardCount >= GameInfo.DART_REWARD_2)
             	{
             		PlayerInfo.Instance.dartType = PlayerInfo.DartType.WIN_100;
             		if (_target != null)
@@ -224,7 +224,7 @@
             
             case ButtonType.DART_200:
             {
-            	if (PlayerInfo.Instance.rewardCount >= 200)
+            	if (PlayerInfo.Instance.rewardCount >= GameInfo.DART_REWARD_3)
             	{
             		PlayerInfo.Instance.dartType = PlayerInfo.DartType.WIN_200;
             		if (_target != null)

@@ -29,10 +29,10 @@ public class SettingPopup : UIPopup {
 
 		int rewardCount = PlayerInfo.Instance.rewardCount;
 
-		// Each reward marker hides once its threshold is reached: 3, 100 and 200 rewards.
-		if (rewardCount >= 3) _reward_1.enabled = false;
-		if (rewardCount >= 100) _reward_2.enabled = false;
-		if (rewardCount >= 200) _reward_3.enabled = false;
+		// Each reward marker hides once its DART_REWARD_ threshold (3, 100, 200) is reached.
+		if (rewardCount >= GameInfo.DART_REWARD_1) _reward_1.enabled = false;
+		if (rewardCount >= GameInfo.DART_REWARD_2) _reward_2.enabled = false;
+		if (rewardCount >= GameInfo.DART_REWARD_3) _reward_3.enabled = false;
 	
 		_gdprBtn.SetActive (GdprManager.Instance.isGDPROptionBtnOn);
 	}

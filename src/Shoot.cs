@@ -825,7 +825,7 @@ public class Shoot : MonoBehaviour
                 {
                     // 승리.
                     _isSkip = true;
-                    Game.Instance.isWin = (playerIndex == 0 ? 1 : -1);
+                    Game.Instance.isWin = (playerIndex == 0 ? GameInfo.WIN : GameInfo.LOSE);
 
                     // The stage result is the number of darts left, taken from player 0's throw
                     // count.
@@ -848,7 +848,7 @@ public class Shoot : MonoBehaviour
                     
                     // Cricket checks the seven targets in GameInfo.CRIKET_TARGET; each target
                     // needs three marks to close, and the game is won once all seven are closed.
-                    for (int i = 0; i < 7; i++)
+                    for (int i = 0; i < GameInfo.CRIKET_ROUND_LIMIT; i++)
                     {
                         int nCount = Game.Instance.getRoundScore(i);
                         if (score == GameInfo.CRIKET_TARGET[i])
@@ -907,10 +907,10 @@ public class Shoot : MonoBehaviour
                         _isSkip = true;
                         int player1Score = Game.Instance.getPlayerScore(0) + (playerIndex == 0 ? tempScore : 0);
                         int player2Score = Game.Instance.getPlayerScore(1) + (playerIndex == 1 ? tempScore : 0);
-                        // A cricket win compares totals, this throw's points included: 1 when
-                        // player 0 leads, 0 on a tie, -1 otherwise.
-                        Game.Instance.isWin = player1Score > player2Score ? 1 : (
-                            (player1Score == player2Score) ? 0 : -1);
+                        // A cricket win compares totals, this throw's points included: WIN when
+                        // player 0 leads, DRAW on a tie, LOSE otherwise.
+                        Game.Instance.isWin = player1Score > player2Score ? GameInfo.WIN : (
+                            (player1Score == player2Score) ? GameInfo.DRAW : GameInfo.LOSE);
                         Game.Instance.gameState = Game.GameState.FINISH;
                         //finish
                     }
@@ -984,7 +984,7 @@ public class Shoot : MonoBehaviour
                             Game.Instance.setTargetNumber(lastMission);
                         }
 
-                        int toWin = (playerIndex == 0 ? 1 : -1);
+                        int toWin = (playerIndex == 0 ? GameInfo.WIN : GameInfo.LOSE);
                         Game.Instance.isWin = toWin;
 
                         // 승리.
@@ -1334,7 +1334,7 @@ public class Shoot : MonoBehaviour
     public void setBezierInfo(Vector3 target, int score)
     {
         bezierScore = score;
-        Vector3 start = new Vector3(0, 0.5f, -14.0f);
+        Vector3 start = GameInfo.CAM_ORIGIN;
         // The curve starts about 2/7 of the way from the fixed throw point to the target, which
         // shortens the flight.
         Vector3 startPos = Vector3.Lerp(start, target, 0.2857143f);

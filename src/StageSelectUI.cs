@@ -70,8 +70,8 @@ public class StageSelectUI : UIScreen
         resetIndex();
 
         _now.text = PlayerInfo.Instance.totalStar.ToString();
-        // Maximum star count: 3 stars × 30 × 20 = 1800.
-        _total.text = (3 * 30 * 20).ToString();
+        // Maximum star count: 3 stars on each of the 600 stages, 1800.
+        _total.text = (3 * GameInfo.MAX_STAGE).ToString();
 
         // This handler is removed in OnDisable. Without that, each re-enable would add another
         // copy.

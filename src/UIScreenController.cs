@@ -68,9 +68,9 @@ public class UIScreenController : MonoBehaviour
 
 	public void refreshScreen(bool isAdmob = false)
 	{
-		// The interstitial shows only when isReview is set, the caller opts in, and at least 10 ad
-		// points have built up; the points reset to 0 so the next ad needs another 10.
-		if(PlayerInfo.Instance.isReview && isAdmob && Game.Instance.adPoint >= 10)
+		// The interstitial shows only when isReview is set, the caller opts in, and at least AD_POINT
+		// ad points have built up; the points reset to 0 so the next ad needs AD_POINT again.
+		if(PlayerInfo.Instance.isReview && isAdmob && Game.Instance.adPoint >= GameInfo.AD_POINT)
 		{
 			Game.Instance.adPoint = 0;
 			StartCoroutine(_refreshScreen());
@@ -111,7 +111,7 @@ public class UIScreenController : MonoBehaviour
 
 	public void pushScreen(string screenName, bool isAdmob=false)
 	{
-		if(PlayerInfo.Instance.isReview && isAdmob && Game.Instance.adPoint >= 10)
+		if(PlayerInfo.Instance.isReview && isAdmob && Game.Instance.adPoint >= GameInfo.AD_POINT)
 		{
 			Game.Instance.adPoint = 0;
 			StartCoroutine(pushScreenWithAdmob(screenName));
