@@ -188,20 +188,20 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.1f + 0f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_EASY_HIT_NUM + GameInfo.LEVEL_ZERO_EASY_HIT_NUM_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_EASY_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
                 // Example: with scoreDiff 5 on NORMAL, the rate is 0.3 + 0.02 × 5 = 0.4.
-                rate = 0.3f + 0.02f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_NORMAL_HIT_NUM + GameInfo.LEVEL_ZERO_NORMAL_HIT_NUM_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_NORMAL_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.5f + 0.03f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_HARD_HIT_NUM + GameInfo.LEVEL_ZERO_HARD_HIT_NUM_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_HARD_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -227,17 +227,17 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.1f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_COUNT_EASY_HIT_NUM + GameInfo.LEVEL_COUNT_EASY_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_COUNT_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.5f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_COUNT_NORMAL_HIT_NUM + GameInfo.LEVEL_COUNT_NORMAL_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_COUNT_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
                 // On HARD the rate starts at 0.9 and grows by 0.03 per ten points behind, so it
                 // can pass 1.
-                rate = 0.9f + 0.03f * scoreDiff;
+                rate = GameInfo.LEVEL_COUNT_HARD_HIT_NUM + GameInfo.LEVEL_COUNT_HARD_HIT_NUM_EXT * scoreDiff;
                 break;
         }
 
@@ -259,17 +259,17 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.1f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_EASY_HIT_NUM + GameInfo.LEVEL_CRI_EASY_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.7f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_NORMAL_HIT_NUM + GameInfo.LEVEL_CRI_NORMAL_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
                 // A rate of 1 or more lets every draw below 1 count as a hit.
-                rate = 1f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_HARD_HIT_NUM + GameInfo.LEVEL_CRI_HARD_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -291,16 +291,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.1f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_EASY_HIT_NUM + GameInfo.LEVEL_HARF_EASY_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.8f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_NORMAL_HIT_NUM + GameInfo.LEVEL_HARF_NORMAL_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 1f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_HARD_HIT_NUM + GameInfo.LEVEL_HARF_HARD_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -322,16 +322,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.1f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_EASY_HIT_NUM + GameInfo.LEVEL_RTC_EASY_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.7f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_NORMAL_HIT_NUM + GameInfo.LEVEL_RTC_NORMAL_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 1f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_HARD_HIT_NUM + GameInfo.LEVEL_RTC_HARD_HIT_NUM_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -357,19 +357,19 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.05f + 0f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_EASY_HIT_MULTI + GameInfo.LEVEL_ZERO_EASY_HIT_MULTI_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_EASY_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.2f + 0.01f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_NORMAL_HIT_MULTI + GameInfo.LEVEL_ZERO_NORMAL_HIT_MULTI_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_NORMAL_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.6f + 0.05f * scoreDiff;
-                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = 36;
-                else                                       throwCountMax = 36;
+                rate = GameInfo.LEVEL_ZERO_HARD_HIT_MULTI + GameInfo.LEVEL_ZERO_HARD_HIT_MULTI_EXT * scoreDiff;
+                if      (type == Game.GameType.ZERO_ONE_3) throwCountMax = GameInfo.LEVEL_ZERO_301_HARD_THROW_LIMIT;
+                else                                       throwCountMax = GameInfo.LEVEL_ZERO_501_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -391,16 +391,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.05f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_COUNT_EASY_HIT_MULTI + GameInfo.LEVEL_COUNT_EASY_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_COUNT_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.5f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_COUNT_NORMAL_HIT_MULTI + GameInfo.LEVEL_COUNT_NORMAL_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_COUNT_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.8f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_COUNT_HARD_HIT_MULTI + GameInfo.LEVEL_COUNT_HARD_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_COUNT_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -422,16 +422,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.05f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_EASY_HIT_MULTI + GameInfo.LEVEL_CRI_EASY_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.5f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_NORMAL_HIT_MULTI + GameInfo.LEVEL_CRI_NORMAL_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.8f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_CRI_HARD_HIT_MULTI + GameInfo.LEVEL_CRI_HARD_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_CRI_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -453,16 +453,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.05f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_EASY_HIT_MULTI + GameInfo.LEVEL_HARF_EASY_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.5f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_NORMAL_HIT_MULTI + GameInfo.LEVEL_HARF_NORMAL_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.9f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_HARF_HARD_HIT_MULTI + GameInfo.LEVEL_HARF_HARD_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_HARF_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -484,16 +484,16 @@ public class Computer : MonoBehaviour
         switch (Game.Instance.gameLevel)
         {
             case Game.GameLevel.EASY:
-                rate = 0.05f + 0f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_EASY_HIT_MULTI + GameInfo.LEVEL_RTC_EASY_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_EASY_THROW_LIMIT;
                 break;
             case Game.GameLevel.NORMAL:
-                rate = 0.5f + 0.01f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_NORMAL_HIT_MULTI + GameInfo.LEVEL_RTC_NORMAL_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_NORMAL_THROW_LIMIT;
                 break;
             case Game.GameLevel.HARD:
-                rate = 0.8f + 0.03f * scoreDiff;
-                throwCountMax = 48;
+                rate = GameInfo.LEVEL_RTC_HARD_HIT_MULTI + GameInfo.LEVEL_RTC_HARD_HIT_MULTI_EXT * scoreDiff;
+                throwCountMax = GameInfo.LEVEL_RTC_HARD_THROW_LIMIT;
                 break;
         }
 
@@ -556,30 +556,30 @@ public class Computer : MonoBehaviour
 
         switch (num)
         {
-            case 1:  angle = Random.Range(63f,  81f);  break;
-            case 2:  angle = Random.Range(-63f, -45f); break;
-            case 3:  angle = Random.Range(-99f, -81f); break;
-            case 4:  angle = Random.Range(27f,  45f);  break;
-            case 5:  angle = Random.Range(99f,  117f); break;
-            case 6:  angle = Random.Range(-9f,  9f);   break;
-            case 7:  angle = Random.Range(-135f,-117f);break;
-            case 8:  angle = Random.Range(-171f,-153f);break;
-            case 9:  angle = Random.Range(135f, 153f); break;
-            case 10: angle = Random.Range(-27f, -9f);  break;
+            case 1:  angle = Random.Range(GameInfo.ANGLE_2, GameInfo.ANGLE_1); break;
+            case 2:  angle = Random.Range(GameInfo.ANGLE_9, GameInfo.ANGLE_8); break;
+            case 3:  angle = Random.Range(GameInfo.ANGLE_11, GameInfo.ANGLE_10); break;
+            case 4:  angle = Random.Range(GameInfo.ANGLE_4, GameInfo.ANGLE_3); break;
+            case 5:  angle = Random.Range(GameInfo.ANGLE_20, GameInfo.ANGLE_19); break;
+            case 6:  angle = Random.Range(GameInfo.ANGLE_6, GameInfo.ANGLE_5); break;
+            case 7:  angle = Random.Range(GameInfo.ANGLE_13, GameInfo.ANGLE_12); break;
+            case 8:  angle = Random.Range(GameInfo.ANGLE_15, GameInfo.ANGLE_14); break;
+            case 9:  angle = Random.Range(GameInfo.ANGLE_18, GameInfo.ANGLE_17); break;
+            case 10: angle = Random.Range(GameInfo.ANGLE_7, GameInfo.ANGLE_6); break;
             case 11:
                 // Sector 11 straddles ±180°, so one side of the seam is picked at random.
-                if (Random.Range(0, 2) == 0) angle = Random.Range(-180f, -171f);
-                else                          angle = Random.Range(171f,  180f);
+                if (Random.Range(0, 2) == 0) angle = Random.Range(-180f, GameInfo.ANGLE_15);
+                else                          angle = Random.Range(GameInfo.ANGLE_16,  180f);
                 break;
-            case 12: angle = Random.Range(117f, 135f); break;
-            case 13: angle = Random.Range(9f,   27f);  break;
-            case 14: angle = Random.Range(153f, 171f); break;
-            case 15: angle = Random.Range(-45f, -27f); break;
-            case 16: angle = Random.Range(-153f,-135f);break;
-            case 17: angle = Random.Range(-81f, -63f); break;
-            case 18: angle = Random.Range(45f,  63f);  break;
-            case 19: angle = Random.Range(-117f,-99f); break;
-            case 20: angle = Random.Range(81f,  99f);  break;
+            case 12: angle = Random.Range(GameInfo.ANGLE_19, GameInfo.ANGLE_18); break;
+            case 13: angle = Random.Range(GameInfo.ANGLE_5, GameInfo.ANGLE_4); break;
+            case 14: angle = Random.Range(GameInfo.ANGLE_17, GameInfo.ANGLE_16); break;
+            case 15: angle = Random.Range(GameInfo.ANGLE_8, GameInfo.ANGLE_7); break;
+            case 16: angle = Random.Range(GameInfo.ANGLE_14, GameInfo.ANGLE_13); break;
+            case 17: angle = Random.Range(GameInfo.ANGLE_10, GameInfo.ANGLE_9); break;
+            case 18: angle = Random.Range(GameInfo.ANGLE_3, GameInfo.ANGLE_2); break;
+            case 19: angle = Random.Range(GameInfo.ANGLE_12, GameInfo.ANGLE_11); break;
+            case 20: angle = Random.Range(GameInfo.ANGLE_1, GameInfo.ANGLE_20); break;
             // The bull is a disc, so any angle lands inside it.
             case 25: angle = Random.Range(-180, 180);  break;
         }
@@ -598,9 +598,9 @@ public class Computer : MonoBehaviour
         Game.GameLevel level = Game.Instance.gameLevel;
         // The miss spreads one sector width on HARD, two (36°) on NORMAL and four (72°) on EASY.
         // Easier levels can land farther from the target.
-        float degree = 18f;
-        if (level == Game.GameLevel.EASY)   degree = 72f;
-        else if (level == Game.GameLevel.NORMAL) degree = 36f;
+        float degree = GameInfo.LEVEL_ZERO_HARD_ANGLE;
+        if (level == Game.GameLevel.EASY)   degree = GameInfo.LEVEL_ZERO_EASY_ANGLE;
+        else if (level == Game.GameLevel.NORMAL) degree = GameInfo.LEVEL_ZERO_NORMAL_ANGLE;
 
         // The bull has no neighbouring sector by angle, so a missed bull is decided by the radius
         // alone.
@@ -615,84 +615,84 @@ public class Computer : MonoBehaviour
             case 1:
                 // Forward starts at the sector's upper edge and moves counter-clockwise. Otherwise
                 // it starts at the lower edge and moves clockwise.
-                if (forward)  { angle = 81f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = 63f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_1; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_2; angle = Random.Range(angle - degree, angle); }
                 break;
             case 2:
-                if (forward)  { angle = -45f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = -63f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_8; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_9; angle = Random.Range(angle - degree, angle); }
                 break;
             case 3:
-                if (forward)  { angle = -81f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = -99f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_10; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_11; angle = Random.Range(angle - degree, angle); }
                 break;
             case 4:
-                if (forward)  { angle = 45f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = 27f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_3; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_4; angle = Random.Range(angle - degree, angle); }
                 break;
             case 5:
-                if (forward)  { angle = 117f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = 99f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_19; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_20; angle = Random.Range(angle - degree, angle); }
                 break;
             case 6:
-                if (forward)  { angle = 9f;   angle = Random.Range(angle, angle + degree); }
-                else          { angle = -9f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_5; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_6; angle = Random.Range(angle - degree, angle); }
                 break;
             case 7:
-                if (forward)  { angle = -117f;angle = Random.Range(angle, angle + degree); }
-                else          { angle = -135f;angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_12;angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_13;angle = Random.Range(angle - degree, angle); }
                 break;
             case 8:
-                if (forward)  { angle = -153f;angle = Random.Range(angle, angle + degree); }
-                else          { angle = -171f;angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_14;angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_15;angle = Random.Range(angle - degree, angle); }
                 break;
             case 9:
-                if (forward)  { angle = 153f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = 135f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_17; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_18; angle = Random.Range(angle - degree, angle); }
                 break;
             case 10:
-                if (forward)  { angle = -9f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = -27f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_6; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_7; angle = Random.Range(angle - degree, angle); }
                 break;
             case 11:
-                if (forward)  { angle = -171f;angle = Random.Range(angle, angle + degree); }
-                else          { angle = 171f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_15;angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_16; angle = Random.Range(angle - degree, angle); }
                 break;
             case 12:
-                if (forward)  { angle = 135f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = 117f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_18; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_19; angle = Random.Range(angle - degree, angle); }
                 break;
             case 13:
-                if (forward)  { angle = 27f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = 9f;   angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_4; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_5; angle = Random.Range(angle - degree, angle); }
                 break;
             case 14:
-                if (forward)  { angle = 171f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = 153f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_16; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_17; angle = Random.Range(angle - degree, angle); }
                 break;
             case 15:
-                if (forward)  { angle = -27f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = -45f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_7; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_8; angle = Random.Range(angle - degree, angle); }
                 break;
             case 16:
-                if (forward)  { angle = -135f;angle = Random.Range(angle, angle + degree); }
-                else          { angle = -153f;angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_13;angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_14;angle = Random.Range(angle - degree, angle); }
                 break;
             case 17:
-                if (forward)  { angle = -63f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = -81f; angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_9; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_10; angle = Random.Range(angle - degree, angle); }
                 break;
             case 18:
-                if (forward)  { angle = 63f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = 45f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_2; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_3; angle = Random.Range(angle - degree, angle); }
                 break;
             case 19:
-                if (forward)  { angle = -99f; angle = Random.Range(angle, angle + degree); }
-                else          { angle = -117f;angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_11; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_12;angle = Random.Range(angle - degree, angle); }
                 break;
             case 20:
-                if (forward)  { angle = 99f;  angle = Random.Range(angle, angle + degree); }
-                else          { angle = 81f;  angle = Random.Range(angle - degree, angle); }
+                if (forward)  { angle = GameInfo.ANGLE_20; angle = Random.Range(angle, angle + degree); }
+                else          { angle = GameInfo.ANGLE_1; angle = Random.Range(angle - degree, angle); }
                 break;
         }
 
@@ -716,11 +716,11 @@ public class Computer : MonoBehaviour
         {
             if (isHit)
             {
-                if (multiple == 2)  range = Random.Range(0.000f,0.032f);
-                else                range = Random.Range(0.032f,0.075f);
+                if (multiple == 2)  range = Random.Range(0.000f, GameInfo.RANGE_D_BULL);
+                else                range = Random.Range(GameInfo.RANGE_D_BULL, GameInfo.RANGE_BULL);
             }
             else
-                range = Random.Range(0.17500001f,0.900f);
+                range = Random.Range(0.17500001f, GameInfo.RANGE_MAXIMUM);
 
             return range;
         }
@@ -731,17 +731,17 @@ public class Computer : MonoBehaviour
             {
                 // Multiplier 0 accepts anywhere from the bull edge to the board edge, including
                 // the rings.
-                case 0: range = Random.Range(0.075f,0.769f); break;
+                case 0: range = Random.Range(GameInfo.RANGE_BULL, GameInfo.RANGE_DOUBLE_MAX); break;
                 case 1:
                     // A single is split between the inner and outer single areas, which lie either
                     // side of the triple ring at 0.440–0.485.
-                    if (Random.Range(0, 2) == 0) range = Random.Range(0.075f,0.440f);
-                    else                          range = Random.Range(0.485f,0.724f);
+                    if (Random.Range(0, 2) == 0) range = Random.Range(GameInfo.RANGE_BULL, GameInfo.RANGE_TRIPLE_MIN);
+                    else                          range = Random.Range(GameInfo.RANGE_TRIPLE_MAX, GameInfo.RANGE_DOUBLE_MIN);
                     break;
                 // The bands are the double ring at 0.724–0.769 and the triple ring at 0.440–0.485,
                 // matching checkScore.
-                case 2: range = Random.Range(0.724f,0.769f); break;
-                case 3: range = Random.Range(0.440f,0.485f); break;
+                case 2: range = Random.Range(GameInfo.RANGE_DOUBLE_MIN, GameInfo.RANGE_DOUBLE_MAX); break;
+                case 3: range = Random.Range(GameInfo.RANGE_TRIPLE_MIN, GameInfo.RANGE_TRIPLE_MAX); break;
             }
         }
         else
@@ -752,21 +752,21 @@ public class Computer : MonoBehaviour
             switch (multiple)
             {
                 case 0:
-                    if (rand < 3) range = Random.Range(0.000f,0.075f);
-                    else          range = Random.Range(0.869f,0.900f);
+                    if (rand < 3) range = Random.Range(0.000f, GameInfo.RANGE_BULL);
+                    else          range = Random.Range(0.869f, GameInfo.RANGE_MAXIMUM);
                     break;
                 case 1:
-                    if (rand < 2)       range = Random.Range(0.000f,0.075f);
-                    else if (rand < 4)  range = Random.Range(0.440f,0.485f);
-                    else                range = Random.Range(0.724f,0.900f);
+                    if (rand < 2)       range = Random.Range(0.000f, GameInfo.RANGE_BULL);
+                    else if (rand < 4)  range = Random.Range(GameInfo.RANGE_TRIPLE_MIN, GameInfo.RANGE_TRIPLE_MAX);
+                    else                range = Random.Range(GameInfo.RANGE_DOUBLE_MIN, GameInfo.RANGE_MAXIMUM);
                     break;
                 case 2:
-                    if (rand < 3) range = Random.Range(0.000f,0.724f);
-                    else          range = Random.Range(0.869f,0.900f);
+                    if (rand < 3) range = Random.Range(0.000f, GameInfo.RANGE_DOUBLE_MIN);
+                    else          range = Random.Range(0.869f, GameInfo.RANGE_MAXIMUM);
                     break;
                 case 3:
-                    if (rand < 3) range = Random.Range(0.000f,0.440f);
-                    else          range = Random.Range(0.58500004f,0.900f);
+                    if (rand < 3) range = Random.Range(0.000f, GameInfo.RANGE_TRIPLE_MIN);
+                    else          range = Random.Range(0.58500004f, GameInfo.RANGE_MAXIMUM);
                     break;
             }
         }
@@ -820,36 +820,36 @@ public class Computer : MonoBehaviour
         // The range is checked from the centre outward, so the first band that matches wins: below
         // 0.032 is the double bull, 50 encoded as 225, and below 0.075 is the single bull, encoded
         // as 125.
-        if      (range < 0.032f) { baseNum = 25; multiplier = 2; }
-        else if (range < 0.075f) { baseNum = 25; }
+        if      (range < GameInfo.RANGE_D_BULL) { baseNum = 25; multiplier = 2; }
+        else if (range < GameInfo.RANGE_BULL) { baseNum = 25; }
         else
         {
             // Outside the bull, anything at 0.769 or beyond is off the board and scores 0 with no
             // multiplier.
-            if      (range >= 0.440f && range < 0.485f) multiplier = 3;
-            else if (range >= 0.724f && range < 0.769f) multiplier = 2;
-            else if (range >= 0.769f)                   { baseNum = 0; return 0; }
+            if      (range >= GameInfo.RANGE_TRIPLE_MIN && range < GameInfo.RANGE_TRIPLE_MAX) multiplier = 3;
+            else if (range >= GameInfo.RANGE_DOUBLE_MIN && range < GameInfo.RANGE_DOUBLE_MAX) multiplier = 2;
+            else if (range >= GameInfo.RANGE_DOUBLE_MAX) { baseNum = 0; return 0; }
 
-            if      (angle >=  63f && angle <  81f) baseNum =  1;
-            else if (angle >= -63f && angle < -45f) baseNum =  2;
-            else if (angle >= -99f && angle < -81f) baseNum =  3;
-            else if (angle >=  27f && angle <  45f) baseNum =  4;
-            else if (angle >=  99f && angle < 117f) baseNum =  5;
-            else if (angle >=  -9f && angle <   9f) baseNum =  6;
-            else if (angle >=-135f && angle <-117f) baseNum =  7;
-            else if (angle >=-171f && angle <-153f) baseNum =  8;
-            else if (angle >= 135f && angle < 153f) baseNum =  9;
-            else if (angle >= -27f && angle <  -9f) baseNum = 10;
-            else if (angle >= 171f || angle <-171f) baseNum = 11;
-            else if (angle >= 117f && angle < 135f) baseNum = 12;
-            else if (angle >=   9f && angle <  27f) baseNum = 13;
-            else if (angle >= 153f && angle < 171f) baseNum = 14;
-            else if (angle >= -45f && angle < -27f) baseNum = 15;
-            else if (angle >=-153f && angle <-135f) baseNum = 16;
-            else if (angle >= -81f && angle < -63f) baseNum = 17;
-            else if (angle >=  45f && angle <  63f) baseNum = 18;
-            else if (angle >=-117f && angle < -99f) baseNum = 19;
-            else if (angle >=  81f && angle <  99f) baseNum = 20;
+            if      (angle >= GameInfo.ANGLE_2 && angle < GameInfo.ANGLE_1) baseNum =  1;
+            else if (angle >= GameInfo.ANGLE_9 && angle < GameInfo.ANGLE_8) baseNum =  2;
+            else if (angle >= GameInfo.ANGLE_11 && angle < GameInfo.ANGLE_10) baseNum =  3;
+            else if (angle >= GameInfo.ANGLE_4 && angle < GameInfo.ANGLE_3) baseNum =  4;
+            else if (angle >= GameInfo.ANGLE_20 && angle < GameInfo.ANGLE_19) baseNum =  5;
+            else if (angle >= GameInfo.ANGLE_6 && angle < GameInfo.ANGLE_5) baseNum =  6;
+            else if (angle >= GameInfo.ANGLE_13 && angle < GameInfo.ANGLE_12) baseNum =  7;
+            else if (angle >= GameInfo.ANGLE_15 && angle < GameInfo.ANGLE_14) baseNum =  8;
+            else if (angle >= GameInfo.ANGLE_18 && angle < GameInfo.ANGLE_17) baseNum =  9;
+            else if (angle >= GameInfo.ANGLE_7 && angle < GameInfo.ANGLE_6) baseNum = 10;
+            else if (angle >= GameInfo.ANGLE_16 || angle < GameInfo.ANGLE_15) baseNum = 11;
+            else if (angle >= GameInfo.ANGLE_19 && angle < GameInfo.ANGLE_18) baseNum = 12;
+            else if (angle >= GameInfo.ANGLE_5 && angle < GameInfo.ANGLE_4) baseNum = 13;
+            else if (angle >= GameInfo.ANGLE_17 && angle < GameInfo.ANGLE_16) baseNum = 14;
+            else if (angle >= GameInfo.ANGLE_8 && angle < GameInfo.ANGLE_7) baseNum = 15;
+            else if (angle >= GameInfo.ANGLE_14 && angle < GameInfo.ANGLE_13) baseNum = 16;
+            else if (angle >= GameInfo.ANGLE_10 && angle < GameInfo.ANGLE_9) baseNum = 17;
+            else if (angle >= GameInfo.ANGLE_3 && angle < GameInfo.ANGLE_2) baseNum = 18;
+            else if (angle >= GameInfo.ANGLE_12 && angle < GameInfo.ANGLE_11) baseNum = 19;
+            else if (angle >= GameInfo.ANGLE_1 && angle < GameInfo.ANGLE_20) baseNum = 20;
         }
 
         // For example, triple 20 returns 320 and single 6 returns 106. getTargetPos reads this

@@ -469,26 +469,26 @@ public class Shoot : MonoBehaviour
     {
         score = 0;
         multiple = 1;
-        if (range < 0.032f)
+        if (range < GameInfo.RANGE_D_BULL)
         {
             score = 25;
             multiple = 2;
         }
-        else if (range < 0.075f)
+        else if (range < GameInfo.RANGE_BULL)
         {
             score = 25;
         }
         else
         {
-            if (range >= 0.44f && range < 0.485f)
+            if (range >= GameInfo.RANGE_TRIPLE_MIN && range < GameInfo.RANGE_TRIPLE_MAX)
             {
                 multiple = 3;
             }
-            else if (range >= 0.724f && range < 0.769f)
+            else if (range >= GameInfo.RANGE_DOUBLE_MIN && range < GameInfo.RANGE_DOUBLE_MAX)
             {
                 multiple = 2;
             }
-            else if (range >= 0.769f)
+            else if (range >= GameInfo.RANGE_DOUBLE_MAX)
             {
                 score = 0;
                 _effectScore = -2;
@@ -498,83 +498,83 @@ public class Shoot : MonoBehaviour
 
             // Each number covers an 18 degree sector centred on multiples of 18 degrees, with 20
             // at the top (81 to 99) and 6 at the right (-9 to 9); 11 wraps across +/-180.
-            if (angle >= 63.0f && angle < 81.0f)
+            if (angle >= GameInfo.ANGLE_2 && angle < GameInfo.ANGLE_1)
             {
                 score = 1;
             }
-            else if (angle >= -63.0f && angle < -45.0f)
+            else if (angle >= GameInfo.ANGLE_9 && angle < GameInfo.ANGLE_8)
             {
                 score = 2;
             }
-            else if (angle >= -99.0f && angle < -81.0f)
+            else if (angle >= GameInfo.ANGLE_11 && angle < GameInfo.ANGLE_10)
             {
                 score = 3;
             }
-            else if (angle >= 27.0f && angle < 45.0f)
+            else if (angle >= GameInfo.ANGLE_4 && angle < GameInfo.ANGLE_3)
             {
                 score = 4;
             }
-            else if (angle >= 99.0f && angle < 117.0f)
+            else if (angle >= GameInfo.ANGLE_20 && angle < GameInfo.ANGLE_19)
             {
                 score = 5;
             }
-            else if (angle >= -9.0f && angle < 9.0f)
+            else if (angle >= GameInfo.ANGLE_6 && angle < GameInfo.ANGLE_5)
             {
                 score = 6;
             }
-            else if (angle >= -135.0f && angle < -117.0f)
+            else if (angle >= GameInfo.ANGLE_13 && angle < GameInfo.ANGLE_12)
             {
                 score = 7;
             }
-            else if (angle >= -171.0f && angle < -153.0f)
+            else if (angle >= GameInfo.ANGLE_15 && angle < GameInfo.ANGLE_14)
             {
                 score = 8;
             }
-            else if (angle >= 135.0f && angle < 153.0f)
+            else if (angle >= GameInfo.ANGLE_18 && angle < GameInfo.ANGLE_17)
             {
                 score = 9;
             }
-            else if (angle >= -27.0f && angle < -9.0f)
+            else if (angle >= GameInfo.ANGLE_7 && angle < GameInfo.ANGLE_6)
             {
                 score = 10;
             }
-            else if (angle >= 171.0f || angle < -171.0f)
+            else if (angle >= GameInfo.ANGLE_16 || angle < GameInfo.ANGLE_15)
             {
                 score = 11;
             }
-            else if (angle >= 117.0f && angle < 135.0f)
+            else if (angle >= GameInfo.ANGLE_19 && angle < GameInfo.ANGLE_18)
             {
                 score = 12;
             }
-            else if (angle >= 9.0f && angle < 27.0f)
+            else if (angle >= GameInfo.ANGLE_5 && angle < GameInfo.ANGLE_4)
             {
                 score = 13;
             }
-            else if (angle >= 153.0f && angle < 171.0f)
+            else if (angle >= GameInfo.ANGLE_17 && angle < GameInfo.ANGLE_16)
             {
                 score = 14;
             }
-            else if (angle >= -45.0f && angle < -27.0f)
+            else if (angle >= GameInfo.ANGLE_8 && angle < GameInfo.ANGLE_7)
             {
                 score = 15;
             }
-            else if (angle >= -153.0f && angle < -135.0f)
+            else if (angle >= GameInfo.ANGLE_14 && angle < GameInfo.ANGLE_13)
             {
                 score = 16;
             }
-            else if (angle >= -81.0f && angle < -63.0f)
+            else if (angle >= GameInfo.ANGLE_10 && angle < GameInfo.ANGLE_9)
             {
                 score = 17;
             }
-            else if (angle >= 45.0f && angle < 63.0f)
+            else if (angle >= GameInfo.ANGLE_3 && angle < GameInfo.ANGLE_2)
             {
                 score = 18;
             }
-            else if (angle >= -117.0f && angle < -99.0f)
+            else if (angle >= GameInfo.ANGLE_12 && angle < GameInfo.ANGLE_11)
             {
                 score = 19;
             }
-            else if (angle >= 81.0f && angle < 99.0f)
+            else if (angle >= GameInfo.ANGLE_1 && angle < GameInfo.ANGLE_20)
             {
                 score = 20;
             }
@@ -588,26 +588,26 @@ public class Shoot : MonoBehaviour
     {
         score = 0;
         multiple = 1;
-        if (range < 0.032f)
+        if (range < GameInfo.D5_RANGE_D_BULL)
         {
             score = 25;
             multiple = 2;
         }
-        else if (range < 0.075f)
+        else if (range < GameInfo.D5_RANGE_BULL)
         {
             score = 25;
         }
         else
         {
-            if (range >= 0.44f && range < 0.485f)
+            if (range >= GameInfo.D5_RANGE_TRIPLE_MIN && range < GameInfo.D5_RANGE_TRIPLE_MAX)
             {
                 multiple = 3;
             }
-            else if (range >= 0.724f && range < 0.769f)
+            else if (range >= GameInfo.D5_RANGE_DOUBLE_MIN && range < GameInfo.D5_RANGE_DOUBLE_MAX)
             {
                 multiple = 2;
             }
-            else if (range >= 0.769f)
+            else if (range >= GameInfo.D5_RANGE_DOUBLE_MAX)
             {
                 score = 0;
                 _effectScore = -2;
@@ -617,62 +617,62 @@ public class Shoot : MonoBehaviour
 
             // The sector edges are slightly uneven, so they must stay in this order for every
             // angle to land in exactly one branch.
-            if (angle >= 74.962f && angle < 105.106f)
+            if (angle >= GameInfo.D5_ANGLE_1 && angle < GameInfo.D5_ANGLE_12)
             {
                 score = 20;
             }
 
-            else if (angle >= 44.813f && angle < 74.962f)
+            else if (angle >= GameInfo.D5_ANGLE_2 && angle < GameInfo.D5_ANGLE_1)
             {
                 score = 5;
             }
 
-            else if (angle >= 15.035f && angle < 44.813f)
+            else if (angle >= GameInfo.D5_ANGLE_3 && angle < GameInfo.D5_ANGLE_2)
             {
                 score = 15;
             }
 
-            else if (angle >= -15.091f && angle < 15.035f)
+            else if (angle >= GameInfo.D5_ANGLE_4 && angle < GameInfo.D5_ANGLE_3)
             {
                 score = 10;
             }
 
-            else if (angle >= -44.869f && angle < -15.091f)
+            else if (angle >= GameInfo.D5_ANGLE_5 && angle < GameInfo.D5_ANGLE_4)
             {
                 score = 20;
             }
 
-            else if (angle >= -75.16f && angle < -44.869f)
+            else if (angle >= GameInfo.D5_ANGLE_6 && angle < GameInfo.D5_ANGLE_5)
             {
                 score = 5;
             }
 
-            else if (angle >= -105.387f && angle < -75.16f)
+            else if (angle >= GameInfo.D5_ANGLE_7 && angle < GameInfo.D5_ANGLE_6)
             {
                 score = 15;
             }
 
-            else if (angle >= -135.573f && angle < -105.387f)
+            else if (angle >= GameInfo.D5_ANGLE_8 && angle < GameInfo.D5_ANGLE_7)
             {
                 score = 10;
             }
 
-            else if (angle >= -165.333f && angle < -135.573f)
+            else if (angle >= GameInfo.D5_ANGLE_9 && angle < GameInfo.D5_ANGLE_8)
             {
                 score = 20;
             }
 
-            else if (angle >= 164.209f || angle < -165.333f)
+            else if (angle >= GameInfo.D5_ANGLE_10 || angle < GameInfo.D5_ANGLE_9)
             {
                 score = 5;
             }
 
-            else if (angle >= 134.802f && angle < 164.209f)
+            else if (angle >= GameInfo.D5_ANGLE_11 && angle < GameInfo.D5_ANGLE_10)
             {
                 score = 15;
             }
 
-            else if (angle >= 105.106f && angle < 134.802f)
+            else if (angle >= GameInfo.D5_ANGLE_12 && angle < GameInfo.D5_ANGLE_11)
             {
                 score = 10;
             }
@@ -685,26 +685,26 @@ public class Shoot : MonoBehaviour
     {
         score = 0;
         multiple = 1;
-        if (range < 0.032f)
+        if (range < GameInfo.D4_RANGE_DOUBLE_BULL)
         {
             score = 25;
             multiple = 2;
         }
-        else if (range < 0.075f)
+        else if (range < GameInfo.D4_RANGE_BULL)
         {
             score = 25;
         }
         else
         {
-            if (range >= 0.44f && range < 0.485f)
+            if (range >= GameInfo.D4_RANGE_TRIPLE_MIN && range < GameInfo.D4_RANGE_TRIPLE_MAX)
             {
                 multiple = 3;
             }
-            else if (range >= 0.724f && range < 0.769f)
+            else if (range >= GameInfo.D4_RANGE_DOUBLE_MIN && range < GameInfo.D4_RANGE_DOUBLE_MAX)
             {
                 multiple = 2;
             }
-            else if (range >= 0.769f)
+            else if (range >= GameInfo.D4_RANGE_DOUBLE_MAX)
             {
                 score = 0;
                 _effectScore = -2;
@@ -712,19 +712,19 @@ public class Shoot : MonoBehaviour
             }
 
 
-            if (angle < 81.1f && angle >= -9.04f)
+            if (angle < GameInfo.D4_ANGLE_1 && angle >= GameInfo.D4_ANGLE_2)
             {
                 score = 20;
             }
-            else if (angle < -9.04f && angle >= -98.8f)
+            else if (angle < GameInfo.D4_ANGLE_2 && angle >= GameInfo.D4_ANGLE_3)
             {
                 score = 8;
             }
-            else if (angle < -98.8f || angle >= 170.9f)
+            else if (angle < GameInfo.D4_ANGLE_3 || angle >= GameInfo.D4_ANGLE_4)
             {
                 score = 15;
             }
-            else if (angle < 170.9f && angle >= 81.1f)
+            else if (angle < GameInfo.D4_ANGLE_4 && angle >= GameInfo.D4_ANGLE_1)
             {
                 score = 1;
             }
@@ -738,47 +738,47 @@ public class Shoot : MonoBehaviour
     {
         score = 0;
         multiple = 1;
-        if(range < 0.096f)
+        if(range < GameInfo.T_RANGE_BULL)
         {
             score = 10;
         }
-        else if (range < 0.188f)
+        else if (range < GameInfo.T_RANGE_9)
         {
             score = 9;
         }
-        else if (range < 0.281f)
+        else if (range < GameInfo.T_RANGE_8)
         {
             score = 8;
         }
-        else if (range < 0.374f)
+        else if (range < GameInfo.T_RANGE_7)
         {
             score = 7;
         }
-        else if (range < 0.467f)
+        else if (range < GameInfo.T_RANGE_6)
         {
             score = 6;
         }
-        else if (range < 0.559f)
+        else if (range < GameInfo.T_RANGE_5)
         {
             score = 5;
         }
-        else if (range < 0.652f)
+        else if (range < GameInfo.T_RANGE_4)
         {
             score = 4;
         }
-        else if (range < 0.745f)
+        else if (range < GameInfo.T_RANGE_3)
         {
             score = 3;
         }
-        else if (range < 0.838f)
+        else if (range < GameInfo.T_RANGE_2)
         {
             score = 2;
         }
-        else if (range < 0.930f)
+        else if (range < GameInfo.T_RANGE_1)
         {
             score = 1;
         }
-        else if (range >= 0.930f)
+        else if (range >= GameInfo.T_RANGE_1)
         {
             score = 0;
         }
