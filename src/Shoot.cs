@@ -173,10 +173,10 @@ public class Shoot : MonoBehaviour
 
                 Vector2 center = _dartBoard.transform.position;
                 Vector2 center2d = hit.point;
-                // 57.2957795 converts radians to degrees, so angleOnBoard is measured
+                // Rad2Deg converts radians to degrees, so angleOnBoard is measured
                 // counterclockwise from the board's +X axis; e.g. a hit straight above centre
                 // gives 90.
-                float angleOnBoard = Mathf.Atan2(center2d.y - center.y, center2d.x - center.x) * 57.2957795f;
+                float angleOnBoard = Mathf.Atan2(center2d.y - center.y, center2d.x - center.x) * Mathf.Rad2Deg;
                 // Subtracting the board's Z rotation makes scoring follow a rotated board: with
                 // the board at 30 degrees, a hit at world angle 120 scores as 90.
                 angleOnBoard -= _dartBoard.transform.eulerAngles.z;
